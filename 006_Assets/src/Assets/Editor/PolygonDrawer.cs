@@ -1,0 +1,28 @@
+using System;
+using System.Collections.Generic;
+
+using UnityEngine;
+using Logger = ClientCommon.Logger;
+using UnityLogger = ClientCommon.UnityLogger;
+using Random = UnityEngine.Random;
+using Time = System.Diagnostics.Stopwatch;
+
+using ClientCommon;
+using GameServer;
+using GameServer.ServerGameEngine;
+using Assets.Code.Utils;
+
+namespace Assets.Editor
+{
+    public class PolygonDrawer : MonoBehaviour
+    {
+        public List<GameObject> PointList = new List<GameObject> ();
+
+        public void AddPoint (GameObject point)
+        {
+            point.transform.SetParent (this.transform);
+            this.PointList.Add (point);
+        }
+
+    }
+}

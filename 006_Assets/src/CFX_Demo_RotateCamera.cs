@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class CFX_Demo_RotateCamera : MonoBehaviour
+{
+
+	/// <summary>
+	/// Static, so setting it false pauses every instance at once.
+	/// </summary>
+	public static bool rotating = true;
+
+	public Transform rotationCenter;
+	public float speed = 30.0f;
+
+	void Update()
+	{
+		if (rotating)
+		{
+			transform.RotateAround(rotationCenter.position, Vector3.up, speed * Time.deltaTime);
+		}
+	}
+
+}

@@ -1,0 +1,11 @@
+using Assets.Code.Utils.ComponentInfoToJson;
+
+namespace Code.Utils.ComponentInfoToJson
+{
+    /// <summary>
+    /// Marker subclass; its class name becomes the exported Type.
+    /// </summary>
+    public class BouncePrefab:BasePrefabInfo
+    {
+    }
+}

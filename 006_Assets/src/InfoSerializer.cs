@@ -1,0 +1,6 @@
+using Logos.Expand;
+using UnityEngine;
+
+public class InfoSerializer : MonoBehaviour
+{  
+}
