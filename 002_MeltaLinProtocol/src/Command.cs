@@ -158,6 +158,22 @@ namespace MeltaLin.Protocol
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"InnerGetRankList", Value = 16386)]
         InnerGetRankList = 16386,
+        // Other names of the same wire numbers: the serializer's (005) and the client's.
+        PlayerBaseinfoReq = JoinGame, CmdJoinGameRsp = JoinGame, PlayerUpgradesReq = DirJoystickChange,
+        PlayerConfigBuffsReq = PlayerDrop, PlayerTimerBuffsReq = PlayerRespawn,
+        PlayerTimerDebuffsReq = RespawnImmediate, PlayerDebugInfoReq = RankListUpdate,
+        PlayerSpawnTrapReq = GetGameInfo, PlayerSwitchSkillReq = GameFinish,
+        PlayerProduceExpReq = GameUpdateValue, PlayerChooseUpgradeReq = PlayerChat,
+        PlayerCommonFoodReq = StopRespawn, PlayerMonsterFoodReq = Ping, CmdPingMessage = Ping,
+        PlayerDropItemReq = UpdateScore, PlayerTeleportReq = LevelUp, PlayerBackDashReq = GetUpgradeInfo,
+        PlayerStaticAreaReq = ChooseUpgrade, PlayerMeteorWarningReq = Transport,
+        PlayerMeteorHitDamageReq = GuideLevelEvent, PlayerShotgunBulletAssemblyReq = GetRankList,
+        CmdGetRankListRsp = GetRankList, PlayerSkillDecreaseCostReq = PlayerSkillUse,
+        PlayerSkillReducedCDReq = SkillInfo, PlayerSkillMulShotReq = UseRuneSkill,
+        PlayerSkillTryExplodeReq = UpdateRuneSkill, MonsterBaseinfoRsp = PlayerBuffApply,
+        PlayerInfoRsp = AddTrap, PlayerMonFollowInfoRsp = ThrowingObjectChange,
+        PlayerMonFollowAddExpRsp = BounceObjectBounce, DirJoystickChangeReq = InnerStart,
+        GameUpdateValueMsg = InnerUpdateScoreToRankServer, GameFinishRsp = InnerGetRankList,
     }
 
 }

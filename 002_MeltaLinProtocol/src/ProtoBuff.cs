@@ -169,7 +169,9 @@ namespace MeltaLin.Protocol {
             [global::ProtoBuf.ProtoEnum(Name=@"Normal", Value=1)]
       Normal = 1,
             [global::ProtoBuf.ProtoEnum(Name=@"GuideLevel", Value=2)]
-      GuideLevel = 2
+      GuideLevel = 2,
+      // Other names of the same wire numbers: the serializer's (005) and the client's.
+      Default = Normal, Guide = GuideLevel
     }
   
   }
@@ -496,7 +498,9 @@ namespace MeltaLin.Protocol {
             [global::ProtoBuf.ProtoEnum(Name=@"ScoreList", Value=1)]
       ScoreList = 1,
             [global::ProtoBuf.ProtoEnum(Name=@"KillList", Value=2)]
-      KillList = 2
+      KillList = 2,
+      // Other names of the same wire numbers, used by the serializer (005).
+      World = ScoreList, Friend = KillList
     }
   
   }

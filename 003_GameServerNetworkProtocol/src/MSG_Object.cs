@@ -130,6 +130,15 @@ namespace GameServer.Network.Protocol
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"UserCommandStart", Value = 4096)]
         UserCommandStart = 4096,
+        // Other names of the same wire numbers: the serializer's (004) and the client's.
+        sys_ping = Spawn, can_create_player = Update, add_player = Destroy, remove_player = AddPlayer,
+        update_player = ObjectState, full_update = ObjectMove, object_message = ObjectLeave,
+        object_enter_message = ObjectEnter, object_leave_message = UserCommandStart,
+        UDPUpdate = Update, AddPlayerRequest = AddPlayer, AddPlayerResponse = AddPlayer,
+        NetCmdAddPlayerRsp = AddPlayer, NetCmdMoveSync = ObjectMove, NetCmdObjectLeave = ObjectLeave,
+        NetCmdObjectEnter = ObjectEnter, NetCmdUserMsgStart = UserCommandStart,
+        // A message whose command is set later (NetMessage.Reset) starts with no command.
+        None = 0, Nop = None, CS_SERVICE_SELF = None,
     }
 
 }

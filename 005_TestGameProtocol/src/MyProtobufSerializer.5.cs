@@ -23,7 +23,7 @@ namespace TestGame.Protocol
             if (type != MeltaLin.Protocol.RankServer.RankListType.kHistory)
             {
                 // Field 1 with the varint wire type gives the single header byte 0x08.
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 // The wire values 1 and 2 are fixed here and do not follow the enum's C# numeric
                 // values. For example, kAll is written as bytes 08 02. Changing these literals
                 // breaks peers that expect the old numbers.
@@ -198,7 +198,7 @@ namespace TestGame.Protocol
                 {
                     int runeItemId = enumerator.Current;
                     {
-                        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                        ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                         ProtoBuf.ProtoWriter.WriteInt32(runeItemId, writer);
                     }
                 }
@@ -245,7 +245,7 @@ namespace TestGame.Protocol
                                 ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
                                 // HasSubValue returns false once the packed block's length is used
                                 // up.
-                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Varint, reader))
+                                while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, reader))
                                 {
                                     runeItemIdList.Add(reader.ReadInt32());
                                 }
@@ -293,13 +293,13 @@ namespace TestGame.Protocol
             // SkillId 300 is written as 08 AC 02. A zero id is not written at all.
             if (skillId != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(skillId, writer);
             }
             int skillValue = message.Value;
             if (skillValue != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(skillValue, writer);
             }
             MeltaLin.Protocol.SkillInfoMsg.Status skillStatus = message.SkillStatus;
@@ -307,7 +307,7 @@ namespace TestGame.Protocol
             // only if a new SkillInfoMsg starts as kReady.
             if (skillStatus != MeltaLin.Protocol.SkillInfoMsg.Status.kReady)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, writer);
                 // The wire values are kReady = 1, kDuration = 2 and kCd = 3. These must match the
                 // Read switch below and the standalone Status methods.
                 switch (skillStatus)
@@ -330,7 +330,7 @@ namespace TestGame.Protocol
             int maxValue = message.MaxValue;
             if (maxValue != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(maxValue, writer);
             }
             // LastingTime goes in field 5 (header 0x28). Skipping zero means a receiver merging
@@ -338,7 +338,7 @@ namespace TestGame.Protocol
             int lastingTime = message.LastingTime;
             if (lastingTime != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(lastingTime, writer);
             }
             ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible)(object)message, writer);
@@ -474,7 +474,7 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(MeltaLin.Protocol.SkillInfoMsg.Status value, ProtoBuf.ProtoWriter writer)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             switch (value)
             {
                 case MeltaLin.Protocol.SkillInfoMsg.Status.kReady:
@@ -530,13 +530,13 @@ namespace TestGame.Protocol
             int id = message.Id;
             if (id != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(id, writer);
             }
             int level = message.Level;
             if (level != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(level, writer);
             }
             ProtoBuf.ProtoWriter.AppendExtensionData((ProtoBuf.IExtensible)(object)message, writer);
@@ -619,13 +619,13 @@ namespace TestGame.Protocol
             int skillId = message.SkillId;
             if (skillId != 0)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteInt32(skillId, writer);
             }
             bool spellSucceedResult = message.SpellSucceedResult;
             if (spellSucceedResult != false)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, writer);
                 ProtoBuf.ProtoWriter.WriteBoolean(spellSucceedResult, writer);
             }
             MeltaLin.Protocol.ProtoVector2 direction = message.Direction;
@@ -745,7 +745,7 @@ namespace TestGame.Protocol
             // starts as kLock.
             if (objectStatus != MeltaLin.Protocol.ThrowingObjectChangeRsp.Status.kLock)
             {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
                 // These literals must stay in step with the Read switch and the standalone Status
                 // methods below. A mismatch silently swaps states between peers.
                 switch (objectStatus)
@@ -898,7 +898,7 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(MeltaLin.Protocol.ThrowingObjectChangeRsp.Status value, ProtoBuf.ProtoWriter writer)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Varint, writer);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, writer);
             switch (value)
             {
                 case MeltaLin.Protocol.ThrowingObjectChangeRsp.Status.kLock:

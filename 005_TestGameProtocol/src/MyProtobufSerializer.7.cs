@@ -91,7 +91,7 @@ namespace TestGame.Protocol
         /// exact enum type: a boxed int, or a different enum, throws InvalidCastException when it
         /// is unboxed.
         /// </summary>
-        protected internal void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
+        protected override void Serialize(int key, object value, ProtoBuf.ProtoWriter dest) {
             // A key with no case, such as a negative number or 52 or higher, matches nothing, so
             // nothing is written and no error is raised.
             switch (key) {
@@ -263,7 +263,7 @@ namespace TestGame.Protocol
         /// go through the helper methods instead, because a null object cannot be unboxed to an
         /// enum.
         /// </summary>
-        protected internal object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
+        protected override object Deserialize(int key, object value, ProtoBuf.ProtoReader source) {
             switch (key) {
                 case 0: return Read((MeltaLin.Protocol.AddTrapRsp)value, source);
                 case 1: return Read((MeltaLin.Protocol.BuffObjectProto)value, source);

@@ -16,7 +16,7 @@ namespace TestGame.Protocol
             // member is skipped here changes the bytes of every message that holds it.
             if(tmp1 != global::MeltaLin.Protocol.GuideLevelEventReq.EventType.Move)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
                 // The wire number comes from this table, not from the enum's own numeric value:
                 // Move is 1, CastSkill 2, EnterBeam 3, EnterWall 4, JellyAppear 5, JellyIfOnBelt
                 // 6. For example, CastSkill goes out as the two bytes 0x08 0x02.
@@ -113,7 +113,7 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(global::MeltaLin.Protocol.GuideLevelEventReq.EventType obj, global::ProtoBuf.ProtoWriter writer)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch(obj)
             {
                 case global::MeltaLin.Protocol.GuideLevelEventReq.EventType.Move: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
@@ -161,7 +161,7 @@ namespace TestGame.Protocol
             // Default is the unset value and is omitted. Only Guide reaches the wire here, as 2.
             if(tmp2 != global::MeltaLin.Protocol.JoinGameReq.GameMode.Default)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
                 switch(tmp2)
                 {
                     case global::MeltaLin.Protocol.JoinGameReq.GameMode.Default: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
@@ -211,7 +211,7 @@ namespace TestGame.Protocol
 
         private static void Write(global::MeltaLin.Protocol.JoinGameReq.GameMode obj, global::ProtoBuf.ProtoWriter writer)
         {
-            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+            global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
             switch(obj)
             {
                 case global::MeltaLin.Protocol.JoinGameReq.GameMode.Default: global::ProtoBuf.ProtoWriter.WriteInt32((int)1, writer); break;
@@ -248,7 +248,7 @@ namespace TestGame.Protocol
             // bits. For example, -1 takes 11 bytes with its header, while 5 takes 2.
             if(tmp3 != default)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(tmp3, writer);
             }
             global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
@@ -299,7 +299,7 @@ namespace TestGame.Protocol
             // header, and 0 is not written.
             if(tmp2 != default)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(2, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteUInt32(tmp2, writer);
             }
             float tmp3 = obj.InvulnerableTime;
@@ -365,7 +365,7 @@ namespace TestGame.Protocol
             // A Level of 0 is not written, so the receiver keeps its initial value.
             if(tmp1 != default)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(tmp1, writer);
             }
             global::MeltaLin.Protocol.UpgradeInfo tmp2 = obj.UpgradeInfo;
@@ -444,7 +444,7 @@ namespace TestGame.Protocol
             // bits.
             if(tmp1 != default)
             {
-                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Varint, writer);
+                global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, writer);
                 global::ProtoBuf.ProtoWriter.WriteInt32(tmp1, writer);
             }
             global::ProtoBuf.ProtoWriter.AppendExtensionData(obj, writer);
