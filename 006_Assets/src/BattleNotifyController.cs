@@ -1,9 +1,6 @@
 using Assets.Code.Models.Task;
 using Assets.Code.Settings;
 using Assets.Code.Settings.TemplateData;
-using Assets.Code.Tools;
-using DG.Tweening;
-using Google.Protobuf;
 using MeltaLin.Protocol;
 using Logos.Utility;
 using System;

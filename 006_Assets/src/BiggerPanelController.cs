@@ -3,7 +3,6 @@ using Assets.Code.Settings;
 using MeltaLin.Protocol;
 using UnityEngine.UI;
 using Spine.Unity;
-using Assets.Code.Models.Heroes;
 
 /// <summary>
 /// Charge skill panel: Forbidding shows charge progress, Ready enables the button, and Activing

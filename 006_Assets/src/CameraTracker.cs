@@ -1,6 +1,4 @@
-using Assets.Code.Tools;
 using UnityEngine;
-using Google.Protobuf;
 using Assets.Code.Network;
 
 public class CameraTracker : MonoBehaviour

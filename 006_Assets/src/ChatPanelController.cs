@@ -45,4 +45,12 @@ public class ChatPanelController : MonoBehaviour
 			ChatAnimator.SetTrigger(_chatShowTrigger);
 		}
 	}
+
+	/// <summary>
+	/// Fits the bubble (Parent) to the text set in Content, never smaller than the default size.
+	/// </summary>
+	public void RecalculateParent() {
+		var rect = Parent.GetComponent<RectTransform>();
+		rect.sizeDelta = new Vector2(Mathf.Max(DefaultWidth, Content.preferredWidth), Mathf.Max(DefaultHeight, Content.preferredHeight));
+	}
 }

@@ -21,7 +21,7 @@ public class DailyTaskPanelController : MonoBehaviour
 
     public Image Icon;
 
-	private Task _currentTask;
+	private Assets.Code.Models.Task.Task _currentTask;
 
 	#endregion
 
@@ -34,7 +34,7 @@ public class DailyTaskPanelController : MonoBehaviour
         TaskPanel.SetActive(false);
 	}
 
-	public void ShowTask (Task task)
+	public void ShowTask (Assets.Code.Models.Task.Task task)
 	{
 		_currentTask = task;
 		TaskPanel.SetActive (true);
@@ -65,7 +65,7 @@ public class DailyTaskPanelController : MonoBehaviour
 		foreach (var task in taskDictionary.Values) {
 			// Only tasks in the TaskGetPrize state are offered, and the first one in dictionary
 			// order wins.
-			if (task.State == TaskState.TaskGetPrize) {
+			if (task.State == Assets.Code.Models.Task.TaskState.TaskGetPrize) {
 				ShowTask (task);
 				finish = true;
 				break;

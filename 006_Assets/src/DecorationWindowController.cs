@@ -1,10 +1,7 @@
-using Assets.Code.Controller;
 using Assets.Code.Core;
-using Assets.Code.Core.Data;
 using Assets.Code.Core.Window;
 using Assets.Code.Settings;
 using Assets.Code.Settings.TemplateData;
-using Assets.Code.Utility;
 using Code.Views.Common;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Assets.Code.Settings;
-using Assets.Code.Controllers.SceneControllers;
 using Assets.Code.Models.Task;
 
 /// <summary>

@@ -112,6 +112,7 @@ public class FirstLoadingWindowController : MonoBehaviour
     public void OnLoadingFinshed()
     {
         Logger.Log("Loading finished");
+        LoadingManager.Instance.OnLoadingEnd -= OnLoadingFinshed;
         WindowManager.Instance.OpenWindow("LoginWindow", null, null, null, LoadSceneMode.Single);
         WindowManager.Instance.OpenWindow("TopBarWindow", null, null, null, LoadSceneMode.Additive);
     }
@@ -179,6 +180,7 @@ public class FirstLoadingWindowController : MonoBehaviour
                 }
             }
 
+            LoadingManager.Instance.OnLoadingEnd += OnLoadingFinshed;
             LoadingManager.Instance.StartLoading();
         }
 

@@ -99,7 +99,7 @@ public class FreeGiftPanel : MonoBehaviour
     {
 
         // Finished tasks are ignored, so the panel keeps its current content.
-        if (task.State != TaskState.TaskFinish)
+        if (task.State != Assets.Code.Models.Task.TaskState.TaskFinish)
         {
 
             UpdateFreeGiftPanel(task);
@@ -113,7 +113,7 @@ public class FreeGiftPanel : MonoBehaviour
 
         _currentTask = task;
 
-        if (task.State == TaskState.TaskGetPrize)
+        if (task.State == Assets.Code.Models.Task.TaskState.TaskGetPrize)
         {
             ReceiveGiftButton.enabled = true;
             PromptText.text = "领取";
@@ -122,7 +122,7 @@ public class FreeGiftPanel : MonoBehaviour
             FreePanel.SetActive(true);
             GiftState = GiftState.Ready;
         }
-        else if (task.State == TaskState.TaskingCanAccept)
+        else if (task.State == Assets.Code.Models.Task.TaskState.TaskRunning)
         {
             // Remaining time is clamped at zero. The panel is only switched on in the last 60
             // seconds; with 90 s left it keeps its current visibility.
@@ -179,7 +179,7 @@ public class FreeGiftPanel : MonoBehaviour
     void UpdatePromptTextWithTime(System.TimeSpan ts)
     {
 
-        if (_currentTask.State == TaskState.TaskingCanAccept)
+        if (_currentTask.State == Assets.Code.Models.Task.TaskState.TaskRunning)
         {
             // Shows hours, minutes and seconds. For example, 3725 s shows as 01:02:05.
             PromptText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", ts.Hours, ts.Minutes, ts.Seconds);
@@ -199,8 +199,8 @@ public class FreeGiftPanel : MonoBehaviour
         {
             var task = kv.Value;
 
-            if (task.State == TaskState.TaskGetPrize
-                || task.State == TaskState.TaskingCanAccept)
+            if (task.State == Assets.Code.Models.Task.TaskState.TaskGetPrize
+                || task.State == Assets.Code.Models.Task.TaskState.TaskRunning)
             {
 
                 UpdateFreeGiftPanel(task);

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using Assets.Code.Core;
-using Assets.Scripts;
 
 public class GraveStoneController : MonoBehaviour {
     public GameObject ChatPanel;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using Assets.Code.GameObjects;
 
     public struct BuffKeyTuple
     {

@@ -1,15 +1,10 @@
-using Assets.Code.Controllers;
-using Assets.Code.Controllers.Player;
 using Assets.Code.Core;
 using Assets.Code.Core.Window;
 using Assets.Code.Models;
-using Assets.Code.Models.Enums;
-using Assets.Code.Services;
 using Assets.Code.Settings;
 using Assets.Code.Utils;
 using Assets.Code.Views.Common;
 using Assets.Code.Views.FloatingWindow;
-using Assets.Code.Views.Hud.PopupMessageHud;
 using SmartLocalization;
 using Spine.Unity;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Assets.Code.Audio;
 using Assets.Code.Control;
 using BehaviorDesigner.Runtime;
 using Com.LuisPedroFonseca.ProCamera2D;
@@ -14,7 +13,6 @@ using IAction = System.Action<object, object>;
 using GameServer.ServerGameEngine.Network.Client.Utils;
 using MeltaLinServer.GameLogic.Controllers;
 using Assets.Code.Utils;
-using nn;
 
 /// <summary>
 /// Only members marked JsonProperty are written by SerializeToFile, so the JSON holds just the two
@@ -45,6 +43,7 @@ public class HeroController : HeroBaseController
     /// fixed step.
     /// </summary>
     public PlayerControlMode ControlMode;
+    public TouchFlag CollisonFlag;
     public ParticleSystem ParticleIndicator;
 
     private bool _isDizzy;
@@ -220,7 +219,7 @@ public class HeroController : HeroBaseController
             _moveDirection = Vector2.zero;
         }
 
-        if (ControlMode == PlayerControlMode.Force)
+        if (ControlMode == PlayerControlMode.ByForce)
         {
             if (AIMove || IsPlayer)
             {

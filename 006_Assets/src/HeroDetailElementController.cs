@@ -1,5 +1,5 @@
 using Assets.Code.Models;
-using Assets.Code.Models.Enums;
+using PlayerSpecialSkill = Assets.Code.Models.PlayerSpecialSkill;
 using Assets.Code.Settings;
 using System.Collections.Generic;
 using UnityEngine;

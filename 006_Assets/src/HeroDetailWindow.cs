@@ -7,12 +7,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using Assets.Code.Settings;
-using Assets.Code.Services;
 using Assets.Code.Models;
-using Assets.Code.Controllers;
-using Assets.Code.Models.Enums;
-using Assets.Code.Controllers.Player;
-using Assets.Code.Models.ItemsInfo;
 using Assets.Code.Views.FloatingWindow;
 using SmartLocalization;
 

@@ -4,15 +4,12 @@ using System.Collections.Generic;
 
 using Assets.Code.Control;
 using Assets.Code.Core;
-using Assets.Code.GameEngine;
 using Assets.Code.Models;
-using Assets.Code.Models.Buffs;
 using Assets.Code.Models.Skills;
 using Assets.Code.Network;
 using Assets.Code.Settings;
 using Assets.Code.Utils;
-
-using GameCore;
+using Code.Control;
 
 using GameLogic;
 using GameLogic.Models.Buffs;
@@ -289,6 +286,11 @@ public class HeroNetController : HeroBaseController
 
         // Already-carried objects that are not found by net id are skipped. Reordering then packs
         // the ones that were found, and the hero enters the carrying state.
+        // A hero that joins alive is alive until its first death, as DoBorn marks it after a respawn.
+        if ((ServerPlayerState)this.MessageHandler.SyncInfo.CurrentState != ServerPlayerState.PlayerDie)
+        {
+            this.SetState(PlayerState.PlayerALive);
+        }
         int throwingObjectNetId = 0;
         var carriedThings = this.MessageHandler.SyncInfo.ThrowingObjectNetIdList.Count;
         if (carriedThings > 0)
@@ -385,7 +387,7 @@ public class HeroNetController : HeroBaseController
         // Replays the buffs already active on join through the normal change handler.
         foreach (var b in MessageHandler.SyncInfo.BuffObjectList)
         {
-            OnRecieveBuffChanged(b.BuffType, b.BuffLifeTime, b.BuffValue, b.HasDuration, b.Id);
+            OnRecieveBuffChanged(b.BuffType, b.BuffLifeTime, (float)b.BuffValue, b.HasDuration, b.Id);
         }
         #endregion
 
@@ -406,6 +408,7 @@ public class HeroNetController : HeroBaseController
             if (this._prevDir != this.WheelDir && angleDiff > this.JoystickMoveAngleThreshold)
             {
                 this._prevDir = this.WheelDir;
+                this.MessageHandler.WheelDir = this.WheelDir;
                 this.MessageHandler.SendDirJoystickChange(this.WheelDir);
             }
 
@@ -1499,7 +1502,7 @@ public class HeroNetController : HeroBaseController
     {
         float offsetY = 0;
 
-        if (controller.ViewController.Type == ThrowingViewType.Two)
+        if (controller.ViewController.Type == ThrowingObjectViewType.Sprite)
         {
             offsetY = 0.8f;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Code.Core;
-using Assets.Code.Logic.Util;
 using Assets.Code.Models.PlayerSpecialSkill;
 using Assets.Code.Settings;
 using UnityEngine;

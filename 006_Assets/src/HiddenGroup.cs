@@ -113,7 +113,7 @@ public class HiddenGroup : MonoBehaviour
     {
         // Entries removed during the loop are made up for by i-- and a new count so none are
         // skipped.
-        for (var count = HiddenHeroList.Count, i = 0; i < count; i++)
+        for (int count = HiddenHeroList.Count, i = 0; i < count; i++)
         {
             var hero = HiddenHeroList.ElementAt(i);
             if (needShow)

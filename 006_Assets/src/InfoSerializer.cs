@@ -1,4 +1,3 @@
-using Logos.Expand;
 using UnityEngine;
 
 public class InfoSerializer : MonoBehaviour

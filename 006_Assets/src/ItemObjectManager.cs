@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Assets.Code.Class.Item.Rune;
-using Assets.Code.Class.Item;
 using System.Collections.Generic;
 
 public class ItemObjectManager : MonoBehaviour {
@@ -48,7 +46,7 @@ public class ItemObjectManager : MonoBehaviour {
         if (gameObject == null)
         {
             gameObject = Instantiate(prefab, Vector2.zero, Quaternion.identity) as GameObject;
-            itemObjectScript.Init(gameObject);
+            itemObjectScript.Init(gameObject, 0f);
 
             // 对象容器类
             var itemContainer = itemObjectScript as ItemObjectContainer;

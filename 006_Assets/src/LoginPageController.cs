@@ -9,7 +9,6 @@ using Assets.Code.Settings;
 using UnityEngine.UI;
 using Assets.Code.Views;
 using Assets.Code.Views.Guide;
-using ProjectMeltaLin.Code.Views.Common;
 using SmartLocalization;
 using Assets.Code.Models;
 using Assets.Code.Models.Task;
@@ -213,7 +212,7 @@ public class LoginPageController : MonoBehaviour
             foreach (var taskIt in temp)
             {
                 var task = taskIt.Value;
-                if (task.State == TaskState.TaskGetPrize)
+                if (task.State == Assets.Code.Models.Task.TaskState.TaskGetPrize)
                 {
                     task.SendPrize();
                 }

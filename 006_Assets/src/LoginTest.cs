@@ -1,5 +1,4 @@
 using GameServer.ServerGameEngine.Network.Client;
-using GameServer.ServerGameEngine.Network.MessageHandlers;
 using MeltaLin.Protocol;
 using Lidgren.Network;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Domain;
 using FarseerPhysics.Dynamics;
 using FarseerPhysics.Dynamics.Contacts;
 using UnityEngine;

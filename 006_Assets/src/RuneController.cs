@@ -175,7 +175,7 @@ public class RuneController: MonoBehaviour
         ctrl.PrepareDestroy();
         ctrl.ShadowCanvas.gameObject.SetActive(false);
         var container = ObjectContainerManager.Instance.ResetContainer(prefabId, obj);
-        ItemObjectManager.Instance.ResetItemObject<SyncObjectContainer>(prefabId, container, delay + 0.3f);
+        ItemObjectManager.Instance.ResetItemObject<SyncObjectContainer>(prefabId, (SyncObjectContainer)container, delay + 0.3f);
         return true;
     }
 

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Code.Models;
-using Assets.Code.Models.Heroes;
 using Assets.Code.Settings;
 using Assets.Code.Settings.TemplateData;
 using MeltaLin.Protocol;

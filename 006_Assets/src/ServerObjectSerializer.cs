@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Code.Models;
-using Box2DX.Common;
 using Newtonsoft.Json;
 using UnityEngine;
 using Assets.Code.Utils;

@@ -4,7 +4,6 @@ using Code.Control;
 using UnityEngine;
 using Spine.Unity;
 using Assets.Code.Settings;
-using Logger = Assets.Code.Utils.Logger;
 using Random = UnityEngine.Random;
 
 public class SpecialEffectManager : MonoBehaviour

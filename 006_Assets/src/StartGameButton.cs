@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using GameServer.ServerGameEngine.Network.Client;
-using GameServer.ServerGameEngine.Network.MessageHandlers;
 using MeltaLinServer.Protocol;
 using Assets.Code.Settings;
 using Assets.Code.Control;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Assets.Code.Controllers.SceneControllers;
 using Assets.Code.Models.Task;
 using Assets.Code.Settings;
 

@@ -18,7 +18,7 @@ public class TaskPanelController : MonoBehaviour
 	#endregion
 	#region Private Variable
 
-	private Dictionary<Task, TaskTargetController> _taskDict = new Dictionary<Task, TaskTargetController> ();
+	private Dictionary<Assets.Code.Models.Task.Task, TaskTargetController> _taskDict = new Dictionary<Assets.Code.Models.Task.Task, TaskTargetController> ();
 
 
 	#endregion
@@ -39,7 +39,7 @@ public class TaskPanelController : MonoBehaviour
 		}
 		var taskDictionary = PlayerSettings.Instance.TaskManager.TaskDictionary;
 		foreach (var task in taskDictionary.Values) {
-			if (task.State == TaskState.DoingTask) {
+			if (task.State == Assets.Code.Models.Task.TaskState.TaskRunning) {
 				AddTask (task);
 			}
 		}
@@ -56,7 +56,7 @@ public class TaskPanelController : MonoBehaviour
 		Prefab = null;
 	}
 
-	void OnTaskChanged (Task task)
+	void OnTaskChanged (Assets.Code.Models.Task.Task task)
 	{
 		TaskTargetController controller = null;
 		_taskDict.TryGetValue (task, out controller);
@@ -69,7 +69,7 @@ public class TaskPanelController : MonoBehaviour
 
 	#region Private Methods
 
-	void AddTask (Task task)
+	void AddTask (Assets.Code.Models.Task.Task task)
 	{
 		var prefab = Instantiate<GameObject>(Prefab);
 		prefab.transform.SetParent (Panel);
@@ -86,7 +86,7 @@ public class TaskPanelController : MonoBehaviour
 		UpdateCounter (task, controller);
 	}
 
-	void UpdateCounter (Task task, TaskTargetController controller)
+	void UpdateCounter (Assets.Code.Models.Task.Task task, TaskTargetController controller)
 	{
 		controller.gameObject.SetActive (true);
 		int factor = 1;

@@ -2,7 +2,7 @@ using GameLogic.Models.Buffs;
 
 public class WeightBuffObject : BaseBuffObject
 {
-    public WeightBuffObject(float buffLifeTime, float buffValue, HeroObject target, int id)
+    public WeightBuffObject(float buffLifeTime, float buffValue, HeroObject target, int id = 0)
         : base(buffLifeTime, buffValue, target, id, id)
     {
         BuffType = BuffType.WeightBuff;

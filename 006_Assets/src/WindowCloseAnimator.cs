@@ -2,7 +2,6 @@ using System;
 using Assets.Code.Core.Window;
 using UnityEngine;
 using Animator = UnityEngine.Animator;
-using Logger = Assets.Code.Utils.Logger;
 
 public class WindowCloseAnimator :  MonoBehaviour , IWindowClosingHandler
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MeltaLin.Common;
 using UnityEngine;
 
 namespace Code.Control

@@ -66,13 +66,13 @@ namespace Assets.Code.Control
 		{
 			// One request is sent for each starting skill; replies come back through
 			// OnReceiveSkillStatusChange.
-			SendGetSkillInfo((int)SkillId.AttackSkill);
-			SendGetSkillInfo((int)SkillId.TranSkill);
-			SendGetSkillInfo((int)SkillId.Transport);
+			SendGetSkillInfo((int)SkillId.SkillThrowing);
+			SendGetSkillInfo((int)SkillId.SkillBigger);
+			SendGetSkillInfo((int)SkillId.SkillFaster);
 		}
 
 		protected override uint MyHandlerId() {
-			return (uint)CS_SERVICE_HANDLERID.CS_SERVICE_HERO;
+			return (uint)PlayerHandlerId.PlayerMessageHandlerId;
 		}
 
 		public override void OnDeserialize(System.IO.BinaryReader reader, bool init) {
@@ -109,7 +109,7 @@ namespace Assets.Code.Control
 		public void SendDirJoystickChange(Vector2 dir) {
 			// Resetting clears the previous command and payload before the reused message is
 			// rebuilt.
-			_netMessage.Reset ((NetCommand)CS_SERVCIE_HERO_CMD.CS_SERVCIE_HERO_CMD_DIR_REQ, null);
+			_netMessage.Reset ((int)CS_SERVCIE_HERO_CMD.CS_SERVCIE_HERO_CMD_DIR_REQ, null);
 			var msg = _netMessage.CreateMessage<DirJoystickChangeReq> ();
 			msg.Direction = Assets.Code.Network.ProtobufConvert.Convert (dir);
 			SendHandlerMessage (_netMessage, true);
@@ -147,7 +147,7 @@ namespace Assets.Code.Control
 		}
 
 		public void SendGetSkillInfo(int skillId) {
-			_netMessage.Reset ((NetCommand)CS_SERVCIE_HERO_CMD.CS_SERVCIE_HERO_CMD_SKILL_INFO_LIST_REQ, null);
+			_netMessage.Reset ((int)CS_SERVCIE_HERO_CMD.CS_SERVCIE_HERO_CMD_SKILL_INFO_LIST_REQ, null);
 			var skill = _netMessage.CreateMessage<SkillInfoMsg> ();
 			skill.SkillId = skillId;
 			SendHandlerMessage (_netMessage);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using GameServer.Network.Protocol;
 using GameServer.ServerGameEngine.Network.Client;
-using GameServer.ServerGameEngine.Network.MessageHandlers;
 using MeltaLin.Protocol;
 using MeltaLin.Protocol.RankServer;
 using Lidgren.Network;
@@ -87,7 +86,7 @@ namespace Assets.Code.Control
 
         private void Update()
         {
-            ClientForRank.PollMessage();
+            ClientForRank.PollMessage(0);
         }
 
         public Dictionary<string, List<NetworkServer>> GetNetworkServerList(bool needUpdate = false)

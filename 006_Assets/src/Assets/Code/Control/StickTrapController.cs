@@ -1,9 +1,7 @@
-using Client.GameClient.Code.Control;
 using GameServer.ServerGameEngine.Network.Client;
 
 namespace Assets.Code.Control
 {
-    using Client.GameClient.Code.Control;
     using GameServer.ServerGameEngine.Network.Client;
     using UnityEngine;
 

@@ -19,7 +19,7 @@ namespace Assets.Code.Core
             }
         }
 
-        public void SendEvent(string eventId, System.Object sender, GlobalEventArgs args)
+        public void SendEvent(string eventId, System.Object sender, GlobalEventArgs args = null)
         {
             // Raising with no subscribers is a no-op; a handler that throws stops the remaining
             // handlers and propagates to the sender.

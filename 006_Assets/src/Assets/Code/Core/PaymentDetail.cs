@@ -5,7 +5,6 @@ using Assets.Code.Utils;
 using UnityEngine;
 using Newtonsoft.Json;
 using UnityEngine.Analytics;
-using Logger = Assets.Code.Utils.Logger;
 
 namespace Assets.Code.Core
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Assets.Code.Core;
 using Assets.Code.Models.PlayerSpecialSkill;
 using Assets.Code.Settings;
-using Logger = Core.Logger;
 
 namespace Assets.Code.Models
 {

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace Assets.Code.Network
 {
-  class ProtobufConvert
+  static class ProtobufConvert
   {
     public static ProtoVector2 Convert(Vector2 v)
     {
@@ -37,7 +37,7 @@ namespace Assets.Code.Network
     /// Returns null when the message has no vector, so a missing field can be told apart from the
     /// origin.
     /// </summary>
-    public static Vector2? Convert(ProtoVector2 v)
+    public static Vector2? Convert(this ProtoVector2 v)
     {
       if (v == null)
       {

@@ -6,7 +6,6 @@ using UnityEngine;
 using Assets.Code.Utils;
 using Assets.Code.Settings.TemplateData;
 using BehaviorDesigner.Runtime;
-using DataCenter.Shared.Logic.Skill;
 using MeltaLin.Protocol;
 using MeltaLinServer.GameLogic.Settings;
 using MeltaLinServer.GameLogic.Settings.DropBag;

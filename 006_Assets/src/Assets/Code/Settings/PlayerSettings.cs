@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Code.Core;
-using Assets.Code.Managers;
 using Assets.Code.Models.Task;
 using Assets.Code.Settings;
 using Assets.Code.Settings.TemplateData;

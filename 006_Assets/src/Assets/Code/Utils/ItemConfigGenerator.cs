@@ -1,12 +1,9 @@
 using System;
 
 using UnityEngine;
-using Logger = ClientCommon.Logger;
-using UnityLogger = ClientCommon.UnityLogger;
 using Random = UnityEngine.Random;
 using Time = System.Diagnostics.Stopwatch;
 
-using ClientCommon;
 using GameServer;
 using GameServer.ServerGameEngine;
 using Assets.Code.Utils;

@@ -3,9 +3,7 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
-using ClientCommon;
 using GameServer.ServerGameEngine.Network.Client;
-using Logger = ClientCommon.Logger;
 using UnityEngine;
 
 namespace Assets.Code.Utils

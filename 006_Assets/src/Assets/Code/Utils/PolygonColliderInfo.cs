@@ -1,4 +1,3 @@
-using Box2DX.Common;
 using Newtonsoft.Json;
 using UnityEngine;
 

@@ -42,7 +42,7 @@ namespace Assets.Code.Utils
         }
 
         //将名字截取，不能超过NameMaxLength个字
-        public static string FormatName(string name)
+        public static string FormatName(this string name)
         {
             // Cuts to the first NameMaxLength UTF-16 characters; shorter names come back
             // unchanged.

@@ -1,4 +1,4 @@
-using Assets.Code.Control;
+using Code.Control;
 
 namespace GameLogic.Models.Buffs
 {

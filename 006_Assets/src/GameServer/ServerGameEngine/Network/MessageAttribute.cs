@@ -19,6 +19,10 @@ namespace GameServer.ServerGameEngine.Network
             Client.NetMessage.RegisterMessageType(command, messageType, null);
         }
 
+        public MessageAttribute(uint command, Type messageType) : this((int)command, messageType)
+        {
+        }
+
         public int Command
         {
             get { return _command; }

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Logger = Assets.Code.Utils.Logger;
 
 namespace Assets.Code.Core.Window
 {

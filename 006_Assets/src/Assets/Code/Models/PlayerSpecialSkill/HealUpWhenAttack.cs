@@ -1,5 +1,4 @@
 using Assets.Code.Settings.TemplateData;
-using Core;
 
 namespace Assets.Code.Models.PlayerSpecialSkill
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core;
 using Newtonsoft.Json;
 
 namespace Assets.Code.Models.PlayerSpecialSkill

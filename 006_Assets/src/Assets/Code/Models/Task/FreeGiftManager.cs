@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Assets.Code.Settings;
 using Assets.Code.Settings.TemplateData;
-using Core;
 using TaskType = Code.Settings.TemplateData.TaskType;
 
 namespace Assets.Code.Models.Task

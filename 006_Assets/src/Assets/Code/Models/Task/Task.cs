@@ -1,6 +1,5 @@
 using System;
 using Assets.Code.Core;
-using Core;
 using Newtonsoft.Json;
 
 namespace Assets.Code.Models.Task

@@ -1,5 +1,4 @@
 using FarseerPhysics.Dynamics;
-using FarseerPhysics.Factories;
 using Newtonsoft.Json;
 using UnityEngine;
 

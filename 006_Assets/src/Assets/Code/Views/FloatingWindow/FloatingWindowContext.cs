@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Code.Common;
 using Code.Settings;
 using Code.Settings.TemplateData;
 using UnityEngine;

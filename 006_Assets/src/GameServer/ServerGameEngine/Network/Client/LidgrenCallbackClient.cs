@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Assets.Code.Client;
-using GameServer.Network.Server;
 using Lidgren.Network;
 using UnityEngine;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Net;
-using GameServer.Network;
 using GameServer.Network.Protocol;
-using GameServer.Network.Server;
 using GameServer.ServerGameEngine.Network.Client.Utils;
 using GameServer.ServerGameEngine.Network.Networking;
 using Lidgren.Network;
@@ -95,6 +93,7 @@ namespace GameServer.ServerGameEngine.Network.Client
                 //hook up to some network events
                 ConnectedHandler += OnConnected;
                 DisconnectedHandler += OnDisconnected;
+                gameObject.AddComponent<PhysicsFrameCount>();
             }
 
             NetOutgoingMessage hailMessage = _client.CreateMessage("This is the hello message");

@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using GameServer.Network;
 using GameServer.Network.Protocol;
 using GameServer.ServerGameEngine.Network.Client.Utils;
 using GameServer.ServerGameEngine.Network.Networking;
 using Lidgren.Network;
 using ProtoBuf;
 using UnityEngine;
-using Utility.GameObjectManager;
 using Object = UnityEngine.Object;
 
 namespace GameServer.ServerGameEngine.Network.Client

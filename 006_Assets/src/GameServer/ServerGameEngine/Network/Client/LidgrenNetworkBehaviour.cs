@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using GameServer.Network.Protocol;
 using UnityEngine;
-using Logger = SimpleLogger.Logger;
 
 namespace GameServer.ServerGameEngine.Network.Client
 {

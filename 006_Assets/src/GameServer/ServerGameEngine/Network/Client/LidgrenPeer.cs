@@ -5,7 +5,6 @@ using Assets.Code.Utils;
 using GameServer.Network.Protocol;
 using Lidgren.Network;
 using UnityEngine;
-using Logger = SimpleLogger.Logger;
 
 namespace GameServer.ServerGameEngine.Network.Client
 {

@@ -4,7 +4,6 @@ using GameServer.Network.Protocol;
 using GameServer.ServerGameEngine.Network.Client.Utils;
 using ProtoBuf.Meta;
 using UnityEngine;
-using Logger = SimpleLogger.Logger;
 
 namespace GameServer.ServerGameEngine.Network.Client
 {
@@ -205,7 +204,7 @@ namespace GameServer.ServerGameEngine.Network.Client
 
         protected override uint MyHandlerId()
         {
-            return (uint) NetObjectComponentId.Transform;
+            return (uint) NetObjHandlerId.Transform;
         }
 
         /// <summary>

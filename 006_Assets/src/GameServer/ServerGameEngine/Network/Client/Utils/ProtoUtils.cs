@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 using GameServer.Network.Protocol;
-using GameServer.ServerGameEngine.Network.Component;
 using UnityEngine;
 
 namespace GameServer.ServerGameEngine.Network.Client.Utils {
-    public class ProtoUtils {
+    public static class ProtoUtils {
         /// <summary>
         /// Digit counts and bases are kept in pairs (2 digits, base 100); change them only through
         /// the properties.
@@ -55,7 +54,7 @@ namespace GameServer.ServerGameEngine.Network.Client.Utils {
         /// <summary>
         /// 123 at base 100 gives 1.23.
         /// </summary>
-        public static float FloatApproximateFrom(int value, int baseNum) {
+        public static float FloatApproximateFrom(this int value, int baseNum) {
             return (float)value / baseNum;
         }
 
@@ -86,7 +85,7 @@ namespace GameServer.ServerGameEngine.Network.Client.Utils {
         /// <summary>
         /// Null in gives null out.
         /// </summary>
-        public static UnityEngine.Vector2? Convert(ProtoVector2 v) {
+        public static UnityEngine.Vector2? Convert(this ProtoVector2 v) {
             if (v == null) {
                 return null;
             }
@@ -96,7 +95,7 @@ namespace GameServer.ServerGameEngine.Network.Client.Utils {
         /// <summary>
         /// Null in gives null out. Otherwise each integer is divided by baseNum.
         /// </summary>
-        public static UnityEngine.Vector2? Convert(ProtoVector2Approximation v, int baseNum) {
+        public static UnityEngine.Vector2? Convert(this ProtoVector2Approximation v, int baseNum) {
             if (v == null) {
                 return null;
             }
