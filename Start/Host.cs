@@ -32,12 +32,15 @@ public static class Host
         typeof(PaymentCallbackManager), typeof(AdsManager), typeof(NativeShare), typeof(RangeEventController), typeof(GameController)
     };
 
-    /// <summary>Each window id (a scene name) and the root components its scene holds.</summary>
+    /// <summary>
+    /// Each window id (a scene name) and the root components its scene holds; what these reference
+    /// in their fields the scene holds too.
+    /// </summary>
     public static readonly Dictionary<string, Type[]> WindowScenes = new Dictionary<string, Type[]>
     {
         { "FirstLoadingWindow", new[] { typeof(FirstLoadingWindowController) } },
-        { "LoginWindow", new[] { typeof(LoginPageController), typeof(StartGameButton), typeof(UIAvatarController), typeof(FreeGiftPanel), typeof(NavigatePanelController) } },
-        { "TopBarWindow", new[] { typeof(TopBarWindowController), typeof(MasterLevel), typeof(CoinController), typeof(GemController) } },
+        { "LoginWindow", new[] { typeof(LoginPageController), typeof(NavigatePanelController) } },
+        { "TopBarWindow", new[] { typeof(TopBarWindowController), typeof(CoinController), typeof(GemController) } },
         { "HeroConfigWindow", new[] { typeof(HeroConfigWindowController) } },
         { "HeroDetailWindow", new[] { typeof(HeroDetailWindowController) } },
         { "DecorationWindow", new[] { typeof(DecorationWindowController) } },
@@ -57,8 +60,11 @@ public static class Host
         { "QuitFloatingWindow", new[] { typeof(WindowContextInitializer), typeof(FloatingWindowController) } },
         { "WaitingWindow", new[] { typeof(WaitingWindowController) } },
         { "BattleNet", new[] { typeof(BattleCanvasController), typeof(HeroManager) } },
-        { "BattleNetEndWindow", new[] { typeof(WindowContextInitializer), typeof(GameFinishManager), typeof(DailyTaskPanelController), typeof(FreeGiftPanel) } },
+        { "BattleNetEndWindow", new[] { typeof(WindowContextInitializer), typeof(GameFinishManager) } },
     };
+
+    /// <summary>The prefabs (art, no components of the project's) that the login window loads.</summary>
+    public static readonly string[] BlankPrefabs = { "Prefabs/Heart", "Prefabs/Bullet" };
 
     /// <summary>
     /// Registers the scenes and loads the first one, as Unity does when the player starts; the
@@ -71,6 +77,10 @@ public static class Host
             SceneManager.RegisterScene(window.Key, window.Value);
         }
         SceneManager.RegisterScene(FirstScene, RootComponents);
+        foreach (var prefab in BlankPrefabs)
+        {
+            Resources.RegisterPrefab(prefab);
+        }
         // A window scene's context initializer names its own window, as the saved scene does. This
         // runs before WindowManager hands the context over (it subscribes later, in its Awake).
         SceneManager.sceneLoaded += (scene, mode) =>
@@ -85,6 +95,10 @@ public static class Host
         };
         SceneManager.LoadScene(FirstScene);
         EngineHost.Frame();
+        // The network manager makes its client when the game connects; the scene holds none.
+        var network = GameController.Instance.NetwornManager;
+        UnityEngine.Object.DestroyImmediate(network.Client);
+        network.Client = null;
         return GameController.Instance;
     }
 }

@@ -10,7 +10,7 @@ using Component = UnityEngine.Component;
 
 public static class SpineUtils
 {
-    public static void Reload(SkeletonRenderer component)
+    public static void Reload(this SkeletonRenderer component)
     {
         if (component.skeletonDataAsset != null)
         {
@@ -26,7 +26,7 @@ public static class SpineUtils
         component.Initialize(true);
     }
 
-    public static void Reload(SkeletonGraphic component)
+    public static void Reload(this SkeletonGraphic component)
     {
         if (component.skeletonDataAsset != null)
         {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): the frame loop driven by the host (EngineHost), Time, lifecycle messages, coroutines, Invoke, Instantiate and the main-thread SynchronizationContext.
 using System;
+using System.Linq;
 using System.Collections;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -205,7 +206,8 @@ namespace UnityEngine
             Time.now += Time.delta;
             Input.BeginFrame();
             SceneManager.Process();
-            foreach (var mb in behaviours.ToArray())
+            // Newest first: a scene's children start before the objects that hold them.
+            foreach (var mb in Enumerable.Reverse(behaviours.ToArray()))
             {
                 if (!mb.started && mb.enableNotified && !mb.destroyed)
                 {

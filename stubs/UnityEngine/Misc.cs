@@ -167,6 +167,7 @@ namespace UnityEngine
     {
         private static readonly string[] _extensions = { ".json", ".csv", ".txt", ".bytes" };
         private static readonly Dictionary<string, Object> _placeholders = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, Type[]> _prefabs = new Dictionary<string, Type[]>();
 
         /// <summary>The data folder; Resources next to the program unless the host sets another.</summary>
         public static string DataRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -174,8 +175,28 @@ namespace UnityEngine
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
+        /// <summary>
+        /// Host API: the prefab at path holds these components. Prefabs are not written; a
+        /// registered one loads as a blank template object, like the art placeholders.
+        /// </summary>
+        public static void RegisterPrefab(string path, params Type[] componentTypes)
+        {
+            _prefabs[path] = componentTypes;
+        }
+
         public static Object Load(string path, Type type)
         {
+            Type[] prefab;
+            if ((type == typeof(GameObject) || type == typeof(Object)) && _prefabs.TryGetValue(path, out prefab))
+            {
+                if (!_placeholders.TryGetValue("prefab:" + path, out var template))
+                {
+                    var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
+                    foreach (var t in prefab) go.AddComponent(t);
+                    _placeholders["prefab:" + path] = template = go;
+                }
+                return template;
+            }
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
                 string file = FindFile(path);

@@ -365,7 +365,7 @@ namespace UnityEngine
 
         private static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
 
-        /// <summary>Strings, arrays, lists and [Serializable] classes are never null after Unity deserializes a script.</summary>
+        /// <summary>Strings, arrays, lists, events and [Serializable] classes are never null after Unity deserializes a script.</summary>
         internal static void FillDefaults(MonoBehaviour mb)
         {
             foreach (var f in SerializedFields(mb.GetType()))
@@ -375,7 +375,7 @@ namespace UnityEngine
                 if (t == typeof(string)) f.SetValue(mb, "");
                 else if (t.IsArray && t.GetArrayRank() == 1) f.SetValue(mb, Array.CreateInstance(t.GetElementType(), 0));
                 else if (IsList(t)) f.SetValue(mb, Activator.CreateInstance(t));
-                else if (t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
+                else if (t.IsClass && !t.IsAbstract && (t.IsDefined(typeof(SerializableAttribute), false) || typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(t)) && !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
                     && t.GetConstructor(Type.EmptyTypes) != null)
                 {
                     try { f.SetValue(mb, Activator.CreateInstance(t)); } catch (Exception) { }

@@ -36,11 +36,6 @@ namespace Spine.Unity
         public Skeleton Skeleton { get { return skeleton; } }
 
         public virtual void Initialize(bool overwrite) { }
-
-        public void Reload()
-        {
-            Initialize(true);
-        }
     }
 
     public class SkeletonAnimation : SkeletonRenderer
@@ -74,11 +69,6 @@ namespace Spine.Unity
 
         public void Initialize(bool overwrite) { }
         public void Update(float deltaTime) { }
-
-        public void Reload()
-        {
-            Initialize(true);
-        }
     }
 
     public class SpineSlot : Attribute { }
