@@ -286,11 +286,6 @@ public class HeroNetController : HeroBaseController
 
         // Already-carried objects that are not found by net id are skipped. Reordering then packs
         // the ones that were found, and the hero enters the carrying state.
-        // A hero that joins alive is alive until its first death, as DoBorn marks it after a respawn.
-        if ((ServerPlayerState)this.MessageHandler.SyncInfo.CurrentState != ServerPlayerState.PlayerDie)
-        {
-            this.SetState(PlayerState.PlayerALive);
-        }
         int throwingObjectNetId = 0;
         var carriedThings = this.MessageHandler.SyncInfo.ThrowingObjectNetIdList.Count;
         if (carriedThings > 0)
