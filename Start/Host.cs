@@ -89,7 +89,7 @@ public static class Host
             {
                 foreach (var initializer in root.GetComponentsInChildren<WindowContextInitializer>(true))
                 {
-                    initializer.TargetWindowId = initializer.TargetWindowId ?? scene.name;
+                    initializer.TargetWindowId = string.IsNullOrEmpty(initializer.TargetWindowId) ? scene.name : initializer.TargetWindowId;
                 }
             }
         };
@@ -99,6 +99,8 @@ public static class Host
         var network = GameController.Instance.NetwornManager;
         UnityEngine.Object.DestroyImmediate(network.Client);
         network.Client = null;
+        // The scene's sound manager holds the menu and the battle music (BGM 0 and 1).
+        GameController.Instance.GetComponent<SoundManager>().BGMList.AddRange(new[] { new AudioClip(), new AudioClip() });
         return GameController.Instance;
     }
 }

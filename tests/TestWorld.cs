@@ -17,16 +17,16 @@ namespace Tests
         private static bool _loaded;
 
         /// <summary>
-        /// Destroys every object and scene, and points the saves at a new empty folder. The
-        /// settings are loaded once per process (the client loads them once per run).
+        /// Destroys every object and scene. The saves go to a new empty folder and the settings
+        /// are loaded once per process, as the client does once per run.
         /// </summary>
         public static void Reset()
         {
             EngineHost.Reset();
-            Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests", Guid.NewGuid().ToString("N"));
             if (!_loaded)
             {
                 _loaded = true;
+                Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "client-tests", Guid.NewGuid().ToString("N"));
                 // As FirstLoadingWindowController.InitResource does.
                 GameSettings.Load();
                 RawDataManager.Instance.Init();

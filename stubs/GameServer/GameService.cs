@@ -297,7 +297,7 @@ namespace GameServerStandIn
                 Rank = rank,
                 ScoreGold = player.Score * 10,
                 RankGold = 100 / rank,
-                GoldCoin = player.Score * 10 + 100 / rank
+                GoldCoin = player.Score * 10
             });
             SendToHandler(player, player.ControllerNetId, ControllerHandlerId, (int)Command.GameFinish, rsp);
         }

@@ -162,6 +162,11 @@ namespace Lidgren.Network
             {
                 m_callbacks.Add(new KeyValuePair<SendOrPostCallback, SynchronizationContext>(callback, syncContext));
             }
+            // Messages released before the registration (a loopback connect can finish first) are signalled now.
+            if (m_released.Count > 0)
+            {
+                (syncContext ?? new SynchronizationContext()).Post(callback, this);
+            }
         }
 
         public NetIncomingMessage ReadMessage()

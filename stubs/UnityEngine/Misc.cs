@@ -187,7 +187,8 @@ namespace UnityEngine
         public static Object Load(string path, Type type)
         {
             Type[] prefab;
-            if ((type == typeof(GameObject) || type == typeof(Object)) && _prefabs.TryGetValue(path, out prefab))
+            bool component = typeof(Component).IsAssignableFrom(type);
+            if ((type == typeof(GameObject) || type == typeof(Object) || component) && _prefabs.TryGetValue(path, out prefab))
             {
                 if (!_placeholders.TryGetValue("prefab:" + path, out var template))
                 {
@@ -195,7 +196,9 @@ namespace UnityEngine
                     foreach (var t in prefab) go.AddComponent(t);
                     _placeholders["prefab:" + path] = template = go;
                 }
-                return template;
+                // Load<SomeComponent> of a prefab gives that component of the prefab's root.
+                var found = component ? ((GameObject)template).GetComponent(type) : template;
+                if (found != null) return found;
             }
             if (type.IsAssignableFrom(typeof(TextAsset)))
             {
