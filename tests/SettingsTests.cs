@@ -249,6 +249,7 @@ namespace Tests
             Assert.True(hero.IsOwned && hero.Level >= 1);
             AnimateEvent shown = null;
             AnimationEventManager.Instance.CheckAndExecuteAnimateEvent(e => shown = e);
+            EngineHost.Frame();
             Assert.Equal(shape.ShapeId, Assert.IsType<HeroCountAnimateEvent>(shown).ItemId);
 
             int level = hero.Level;

@@ -23,6 +23,8 @@ namespace Tests
         public static void Reset()
         {
             EngineHost.Reset();
+            // A frame makes this thread the engine's main thread (its SynchronizationContext).
+            EngineHost.Frame();
             if (!_loaded)
             {
                 _loaded = true;

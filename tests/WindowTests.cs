@@ -249,10 +249,14 @@ namespace Tests
             var gold = PlayerSettings.Instance.Gold;
             panel.CheckFinishTask();
             panel.GainReward();
+            // The next task shows once the reward animation is over.
+            EngineHost.Frame();
             Assert.True(panel.TaskPanel.activeSelf);
             Assert.Equal(0, none);
             panel.GainReward();
+            EngineHost.Frame();
             panel.GainReward();
+            EngineHost.Frame();
             Assert.False(panel.TaskPanel.activeSelf);
             Assert.Equal(2, none);
             Assert.Equal(gold + tasks.Sum(t => t.TemplateData.Prize[0].Num), PlayerSettings.Instance.Gold);

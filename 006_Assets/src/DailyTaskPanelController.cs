@@ -48,13 +48,14 @@ public class DailyTaskPanelController : MonoBehaviour
 	{
 		// Requires ShowTask to have run first, otherwise _currentTask is null.
 		_currentTask.SendPrize ();
-		TaskPanel.SetActive (false);
 
         // The next claimable task is searched only after pending animation events run, so it shows
         // after the reward animation.
         AnimationEventManager.Instance.CheckAndExecuteAnimateEvent((arg)=> {
             CheckFinishTask();
         });
+
+		TaskPanel.SetActive (false);
 	}
 
 	public bool CheckFinishTask ()

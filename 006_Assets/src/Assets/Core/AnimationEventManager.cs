@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Collections.Generic;
 using Assets.Code.Core;
 using UnityEngine;
@@ -81,9 +82,18 @@ namespace Assets.Core
                 }
             }
 
+            // The callback follows the animation: on the next frame where there is one.
             if (onFinished != null)
             {
-                onFinished(first);
+                var frame = SynchronizationContext.Current;
+                if (frame != null)
+                {
+                    frame.Post(_ => onFinished(first), null);
+                }
+                else
+                {
+                    onFinished(first);
+                }
             }
         }
     }
