@@ -128,7 +128,6 @@ namespace UnityEngine
             if (routine != null && ReferenceEquals(routine.owner, this)) Engine.Finish(routine);
         }
 
-        public void StopAllCoroutines() { Engine.StopRoutines(this); }
 
         public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1f); }
 
@@ -139,7 +138,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.name == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.name == methodName); }
     }
 
     /// <summary>Posted callbacks run on the thread that calls EngineHost.Frame, during the frame.</summary>
@@ -566,7 +564,6 @@ namespace UnityEngine
             var go = new GameObject(src.name);
             go.activeSelfFlag = false;
             go.tag = src.tag;
-            go.layer = src.layer;
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.CopyFrom(src.transform);

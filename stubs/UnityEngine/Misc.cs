@@ -97,7 +97,7 @@ namespace UnityEngine
         Escape = 27
     }
 
-    /// <summary>Nothing is pressed unless the host says so (SetKeyDown, SetKey); changes show from the next frame.</summary>
+    /// <summary>Nothing is pressed unless the host says so (SetKeyDown); changes show from the next frame.</summary>
     public static class Input
     {
         private static readonly HashSet<KeyCode> _held = new HashSet<KeyCode>(), _down = new HashSet<KeyCode>(), _up = new HashSet<KeyCode>(), _taps = new HashSet<KeyCode>();
@@ -105,19 +105,15 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetKey(KeyCode key) { return _held.Contains(key); }
-        public static bool GetKeyDown(KeyCode key) { return _down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return _up.Contains(key); }
 
-        /// <summary>A tap: GetKeyDown(key) in the next frame, GetKeyUp(key) in the frame after.</summary>
+        /// <summary>A tap: the key is down in the next frame, and GetKeyUp(key) in the frame after.</summary>
         public static void SetKeyDown(KeyCode key)
         {
             _next.Add(new KeyValuePair<KeyCode, bool>(key, true));
             _taps.Add(key);
         }
 
-        /// <summary>Holds or releases the key from the next frame (GetKeyDown/GetKeyUp on the change).</summary>
-        public static void SetKey(KeyCode key, bool pressed) { _next.Add(new KeyValuePair<KeyCode, bool>(key, pressed)); }
 
         internal static void BeginFrame()
         {
@@ -338,7 +334,6 @@ namespace UnityEngine
 
         public bool isDone { get { return _done; } }
         public int time { get { return _done ? _time : -1; } }
-        public void DestroyPing() { }
     }
 }
 

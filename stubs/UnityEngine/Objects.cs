@@ -86,15 +86,6 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            var found = new List<T>();
-            foreach (var go in Engine.objects.ToArray())
-            {
-                if (go.activeInHierarchy) found.AddRange(go.GetComponents<T>());
-            }
-            return found.ToArray();
-        }
     }
 
     public sealed class GameObject : Object
@@ -125,7 +116,6 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf { get { return activeSelfFlag; } }
         public GameObject gameObject { get { return this; } }
 
@@ -231,16 +221,6 @@ namespace UnityEngine
             foreach (var child in go._transform.children.ToArray()) Collect(child.gameObject, list, includeInactive);
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = _transform; t != null; t = t.parentTransform)
-            {
-                T c = t.gameObject.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             bool received = false;
@@ -317,7 +297,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
         public bool CompareTag(string t) { return gameObject.CompareTag(t); }
     }
 

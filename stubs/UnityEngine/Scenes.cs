@@ -48,11 +48,6 @@ namespace UnityEngine.SceneManagement
         public string name { get { return SceneManager.Data(handle)?.name; } }
         public bool isLoaded { get { return SceneManager.Data(handle)?.loaded ?? false; } }
 
-        /// <summary>The scene's place in the host's registrations; -1 for an unregistered scene.</summary>
-        public int buildIndex { get { return SceneManager.Data(handle)?.buildIndex ?? -1; } }
-
-        public bool IsValid() { return SceneManager.Data(handle) != null; }
-
         public GameObject[] GetRootGameObjects()
         {
             int h = handle;
@@ -70,7 +65,6 @@ namespace UnityEngine.SceneManagement
         {
             internal string name;
             internal bool loaded;
-            internal int buildIndex = -1;
         }
 
         private sealed class Op
@@ -84,14 +78,12 @@ namespace UnityEngine.SceneManagement
 
         internal const int DontDestroyHandle = 1;
         private static readonly Dictionary<string, Type[]> _registered = new Dictionary<string, Type[]>();
-        private static readonly List<string> _buildNames = new List<string>();
         private static readonly Dictionary<int, SceneData> _scenes = new Dictionary<int, SceneData>();
         private static readonly List<int> _loaded = new List<int>();
         private static readonly List<Op> _queue = new List<Op>();
         private static int _active, _loading, _nextHandle;
 
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
 
         static SceneManager() { Reset(); }
 
@@ -99,7 +91,6 @@ namespace UnityEngine.SceneManagement
         public static void RegisterScene(string sceneName, params Type[] rootComponentTypes)
         {
             _registered[sceneName] = rootComponentTypes;
-            if (!_buildNames.Contains(sceneName)) _buildNames.Add(sceneName);
         }
 
         /// <summary>New objects go to the scene being loaded, else to the active scene.</summary>
@@ -130,13 +121,6 @@ namespace UnityEngine.SceneManagement
             return default(Scene);
         }
 
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!_loaded.Contains(scene.handle)) return false;
-            _active = scene.handle;
-            return true;
-        }
-
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
             LoadSceneAsync(sceneName, mode);
@@ -148,8 +132,6 @@ namespace UnityEngine.SceneManagement
             _queue.Add(op);
             return op.async;
         }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName) { return UnloadSceneAsync(GetSceneByName(sceneName)); }
 
         /// <summary>Null for a scene that is not loaded, as in Unity.</summary>
         public static AsyncOperation UnloadSceneAsync(Scene scene)
@@ -194,7 +176,7 @@ namespace UnityEngine.SceneManagement
         private static int Create(string name)
         {
             int h = _nextHandle++;
-            _scenes[h] = new SceneData { name = name, loaded = true, buildIndex = _buildNames.IndexOf(name) };
+            _scenes[h] = new SceneData { name = name, loaded = true };
             _loaded.Add(h);
             return h;
         }
@@ -240,8 +222,6 @@ namespace UnityEngine.SceneManagement
             _loaded.Remove(handle);
             _scenes[handle].loaded = false;
             if (handle == _active && pickActive) _active = _loaded.Count > 0 ? _loaded[0] : 0;
-            try { sceneUnloaded?.Invoke(new Scene(handle)); }
-            catch (Exception e) { Debug.LogException(e); }
             _scenes.Remove(handle);
         }
     }
