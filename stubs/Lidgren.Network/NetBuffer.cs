@@ -33,11 +33,6 @@ namespace Lidgren.Network
             get { return m_length; }
         }
 
-        public long LengthBits
-        {
-            get { return m_length * 8L; }
-        }
-
         public int PositionInBytes
         {
             get { return m_position; }
@@ -87,11 +82,6 @@ namespace Lidgren.Network
             Grow(1)[0] = value;
         }
 
-        public void Write(bool value)
-        {
-            Write(value ? (byte)1 : (byte)0);
-        }
-
         public void Write(short value)
         {
             BinaryPrimitives.WriteInt16LittleEndian(Grow(2), value);
@@ -117,11 +107,6 @@ namespace Lidgren.Network
             BinaryPrimitives.WriteInt64LittleEndian(Grow(8), value);
         }
 
-        public void Write(float value)
-        {
-            BinaryPrimitives.WriteSingleLittleEndian(Grow(4), value);
-        }
-
         public void Write(string value)
         {
             byte[] bytes = Encoding.UTF8.GetBytes(value ?? string.Empty);
@@ -142,11 +127,6 @@ namespace Lidgren.Network
         public byte[] ReadBytes(int count)
         {
             return Take(count).ToArray();
-        }
-
-        public bool ReadBoolean()
-        {
-            return ReadByte() != 0;
         }
 
         public short ReadInt16()
@@ -172,11 +152,6 @@ namespace Lidgren.Network
         public long ReadInt64()
         {
             return BinaryPrimitives.ReadInt64LittleEndian(Take(8));
-        }
-
-        public float ReadFloat()
-        {
-            return BinaryPrimitives.ReadSingleLittleEndian(Take(4));
         }
 
         public string ReadString()
