@@ -285,9 +285,7 @@ namespace GameServerStandIn
         private void Finish(Player player)
         {
             player.Finished = true;
-            int best;
-            _bestScores.TryGetValue(player.PlayerId, out best);
-            _bestScores[player.PlayerId] = Math.Max(best, player.Score);
+            RecordBestScore(player);
             var rank = 1 + _players.Values.Count(p => p.HeroNetId != 0 && p.Score > player.Score);
             var rsp = new GameFinishRsp();
             rsp.InfoList.Add(new PlayerFinishInfo
@@ -302,6 +300,13 @@ namespace GameServerStandIn
             SendToHandler(player, player.ControllerNetId, ControllerHandlerId, (int)Command.GameFinish, rsp);
         }
 
+        private void RecordBestScore(Player player)
+        {
+            int best;
+            _bestScores.TryGetValue(player.PlayerId, out best);
+            _bestScores[player.PlayerId] = Math.Max(best, player.Score);
+        }
+
         private void OnUnconnected(NetIncomingMessage im)
         {
             MessageHeader header;
@@ -313,9 +318,7 @@ namespace GameServerStandIn
             var req = Read<GetRankListReq>(header.Command, body);
             foreach (var p in _players.Values.Where(p => p.PlayerId != ""))
             {
-                int best;
-                _bestScores.TryGetValue(p.PlayerId, out best);
-                _bestScores[p.PlayerId] = Math.Max(best, p.Score);
+                RecordBestScore(p);
             }
             var ranked = _bestScores.OrderByDescending(kv => kv.Value).Select((kv, i) =>
                 new PlayerScoreInfo { PlayerId = kv.Key, PlayerName = kv.Key, Score = kv.Value, Rank = i + 1 }).ToList();
