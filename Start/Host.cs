@@ -1,8 +1,8 @@
-// The host's part of Unity for the client scripts: the first scene's root object and the window
-// scenes' root components. Scenes themselves are not written; the engine stand-in builds them
-// from these lists.
+// The host's part of Unity for the client scripts: the first scene's root object, the window
+// scenes and the prefabs, each in its plainest form: the components and named objects that the
+// code gets, finds or binds, and the values the saved scenes set. Scenes themselves are not
+// written; the engine stand-in builds them from these registrations, with blank art.
 using System;
-using System.Collections.Generic;
 using Assets.Code.Control;
 
 using Assets.Code.Core.Window;
@@ -16,14 +16,14 @@ using ProjectMeltaLin.Code.Core;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Host
+public static partial class Host
 {
     /// <summary>The first scene: the root object that outlives the window scenes.</summary>
     public const string FirstScene = "Game";
 
     /// <summary>
     /// The root object's components. GameController's NetworkManager is its own (serialized)
-    /// reference, which the scene fills as a child object.
+    /// reference, which the scene holds as a child object.
     /// </summary>
     public static readonly Type[] RootComponents =
     {
@@ -32,51 +32,20 @@ public static class Host
         typeof(PaymentCallbackManager), typeof(AdsManager), typeof(NativeShare), typeof(RangeEventController), typeof(GameController)
     };
 
-    /// <summary>
-    /// Each window id (a scene name) and the root components its scene holds; what these reference
-    /// in their fields the scene holds too.
-    /// </summary>
-    public static readonly Dictionary<string, Type[]> WindowScenes = new Dictionary<string, Type[]>
-    {
-        { "FirstLoadingWindow", new[] { typeof(FirstLoadingWindowController) } },
-        { "LoginWindow", new[] { typeof(LoginPageController), typeof(NavigatePanelController) } },
-        { "TopBarWindow", new[] { typeof(TopBarWindowController), typeof(CoinController), typeof(GemController) } },
-        { "HeroConfigWindow", new[] { typeof(HeroConfigWindowController) } },
-        { "HeroDetailWindow", new[] { typeof(HeroDetailWindowController) } },
-        { "DecorationWindow", new[] { typeof(DecorationWindowController) } },
-        { "CharactorSelectWindow", new[] { typeof(CharacterSelectorController) } },
-        { "PurchaseWindow", new[] { typeof(WindowContextInitializer), typeof(PurchaseController) } },
-        { "LotteryWindow", new[] { typeof(LotteryWindowController) } },
-        { "EveryDayTaskWindow", new[] { typeof(EveryDayTaskWindowController) } },
-        { "EquipWindow", new[] { typeof(EquipWindowController) } },
-        { "MasterLevelWindow", new[] { typeof(MasterLevelDetailWindow) } },
-        { "RankWindow", new[] { typeof(RankWindowController) } },
-        { "PurchaseGemWindow", new[] { typeof(PurchaseGemController) } },
-        { "PurchaseGoldWindow", new[] { typeof(PurchaseGoldController) } },
-        { "ShowAdsWindow", new[] { typeof(ShowAdsController) } },
-        { "SettingsWindow", new[] { typeof(SettingWindowController) } },
-        { "GuideWindow", new[] { typeof(WindowContextInitializer), typeof(GuideWindowController) } },
-        { "FloatingWindow", new[] { typeof(WindowContextInitializer), typeof(FloatingWindowController) } },
-        { "QuitFloatingWindow", new[] { typeof(WindowContextInitializer), typeof(FloatingWindowController) } },
-        { "WaitingWindow", new[] { typeof(WaitingWindowController) } },
-        { "BattleNet", new[] { typeof(BattleCanvasController), typeof(HeroManager) } },
-        { "BattleNetEndWindow", new[] { typeof(WindowContextInitializer), typeof(GameFinishManager) } },
-    };
-
     /// <summary>The prefabs (art, no components of the project's) that the login window loads.</summary>
     public static readonly string[] BlankPrefabs = { "Prefabs/Heart", "Prefabs/Bullet" };
 
     /// <summary>
-    /// Registers the scenes and loads the first one, as Unity does when the player starts; the
-    /// game then goes on frame by frame (EngineHost).
+    /// Registers the scenes and prefabs and loads the first scene, as Unity does when the player
+    /// starts; the game then goes on frame by frame (EngineHost).
     /// </summary>
     public static GameController Boot()
     {
-        foreach (var window in WindowScenes)
-        {
-            SceneManager.RegisterScene(window.Key, window.Value);
-        }
-        SceneManager.RegisterScene(FirstScene, RootComponents);
+        RegisterWindows();
+        RegisterBattle();
+        RegisterScreens();
+        RegisterShops();
+        SceneManager.RegisterScene(FirstScene, RootComponents, new[] { typeof(NetworkManager) }, null);
         foreach (var prefab in BlankPrefabs)
         {
             Resources.RegisterPrefab(prefab);
@@ -95,12 +64,60 @@ public static class Host
         };
         SceneManager.LoadScene(FirstScene);
         EngineHost.Frame();
-        // The network manager makes its client when the game connects; the scene holds none.
-        var network = GameController.Instance.NetwornManager;
-        UnityEngine.Object.DestroyImmediate(network.Client);
-        network.Client = null;
         // The scene's sound manager holds the menu and the battle music (BGM 0 and 1).
         GameController.Instance.GetComponent<SoundManager>().BGMList.AddRange(new[] { new AudioClip(), new AudioClip() });
         return GameController.Instance;
+    }
+
+    /// <summary>The window scenes outside the battle, the main screens and the shops.</summary>
+    private static void RegisterWindows()
+    {
+        Scene("FirstLoadingWindow", new[] { typeof(FirstLoadingWindowController) });
+        Scene("LoginWindow", new[] { typeof(LoginPageController), typeof(NavigatePanelController) },
+            new[] { typeof(StartGameButton), typeof(UIAvatarController), typeof(UIAvatarDetailController), typeof(FreeGiftPanel) });
+        Scene("TopBarWindow", new[] { typeof(TopBarWindowController), typeof(CoinController), typeof(GemController) }, new[] { typeof(MasterLevel) });
+        Scene("CharactorSelectWindow", new[] { typeof(CharacterSelectorController) },
+            new[] { typeof(CSScrollViewController), typeof(RightPanelController), typeof(ChatPanelController), typeof(PropertyViewController) });
+        Scene("PurchaseWindow", new[] { typeof(WindowContextInitializer), typeof(PurchaseController) }, new[] { typeof(IconAvatarController) });
+        Scene("ShowAdsWindow", new[] { typeof(ShowAdsController) });
+        Scene("SettingsWindow", new[] { typeof(SettingWindowController) });
+        Scene("FloatingWindow", new[] { typeof(WindowContextInitializer), typeof(FloatingWindowController) });
+        Scene("QuitFloatingWindow", new[] { typeof(WindowContextInitializer), typeof(FloatingWindowController) });
+        Scene("WaitingWindow", new[] { typeof(WaitingWindowController) });
+    }
+
+    /// <summary>The battle scenes and prefabs (Host.Battle.cs).</summary>
+    static partial void RegisterBattle();
+
+    /// <summary>The main screens: hero, detail, decoration, lottery, guide, splash (Host.Screens.cs).</summary>
+    static partial void RegisterScreens();
+
+    /// <summary>The reward and shop screens (Host.Shops.cs).</summary>
+    static partial void RegisterShops();
+
+    /// <summary>
+    /// A scene: a root object named after it with these components; the held (own) types fill the
+    /// references to them; build adds the named objects and the saved values.
+    /// </summary>
+    private static void Scene(string name, Type[] roots, Type[] held = null, Action<GameObject> build = null)
+    {
+        SceneManager.RegisterScene(name, roots, held, build);
+    }
+
+    /// <summary>The object at path under parent (made where missing) with its T, added where missing.</summary>
+    private static T Child<T>(GameObject parent, string path) where T : Component
+    {
+        Transform at = parent.transform;
+        foreach (var name in path.Split('/'))
+        {
+            var next = at.Find(name);
+            if (next == null)
+            {
+                next = new GameObject(name).transform;
+                next.SetParent(at, false);
+            }
+            at = next;
+        }
+        return at.GetComponent<T>() ?? at.gameObject.AddComponent<T>();
     }
 }

@@ -332,15 +332,11 @@ namespace Tests
                 battleCanvas.Combo.gameObject.SetActive(false);
 
                 // The prefabs the battle loads, filled once per run.
-                var grave = Prefab<GraveStoneController>("Prefabs/GraveStone");
-                if (grave.Sprite == null)
-                {
-                    Fill(grave);
-                    Fill(Prefab<TaskTargetController>("UI/Battle/TaskTarget"));
-                    Fill(Prefab<PlayerIndicator>("UI/Battle/PlayerIndicator"));
-                    Resources.RegisterPrefab("Prefabs/Particles/ItemTrailParticle", typeof(ParticleSystem));
-                    Resources.RegisterPrefab("Prefabs/CollideEffect", typeof(SkeletonAnimation));
-                }
+                Fill(Prefab<GraveStoneController>("Prefabs/GraveStone"));
+                Fill(Prefab<TaskTargetController>("UI/Battle/TaskTarget"));
+                Fill(Prefab<PlayerIndicator>("UI/Battle/PlayerIndicator"));
+                Resources.RegisterPrefab("Prefabs/Particles/ItemTrailParticle", typeof(ParticleSystem));
+                Resources.RegisterPrefab("Prefabs/CollideEffect", typeof(SkeletonAnimation));
                 LidgrenGameObject.UnregisterAll();
                 LidgrenGameObject.RegisterSpawnHandler(1, (position, prefabId) => BuildHero());
                 LidgrenGameObject.RegisterSpawnHandler(2001, (position, prefabId) => BuildThrowingObject());

@@ -397,10 +397,10 @@ public class HeroNetController : HeroBaseController
         if (IsPlayer)
         {
 
-            // Vector2.Angle is in degrees, so the joystick direction is sent only when it turns by
-            // more than JoystickMoveAngleThreshold degrees.
+            // Vector2.Angle is in degrees, so the joystick direction is sent when it starts, stops,
+            // or turns by more than JoystickMoveAngleThreshold degrees.
             var angleDiff = Vector2.Angle(WheelDir, this._prevDir);
-            if (this._prevDir != this.WheelDir && angleDiff > this.JoystickMoveAngleThreshold)
+            if (this._prevDir != this.WheelDir && (angleDiff > this.JoystickMoveAngleThreshold || this._prevDir == Vector2.zero || this.WheelDir == Vector2.zero))
             {
                 this._prevDir = this.WheelDir;
                 this.MessageHandler.WheelDir = this.WheelDir;

@@ -163,7 +163,7 @@ namespace UnityEngine
     {
         private static readonly string[] _extensions = { ".json", ".csv", ".txt", ".bytes" };
         private static readonly Dictionary<string, Object> _placeholders = new Dictionary<string, Object>();
-        private static readonly Dictionary<string, Type[]> _prefabs = new Dictionary<string, Type[]>();
+        private static readonly Dictionary<string, Contents> _prefabs = new Dictionary<string, Contents>();
 
         /// <summary>The data folder; Resources next to the program unless the host sets another.</summary>
         public static string DataRoot { get; set; } = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -177,19 +177,28 @@ namespace UnityEngine
         /// </summary>
         public static void RegisterPrefab(string path, params Type[] componentTypes)
         {
-            _prefabs[path] = componentTypes;
+            RegisterPrefab(path, componentTypes, null, null);
+        }
+
+        /// <summary>Host API: as above, built as a registered scene root is (SceneManager.RegisterScene).</summary>
+        public static void RegisterPrefab(string path, Type[] componentTypes, Type[] held, Action<GameObject> build)
+        {
+            _prefabs[path] = new Contents { components = componentTypes, held = held, build = build };
+            _placeholders.Remove("prefab:" + path);
         }
 
         public static Object Load(string path, Type type)
         {
-            Type[] prefab;
+            Contents prefab;
             bool component = typeof(Component).IsAssignableFrom(type);
             if ((type == typeof(GameObject) || type == typeof(Object) || component) && _prefabs.TryGetValue(path, out prefab))
             {
                 if (!_placeholders.TryGetValue("prefab:" + path, out var template))
                 {
                     var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), true);
-                    foreach (var t in prefab) go.AddComponent(t);
+                    GameObject.composingAsset = true;
+                    try { Serializer.Compose(go, prefab); }
+                    finally { GameObject.composingAsset = false; }
                     _placeholders["prefab:" + path] = template = go;
                 }
                 // Load<SomeComponent> of a prefab gives that component of the prefab's root.

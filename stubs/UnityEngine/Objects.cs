@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -98,7 +99,10 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
-        public GameObject(string name) : this(name, false) { }
+        public GameObject(string name) : this(name, composingAsset) { }
+
+        /// <summary>Set while a prefab is built: what it creates belongs to the asset, not to a scene.</summary>
+        internal static bool composingAsset;
 
         internal GameObject(string name, bool asset)
         {
@@ -323,6 +327,13 @@ namespace UnityEngine
         internal bool awoken, started, enableNotified;
     }
 
+    /// <summary>What the host registers for a scene root or a prefab (Serializer.Compose builds it).</summary>
+    internal sealed class Contents
+    {
+        internal Type[] components, held;
+        internal Action<GameObject> build;
+    }
+
     /// <summary>What a saved scene or a deserialized component holds: defaults and placeholders.</summary>
     internal static class Serializer
     {
@@ -337,9 +348,28 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As Unity: public or [SerializeField], not readonly, and of a type Unity serializes.</summary>
         internal static bool IsSerialized(FieldInfo f)
         {
-            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+            return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+                && IsSerializableType(f.FieldType, true);
+        }
+
+        /// <summary>Primitives, enums, strings, engine values and objects, [Serializable] types, and one-level arrays and lists of them.</summary>
+        private static bool IsSerializableType(Type t, bool allowCollection)
+        {
+            if (allowCollection && t.IsArray && t.GetArrayRank() == 1) return IsSerializableType(t.GetElementType(), false);
+            if (allowCollection && IsList(t)) return IsSerializableType(t.GetGenericArguments()[0], false);
+            return t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
+                || (t.Assembly == typeof(Object).Assembly && !typeof(Delegate).IsAssignableFrom(t))
+                || (!typeof(Delegate).IsAssignableFrom(t) && !t.IsArray && !IsList(t) && t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericTypeDefinition);
+        }
+
+        /// <summary>Engine and plug-in stand-in types: art and UI, blank placeholders where unset.</summary>
+        internal static bool IsStandIn(Type t)
+        {
+            return t.Assembly == typeof(Object).Assembly
+                || t.Assembly.GetCustomAttributes(typeof(AssemblyMetadataAttribute), false).Cast<AssemblyMetadataAttribute>().Any(a => a.Key == "StandIn");
         }
 
         private static bool IsList(Type t) { return t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>); }
@@ -363,12 +393,26 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Unset component or GameObject references get blank placeholder children named after the
-        /// field; placeholders' own fields are filled down to MaxDepth.
+        /// Builds a registered scene root or prefab: its components, then the host's build step,
+        /// then the unset references of every component in it: engine and plug-in types get blank
+        /// placeholders, the project's own types are linked to what the object already holds, or
+        /// get a new child where the type is among the held ones; other references stay null.
         /// </summary>
-        internal static void FillPlaceholders(Component owner, int depth)
+        internal static void Compose(GameObject root, Contents contents)
         {
-            const int MaxDepth = 2;
+            foreach (var t in contents.components) root.AddComponent(t);
+            contents.build?.Invoke(root);
+            var existing = root.GetComponentsInChildren<Component>(true);
+            foreach (var c in existing)
+            {
+                if (!IsStandIn(c.GetType())) FillPlaceholders(c, 0, contents.held ?? Type.EmptyTypes, existing);
+            }
+        }
+
+        /// <summary>Placeholders are named after the field; their own fields are filled down to MaxDepth.</summary>
+        private static void FillPlaceholders(Component owner, int depth, Type[] held, Component[] existing)
+        {
+            const int MaxDepth = 3;
             foreach (var f in SerializedFields(owner.GetType()))
             {
                 Type t = f.FieldType;
@@ -380,15 +424,20 @@ namespace UnityEngine
                     go.transform.SetParent(owner.transform, false);
                     f.SetValue(owner, go);
                 }
-                else if (typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour))
+                else if (typeof(Component).IsAssignableFrom(t) && t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour))
                 {
-                    bool ownType = t.Assembly != typeof(Object).Assembly;
-                    if (ownType && depth >= MaxDepth) continue;
+                    Type make = IsStandIn(t) ? (t.IsAbstract ? null : t) : held.FirstOrDefault(t.IsAssignableFrom);
+                    Component linked = IsStandIn(t) ? null : existing.FirstOrDefault(e => t.IsInstanceOfType(e) && e != owner);
+                    if (linked != null || make == null || (depth >= MaxDepth && !IsStandIn(t)))
+                    {
+                        if (linked != null) f.SetValue(owner, linked);
+                        continue;
+                    }
                     var go = new GameObject(f.Name);
                     go.transform.SetParent(owner.transform, false);
-                    var c = go.AddComponent(t);
+                    var c = go.GetComponent(make) ?? go.AddComponent(make);
                     f.SetValue(owner, c);
-                    if (depth < MaxDepth) FillPlaceholders(c, depth + 1);
+                    if (depth < MaxDepth) FillPlaceholders(c, depth + 1, held, existing);
                 }
             }
         }

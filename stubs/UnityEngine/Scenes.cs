@@ -77,7 +77,7 @@ namespace UnityEngine.SceneManagement
         }
 
         internal const int DontDestroyHandle = 1;
-        private static readonly Dictionary<string, Type[]> _registered = new Dictionary<string, Type[]>();
+        private static readonly Dictionary<string, Contents> _registered = new Dictionary<string, Contents>();
         private static readonly Dictionary<int, SceneData> _scenes = new Dictionary<int, SceneData>();
         private static readonly List<int> _loaded = new List<int>();
         private static readonly List<Op> _queue = new List<Op>();
@@ -90,7 +90,16 @@ namespace UnityEngine.SceneManagement
         /// <summary>Host API: loading sceneName creates a root object named after it holding these components, in this order.</summary>
         public static void RegisterScene(string sceneName, params Type[] rootComponentTypes)
         {
-            _registered[sceneName] = rootComponentTypes;
+            RegisterScene(sceneName, rootComponentTypes, null, null);
+        }
+
+        /// <summary>
+        /// Host API: as above; build then adds the scene's named objects and saved values to the
+        /// root, and unset references of the held (own) types get a child holding one.
+        /// </summary>
+        public static void RegisterScene(string sceneName, Type[] rootComponentTypes, Type[] held, Action<GameObject> build)
+        {
+            _registered[sceneName] = new Contents { components = rootComponentTypes, held = held, build = build };
         }
 
         /// <summary>New objects go to the scene being loaded, else to the active scene.</summary>
@@ -190,20 +199,14 @@ namespace UnityEngine.SceneManagement
             int handle = Create(op.name);
             _scenes[handle].loaded = false;
             if (op.mode == LoadSceneMode.Single || Data(_active) == null) _active = handle;
-            if (_registered.TryGetValue(op.name, out var types))
+            if (_registered.TryGetValue(op.name, out var contents))
             {
                 _loading = handle;
                 try
                 {
                     var root = new GameObject(op.name);
                     root.activeSelfFlag = false;
-                    var components = new List<Component>();
-                    foreach (var t in types)
-                    {
-                        var c = root.AddComponent(t);
-                        if (c != null) components.Add(c);
-                    }
-                    foreach (var c in components) Serializer.FillPlaceholders(c, 0);
+                    Serializer.Compose(root, contents);
                     root.SetActive(true);
                 }
                 finally
