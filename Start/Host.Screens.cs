@@ -8,6 +8,8 @@ public static partial class Host
 {
     static partial void RegisterScreens()
     {
+        Scene("LoginWindow", new[] { typeof(LoginPageController), typeof(NavigatePanelController) },
+            new[] { typeof(StartGameButton), typeof(UIAvatarController), typeof(UIAvatarDetailController), typeof(FreeGiftPanel) });
         Scene("HeroConfigWindow", new[] { typeof(HeroConfigWindowController) }, new[] { typeof(UIAvatarDetailController) });
         Scene("HeroDetailWindow", new[] { typeof(HeroDetailWindowController) }, new[] { typeof(WindowContextInitializer), typeof(IconAvatarController) });
         Scene("DecorationWindow", new[] { typeof(DecorationWindowController) }, new[] { typeof(WindowContextInitializer), typeof(DecorationScrollViewController) });

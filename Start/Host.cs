@@ -69,13 +69,10 @@ public static partial class Host
         return GameController.Instance;
     }
 
-    /// <summary>The window scenes outside the battle, the main screens and the shops.</summary>
+    /// <summary>The window scenes that are not part of the battle, the main screens or the shops.</summary>
     private static void RegisterWindows()
     {
         Scene("FirstLoadingWindow", new[] { typeof(FirstLoadingWindowController) });
-        Scene("LoginWindow", new[] { typeof(LoginPageController), typeof(NavigatePanelController) },
-            new[] { typeof(StartGameButton), typeof(UIAvatarController), typeof(UIAvatarDetailController), typeof(FreeGiftPanel) });
-        Scene("TopBarWindow", new[] { typeof(TopBarWindowController), typeof(CoinController), typeof(GemController) }, new[] { typeof(MasterLevel) });
         Scene("CharactorSelectWindow", new[] { typeof(CharacterSelectorController) },
             new[] { typeof(CSScrollViewController), typeof(RightPanelController), typeof(ChatPanelController), typeof(PropertyViewController) });
         Scene("PurchaseWindow", new[] { typeof(WindowContextInitializer), typeof(PurchaseController) }, new[] { typeof(IconAvatarController) });
@@ -89,10 +86,10 @@ public static partial class Host
     /// <summary>The battle scenes and prefabs (Host.Battle.cs).</summary>
     static partial void RegisterBattle();
 
-    /// <summary>The main screens: hero, detail, decoration, lottery, guide, splash (Host.Screens.cs).</summary>
+    /// <summary>The main screens: login, hero, detail, decoration, lottery, guide, splash (Host.Screens.cs).</summary>
     static partial void RegisterScreens();
 
-    /// <summary>The reward and shop screens (Host.Shops.cs).</summary>
+    /// <summary>The top bar, the reward and the shop screens (Host.Shops.cs).</summary>
     static partial void RegisterShops();
 
     /// <summary>

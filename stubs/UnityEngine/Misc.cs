@@ -222,6 +222,7 @@ namespace UnityEngine
                 if (typeof(Component).IsAssignableFrom(type))
                 {
                     asset = new GameObject(name, true).AddComponent(type);
+                    if (asset is UI.Image image) image.sprite = new Sprite { name = name };
                 }
                 else
                 {

@@ -407,6 +407,11 @@ namespace UnityEngine
             {
                 if (!IsStandIn(c.GetType())) FillPlaceholders(c, 0, contents.held ?? Type.EmptyTypes, existing);
             }
+            // Missing art: each image shows a blank sprite.
+            foreach (var image in root.GetComponentsInChildren<UI.Image>(true))
+            {
+                image.sprite = image.sprite ?? new Sprite { name = image.name };
+            }
         }
 
         /// <summary>Placeholders are named after the field; their own fields are filled down to MaxDepth.</summary>
