@@ -3,25 +3,17 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using Assets.Code.Control;
 using Assets.Code.Core;
 using Assets.Code.Models.Skills;
 using Assets.Code.Settings;
-using Code.Control;
 using Com.LuisPedroFonseca.ProCamera2D;
 using GameServer.Network.Protocol;
 using GameServer.ServerGameEngine.Network.Client;
 using GameServer.ServerGameEngine.Network.Networking;
 using Lidgren.Network;
 using MeltaLin.Protocol;
-using PlaneFighter.Code.Controller.UIControllers;
-using ProjectHuoGuoHero.Code.States;
-using ProjectHuoGuoHero.Code.Views;
-using SmartLocalization;
-using Spine.Unity;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Cmd = Assets.Code.Control.CS_SERVCIE_HERO_CMD;
 using Object = UnityEngine.Object;
@@ -280,8 +272,8 @@ namespace Tests
         }
 
         /// <summary>
-        /// The battle scene as the local hero's code finds it: the root objects, the battle canvas
-        /// with its panels, the main camera, and the client connected to a loopback server.
+        /// The battle window as the start holds it, its client connected to a loopback server that
+        /// the test speaks for.
         /// </summary>
         private sealed class Battle : IDisposable
         {
@@ -295,59 +287,22 @@ namespace Tests
             public Battle()
             {
                 TestWorld.Reset();
-                // As GameController.Start does.
-                LanguageManager.Instance.ChangeLanguage("en");
-                // Created first, so it starts after the audio manager it subscribes to.
-                var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-                camera.AddComponent<Camera>();
-                camera.AddComponent<ProCamera2D>();
-                camera.AddComponent<ProCamera2DShake>();
-                Fill(camera.AddComponent<BattleCameraController>());
-                var root = new GameObject("Game");
-                _client = root.AddComponent<NetworkManager>().Client = root.AddComponent<LidgrenClient>();
+                Host.Boot();
+                EngineHost.Frame();
+                WindowManager.Instance.CloseWindow("FirstLoadingWindow");
+                // As the start button does: the prefabs, then the client; the join names the level.
+                GameSettings.InitSettings();
+                var network = NetworkManager.Instance;
+                _client = network.Client = network.gameObject.AddComponent<LidgrenClient>();
                 _client.PlayerId = "me";
-                root.AddComponent<RangeEventController>();
-                root.AddComponent<SpecialEffectManager>();
-                Fill(root.AddComponent<MyAudioManager>());
-                root.AddComponent<AdsManager>();
-                root.AddComponent<BattleStatsManager>();
-
-                var canvas = new GameObject("BattleCanvas");
-                Fill(Child<BattleNotifyController>(canvas, "NotifyPanel"));
-                Fill(Child<DeadUIManager>(canvas, "DeadPanel"));
-                Child<ETCJoystick>(canvas, "MoveJoystick");
-                Child<RadiaController>(canvas, "RadiaPanel");
-                // The skill panels, inactive: only the hero drives them here.
-                foreach (var panel in new[] { Child<FasterPanelController>(canvas, "FasterPanel"), Child<FasterPanelController>(canvas, "ThrowPanel"),
-                    Child<BiggerPanelController>(canvas, "BiggerPanel"), (Component)Child<RuneSkillPanelController>(canvas, "RunePanel") })
-                {
-                    Child<Button>(panel.gameObject, "Button");
-                    panel.gameObject.SetActive(false);
-                }
-                // Not started: its Start opens the level's windows.
-                var battleCanvas = canvas.AddComponent<BattleCanvasController>();
-                battleCanvas.enabled = false;
-                battleCanvas.HurtWarning = Child<Image>(canvas, "HurtWarning");
-                battleCanvas.Combo = Child<ComboController>(canvas, "Combo");
-                battleCanvas.Combo.gameObject.SetActive(false);
-
-                // The prefabs the battle loads, filled once per run.
-                Fill(Prefab<GraveStoneController>("Prefabs/GraveStone"));
-                Fill(Prefab<TaskTargetController>("UI/Battle/TaskTarget"));
-                Fill(Prefab<PlayerIndicator>("UI/Battle/PlayerIndicator"));
-                Resources.RegisterPrefab("Prefabs/Particles/ItemTrailParticle", typeof(ParticleSystem));
-                Resources.RegisterPrefab("Prefabs/CollideEffect", typeof(SkeletonAnimation));
-                LidgrenGameObject.UnregisterAll();
-                LidgrenGameObject.RegisterSpawnHandler(1, (position, prefabId) => BuildHero());
-                LidgrenGameObject.RegisterSpawnHandler(2001, (position, prefabId) => BuildThrowingObject());
-
+                GameController.Instance.LevelName = Host.BattleLevel;
                 // On a free port: other test runs may hold the stand-in's.
                 _server.Start();
                 var host = IPAddress.Parse(TestWorld.ServerSettings().GameHost);
                 _client.PrepareAndStart(new IPEndPoint(host, _server.Port), new NetPeerConfiguration("game"));
-                root.AddComponent<HeroManager>();
-                EngineHost.Frame();
                 EngineHost.RunUntil(() => _client.ServerConnection != null, 5);
+                WindowManager.Instance.OpenWindow("BattleNet", null, null, null, UnityEngine.SceneManagement.LoadSceneMode.Single);
+                EngineHost.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetSceneByName(Host.BattleLevel).isLoaded, 5);
             }
 
             /// <summary>A hero as the server spawns it: its id, create info and state.</summary>
@@ -445,78 +400,6 @@ namespace Tests
                 _client.ShutDown();
                 _server.Shutdown("done");
             }
-        }
-
-        /// <summary>What the hero prefab holds.</summary>
-        private static GameObject BuildHero()
-        {
-            var go = new GameObject("HeroNet");
-            go.SetActive(false);
-            go.AddComponent<LidgrenGameObject>();
-            go.AddComponent<HeroMessageHandler>();
-            go.AddComponent<HeroObject>();
-            go.AddComponent<HeroBuffManager>();
-            var hero = Fill(go.AddComponent<HeroNetController>());
-            hero.SyncTransform = go.AddComponent<LidgrenTransformSnapShot>();
-            hero.Sprite.AddComponent<SkeletonAnimation>();
-            hero.Sprite.AddComponent<MeshRenderer>();
-            hero.Sprite.AddComponent<HeroSpineController>();
-            hero.CircleAnimation = hero.Circle.gameObject.AddComponent<SkeletonAnimation>();
-            hero.RangeChecker = Child<RangeObject>(go, "Range");
-            hero.TaskPanel = Child<TaskPanelController>(go, "TaskPanel");
-            hero.ChatController = Fill(Child<ChatPanelController>(go, "Chat"));
-            hero.CanvasController = Fill(Child<HeroCanvasController>(go, "HeroCanvas"));
-            hero.CanvasController.BuffPanel = Fill(Child<BuffPanelController>(hero.CanvasController.gameObject, "BuffPanel"));
-            go.SetActive(true);
-            return go;
-        }
-
-        /// <summary>What the throwing object prefab holds.</summary>
-        private static GameObject BuildThrowingObject()
-        {
-            var go = new GameObject("ThrowingObject");
-            go.SetActive(false);
-            go.AddComponent<LidgrenGameObject>();
-            var controller = go.AddComponent<ThrowingObjectController>();
-            controller.NetSyncObject = go.AddComponent<LidgrenTransformSnapShot>();
-            controller.Handler = go.AddComponent<ThrowingObjectMessageHandler>();
-            controller.ViewController = go.AddComponent<ThrowingObjectViewController>();
-            controller.ShadowTransform = Child<Transform>(go, "Shadow");
-            controller.ParticlePosition = Child<Transform>(go, "Particles").gameObject;
-            controller.RangeObject = Child<RangeObject>(go, "Range");
-            go.SetActive(true);
-            return go;
-        }
-
-        private static T Child<T>(GameObject parent, string name) where T : Component
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child.GetComponent<T>() ?? child.AddComponent<T>();
-        }
-
-        /// <summary>Gives each unset engine-object field a child of its name, as a saved prefab holds one.</summary>
-        private static T Fill<T>(T owner) where T : Component
-        {
-            foreach (var field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-            {
-                var type = field.FieldType;
-                if (type.Assembly != typeof(Object).Assembly || (type != typeof(GameObject) && !typeof(Component).IsAssignableFrom(type))
-                    || (Object)field.GetValue(owner) != null)
-                {
-                    continue;
-                }
-                var child = Child<Transform>(owner.gameObject, field.Name);
-                field.SetValue(owner, type == typeof(GameObject) ? child.gameObject : (object)(child.gameObject.GetComponent(type) ?? child.gameObject.AddComponent(type)));
-            }
-            return owner;
-        }
-
-        /// <summary>A prefab the game loads, registered blank.</summary>
-        private static T Prefab<T>(string path) where T : Component
-        {
-            Resources.RegisterPrefab(path, typeof(T));
-            return Resources.Load<T>(path);
         }
 
         private static BinaryWriter Writer() { return new BinaryWriter(new MemoryStream()); }

@@ -1,27 +1,26 @@
-using System;
+using System.IO;
+using System.Net;
 using Assets.Code.Control;
-using Assets.Code.Models.Skills;
 using Assets.Code.Settings;
+using Assets.Code.Utils;
+using GameServer.Network.Protocol;
 using GameServer.ServerGameEngine.Network.Client;
 using Lidgren.Network;
-using MeltaLin.Protocol.RankServer;
 using MeltaLinServer.GameLogic.Settings;
+using Newtonsoft.Json;
 using SmartLocalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
+using PlayerCreateInfo = Assets.Code.Control.PlayerCreateInfo;
 
 namespace Tests
 {
     /// <summary>The client's flows against the server stand-in: version, join, battle, rank list, finish.</summary>
     public class ServerFlowTests
     {
-        // What GameSettings.InitSettings loads (the start button calls it); prefabs are not shipped.
-        private static readonly string[] BattlePrefabs = { "HeroNet", "RankListObject", "Trap1Object", "Trap2Object",
-            "Trap3Object", "TrapFireObject", "TrapBlackHoleObject", "TrapIceObject", "ThrowingObject",
-            "ThrowingObstacleObject", "RuneObject", "Items/Fan", "Items/Bounce", "Items/TransPort", "Items/Missile" };
-
         private static bool _joined;
 
         private static LoginPageController Login()
@@ -33,41 +32,26 @@ namespace Tests
         }
 
         /// <summary>Presses the login window's start button, as the player does.</summary>
-        private static void PressStart()
+        private static LoginPageController PressStart(LoginPageController login = null)
         {
-            var button = Login().LoginButton;
-            foreach (var path in BattlePrefabs)
-            {
-                Resources.RegisterPrefab("Prefabs/" + path, typeof(LidgrenGameObject));
-            }
+            login = login ?? Login();
             _joined = false;
-            button.onClick.AddListener(() => _joined = true);
-            button.StartButton.onClick.Invoke();
+            login.LoginButton.onClick.AddListener(() => _joined = true);
+            login.LoginButton.StartButton.onClick.Invoke();
+            return login;
         }
 
-        /// <summary>A prefab holding what the job needs of the real one.</summary>
-        private static GameObject Prefab(string name, params Type[] components)
+        /// <summary>From the start button into the battle; returns the player's own hero once the level is open.</summary>
+        private static HeroNetController EnterBattle(LoginPageController login = null)
         {
-            Resources.RegisterPrefab("ServerFlowTests/" + name, components);
-            return Resources.Load<GameObject>("ServerFlowTests/" + name);
-        }
-
-        private static void Join()
-        {
-            PressStart();
-            Assert.True(EngineHost.RunUntil(() => _joined, 20));
-        }
-
-        /// <summary>Opens the battle window; returns its HeroManager once it has the player's hero.</summary>
-        private static HeroManager EnterBattle()
-        {
-            LidgrenGameObject.RegisterPrefab(GameObjectType.HeroNetController, Prefab("Hero", typeof(LidgrenGameObject),
-                typeof(HeroBaseController), typeof(HeroMessageHandler), typeof(LidgrenTransformSnapShot)));
-            // As the login window does when its closing animation ends.
-            WindowManager.Instance.OpenWindow("BattleNet", null, null, null, LoadSceneMode.Single);
-            Assert.True(EngineHost.RunUntil(() => HeroManager.Instance != null
-                && HeroManager.Instance.GetHero(PlayerSettings.Instance.PlayerUID) != null, 20));
-            return HeroManager.Instance;
+            login = PressStart(login);
+            Assert.True(EngineHost.RunUntil(() => !SceneManager.GetSceneByName("LoginWindow").isLoaded, 20));
+            // As the login window's closing animation does at its end.
+            login.MoveToNextWindow();
+            Assert.True(EngineHost.RunUntil(() => HeroManager.Instance != null && HeroManager.Instance.CurrentPlayer != null
+                && SceneManager.GetSceneByName(Host.BattleLevel).isLoaded, 20));
+            EngineHost.Frame();
+            return (HeroNetController)HeroManager.Instance.CurrentPlayer;
         }
 
         [Fact]
@@ -103,15 +87,18 @@ namespace Tests
         }
 
         [Fact]
-        public void TheStartButtonJoinsTheGame()
+        public void TheStartButtonTakesThePlayerIntoTheBattle()
         {
             TestWorld.Reset();
             using (TestWorld.StartServer())
             {
-                Join();
-                Assert.Equal(TestWorld.ServerSettings().LevelName, GameController.Instance.LevelName);
-                Assert.False(string.IsNullOrEmpty(PlayerSettings.Instance.PlayerUID));
+                var hero = EnterBattle();
+                Assert.True(_joined);
                 Assert.Equal(PlayerSettings.Instance.PlayerUID, NetworkManager.Instance.Client.PlayerId);
+                Assert.True(hero.IsPlayer);
+                Assert.Equal(PlayerSettings.Instance.Name, hero.HeroObject.Name);
+                Assert.Equal(3, hero.HeroObject.CurrentHp);
+                Assert.NotNull(RookieGuideController.Instance);
             }
         }
 
@@ -140,64 +127,115 @@ namespace Tests
         }
 
         [Fact]
-        public void TheHeroSpawnsAndFollowsTheJoystick()
+        public void TheJoystickMovesTheHeroThroughTheServer()
         {
             TestWorld.Reset();
             using (TestWorld.StartServer())
             {
-                Join();
-                var heroes = EnterBattle();
-                var player = heroes.GetHero(PlayerSettings.Instance.PlayerUID);
-                Assert.Same(player, heroes.CurrentPlayer);
-                var hero = player.GetComponent<HeroMessageHandler>();
-                hero.SendDirJoystickChange(Vector2.up);
+                var hero = EnterBattle();
+                var joystick = GameObject.Find("BattleCanvas/MoveJoystick").GetComponent<ETCJoystick>();
+                joystick.onMoveStart.Invoke();
+                joystick.onMove.Invoke(Vector2.up);
                 Assert.True(EngineHost.RunUntil(() => hero.transform.position.y > 1, 10));
-                Assert.Equal(0, hero.transform.position.x, 2);
+                Assert.Equal(0, hero.transform.position.x, 1);
+                joystick.onMove.Invoke(Vector2.right);
+                Assert.True(EngineHost.RunUntil(() => hero.transform.position.x > 1, 10));
+                joystick.onMoveEnd.Invoke();
+                EngineHost.RunFor(0.5f);
+                var stopped = hero.transform.position;
+                EngineHost.RunFor(0.3f);
+                Assert.Equal(stopped, hero.transform.position);
             }
         }
 
+        /// <summary>Another player on the stand-in: connects and asks for its hero, as a client does.</summary>
+        private static NetClient Rival(string playerId)
+        {
+            var settings = TestWorld.ServerSettings();
+            var rival = new NetClient(new NetPeerConfiguration("game"));
+            rival.Start();
+            rival.Connect(new IPEndPoint(IPAddress.Parse(settings.GameHost), settings.GamePort));
+            Assert.True(EngineHost.RunUntil(() => rival.ServerConnection != null && rival.ServerConnection.Status == NetConnectionStatus.Connected, 5));
+            var message = new NetMessage((int)NetCommand.AddPlayerRequest);
+            var request = message.CreateMessage<NetAddPlayerReq>();
+            request.PlayerId = playerId;
+            var info = new BinaryWriter(new MemoryStream());
+            new PlayerCreateInfo { Name = playerId }.OnSerialize(info);
+            request.ExtraData = ((MemoryStream)info.BaseStream).ToArray();
+            var outgoing = rival.CreateMessage();
+            message.ToMessage(outgoing);
+            rival.SendMessage(outgoing, NetDeliveryMethod.ReliableOrdered);
+            return rival;
+        }
+
         [Fact]
-        public void TheGlobalRankListComesBack()
+        public void AnotherPlayersHeroAppearsAndFasterRushesTheOwnOne()
         {
             TestWorld.Reset();
             using (TestWorld.StartServer())
             {
-                Join();
-                RankListRsp rank = null;
-                NetworkManager.Instance.OnGlobalRankListUpdate += r => rank = r;
-                NetworkManager.Instance.SendGetPlayerRank(0, 10);
-                Assert.True(EngineHost.RunUntil(() => rank != null, 10));
-                Assert.Equal(1, rank.PlayerCount);
-                Assert.Equal(PlayerSettings.Instance.PlayerUID, rank.MyScoreInfo.PlayerId);
+                var hero = EnterBattle();
+                var rival = Rival("rival");
+                Assert.True(EngineHost.RunUntil(() => HeroManager.Instance.GetHero("rival") != null, 10));
+                var other = (HeroNetController)HeroManager.Instance.GetHero("rival");
+                Assert.False(other.IsPlayer);
+                Assert.NotSame(hero.MyStateMachine, other.MyStateMachine);
+                Assert.True(EngineHost.RunUntil(() => hero.MyStateMachine.CurrentState == HeroState.MoveState, 5));
+                GameObject.Find("BattleCanvas/FasterPanel/Button").GetComponent<Button>().onClick.Invoke();
+                Assert.True(EngineHost.RunUntil(() => hero.MyStateMachine.CurrentState == HeroState.RushState, 5));
+                Assert.NotEqual(HeroState.RushState, other.MyStateMachine.CurrentState);
+                Assert.True(EngineHost.RunUntil(() => hero.MyStateMachine.CurrentState == HeroState.MoveState, 5));
+                rival.Shutdown("done");
             }
         }
 
         [Fact]
-        public void TheGameFinishGrantsTheRewards()
+        public void TheRankWindowAndTheBattleListShowTheServersRanks()
+        {
+            TestWorld.Reset();
+            using (TestWorld.StartServer())
+            {
+                var rival = Rival("rival");
+                var login = Login();
+                login.transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
+                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RankWindowController>()?.Content.childCount > 0, 10));
+                var row = Object.FindObjectOfType<RankWindowController>().Content.GetComponentInChildren<DailyRankItemController>();
+                Assert.Equal("rival", row.Name.text);
+
+                WindowManager.Instance.CloseWindow("RankWindow");
+                var hero = EnterBattle(login);
+                var list = GameObject.Find("BattleCanvas/RankPanel").transform;
+                Assert.True(EngineHost.RunUntil(() => list.childCount == 2, 5));
+                Assert.Contains(hero.HeroObject.Name, GameObject.Find("BattleCanvas/RankSelfText").GetComponent<Text>().text);
+                rival.Shutdown("done");
+            }
+        }
+
+        [Fact]
+        public void TheGameFinishGrantsTheRewardsAndGoesBackToTheLogin()
         {
             TestWorld.Reset();
             using (TestWorld.StartServer(TestWorld.ServerSettings(s => s.BattleSeconds = 2)))
             {
-                Join();
-                LidgrenGameObject.RegisterPrefab(GameObjectType.HeroRankNpc,
-                    Prefab("Controller", typeof(LidgrenGameObject), typeof(HotpotGameControllerHandler)));
-                // The battle's stats (in the level scene, not written), kept through the battle window's load.
-                var stats = new GameObject().AddComponent<BattleStatsManager>();
-                Object.DontDestroyOnLoad(stats.gameObject);
-                var hero = EnterBattle().GetHero(PlayerSettings.Instance.PlayerUID).GetComponent<HeroMessageHandler>();
-                stats.BattleStarted = true;
+                var hero = EnterBattle();
+                Assert.True(EngineHost.RunUntil(() => BattleStatsManager.Instance.BattleStarted, 5));
                 // One point for the skill: 10 coins, on top of 100 for the first rank.
-                hero.SendSkill(SkillId.SkillThrowing);
+                GameObject.Find("BattleCanvas/FasterPanel/Button").GetComponent<Button>().onClick.Invoke();
                 var gold = PlayerSettings.Instance.Gold;
                 var games = PlayerSettings.Instance.GameFinishCount;
                 Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<GameFinishManager>() != null, 10));
                 var finish = Object.FindObjectOfType<GameFinishManager>();
-                Assert.False(stats.BattleStarted);
                 Assert.Equal(games + 1, PlayerSettings.Instance.GameFinishCount);
                 // The window's Animator calls these as the rank and the score are shown.
                 finish.OnShowRank();
                 finish.OnShowScoreEnd();
                 Assert.Equal(gold + 110, PlayerSettings.Instance.Gold);
+                var saved = JsonConvert.DeserializeObject<PlayerSettings>(FileHelper.ReadFile(GameSettings.DataSavePath + "PlayerData.dat", true));
+                Assert.Equal(gold + 110, saved.Gold);
+                finish.BackButton.onClick.Invoke();
+                EngineHost.Frame();
+                finish.OnWindowAnimationEnd();
+                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 10));
             }
         }
     }

@@ -1,6 +1,7 @@
 // Stand-in for the game server: a Lidgren peer (app id "game") that answers what the client waits
-// for. It is not the game: one hero per connection moves along the last joystick direction, skills
-// are always ready, and the battle ends when its time is up.
+// for. It is not the game: one hero per connection (spawned on the other connections too) moves
+// along the last joystick direction, skills are always ready, and the battle ends when its time
+// is up.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +38,7 @@ namespace GameServerStandIn
             public string PlayerId = "";
             public uint HeroNetId;
             public uint ControllerNetId;
+            public byte[] CreateInfo;
             public float X, Y, DirX, DirY;
             public uint Frame;
             public int Score;
@@ -166,20 +168,19 @@ namespace GameServerStandIn
             player.HeroNetId = _nextNetId++;
             player.ControllerNetId = _nextNetId++;
             player.FinishAt = DateTime.UtcNow.AddSeconds(_settings.BattleSeconds);
+            player.CreateInfo = req.ExtraData ?? new byte[0];
+            Send(player, (int)NetCommand.AddPlayer, new NetAddPlayerRsp { PlayerObject = HeroSpawn(player, true) });
 
-            // Hero handler data: the player id, the create info the client sent, the state.
-            var hero = new BinaryWriter(new MemoryStream());
-            hero.Write(player.PlayerId);
-            hero.Write(req.ExtraData ?? new byte[0]);
-            WriteLengthPrefixed(hero, Serialize(GameSerializer, new PlayerStateSyncProto { HeartLeftCount = 3, HeartMaxCount = 3, Level = 1 }));
-            var transform = new BinaryWriter(new MemoryStream());
-            transform.Write(player.X);
-            transform.Write(player.Y);
-            transform.Write(0f);
-            var heroObject = SpawnObject(player.HeroNetId, HeroPrefabId, true,
-                new NetHandlerMessage { NetId = player.HeroNetId, HandlerId = HeroHandlerId, Data = Bytes(hero) },
-                new NetHandlerMessage { NetId = player.HeroNetId, HandlerId = TransformHandlerId, Data = Bytes(transform) });
-            Send(player, (int)NetCommand.AddPlayer, new NetAddPlayerRsp { PlayerObject = heroObject });
+            // Each player sees the other players' heroes.
+            foreach (var other in _players.Values.Where(p => p.HeroNetId != 0 && p != player))
+            {
+                var theirs = new NetSpawnMessage();
+                theirs.SpawnList.Add(HeroSpawn(player, false));
+                Send(other, (int)NetCommand.Spawn, theirs);
+                var mine = new NetSpawnMessage();
+                mine.SpawnList.Add(HeroSpawn(other, false));
+                Send(player, (int)NetCommand.Spawn, mine);
+            }
 
             // The battle controller: its data is the seconds left.
             var controller = new BinaryWriter(new MemoryStream());
@@ -188,6 +189,22 @@ namespace GameServerStandIn
             spawn.SpawnList.Add(SpawnObject(player.ControllerNetId, ControllerPrefabId, false,
                 new NetHandlerMessage { NetId = player.ControllerNetId, HandlerId = ControllerHandlerId, Data = Bytes(controller) }));
             Send(player, (int)NetCommand.Spawn, spawn);
+        }
+
+        /// <summary>A hero's spawn: the player id, the create info its client sent, the state, the position.</summary>
+        private NetSpawnObject HeroSpawn(Player player, bool isPlayer)
+        {
+            var hero = new BinaryWriter(new MemoryStream());
+            hero.Write(player.PlayerId);
+            hero.Write(player.CreateInfo);
+            WriteLengthPrefixed(hero, Serialize(GameSerializer, new PlayerStateSyncProto { HeartLeftCount = 3, HeartMaxCount = 3, Level = 1 }));
+            var transform = new BinaryWriter(new MemoryStream());
+            transform.Write(player.X);
+            transform.Write(player.Y);
+            transform.Write(0f);
+            return SpawnObject(player.HeroNetId, HeroPrefabId, isPlayer,
+                new NetHandlerMessage { NetId = player.HeroNetId, HandlerId = HeroHandlerId, Data = Bytes(hero) },
+                new NetHandlerMessage { NetId = player.HeroNetId, HandlerId = TransformHandlerId, Data = Bytes(transform) });
         }
 
         private static NetSpawnObject SpawnObject(uint netId, uint prefabId, bool isPlayer, params NetHandlerMessage[] handlers)

@@ -241,26 +241,21 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>An active object by name, or by path "a/b" from a root.</summary>
+        /// <summary>An active object by name, or by a path "a/b" that its own path ends with ("/a/b": from a root).</summary>
         public static GameObject Find(string name)
         {
+            string[] path = name.TrimStart('/').Split('/');
             foreach (var go in Engine.objects.ToArray())
             {
                 if (!go.activeInHierarchy) continue;
-                if (name.Contains("/"))
+                Transform t = go.transform;
+                int i = path.Length - 1;
+                while (i >= 0 && t != null && t.gameObject.name == path[i])
                 {
-                    string path = name.TrimStart('/');
-                    int slash = path.IndexOf('/');
-                    if (go.transform.parentTransform == null && go.name == path.Substring(0, slash))
-                    {
-                        var t = go.transform.Find(path.Substring(slash + 1));
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
+                    t = t.parentTransform;
+                    i--;
                 }
-                else if (go.name == name)
-                {
-                    return go;
-                }
+                if (i < 0 && (!name.StartsWith("/") || t == null)) return go;
             }
             return null;
         }
