@@ -3,7 +3,6 @@
 using System;
 using Assets.Code.Control;
 using Assets.Code.Core.Window;
-using Code.Control;
 using Code.Control.ItemControllers;
 using Com.LuisPedroFonseca.ProCamera2D;
 using GameServer.ServerGameEngine.Network.Client;

@@ -4,13 +4,8 @@
 // written; the engine stand-in builds them from these registrations, with blank art.
 using System;
 using Assets.Code.Control;
-
 using Assets.Code.Core.Window;
-using Assets.Code.Views.Common;
 using Assets.Code.Views.FloatingWindow;
-using Assets.Code.Views.Guide;
-using Assets.Code.Views.PurchaseGemWindow;
-using Assets.Code.Views.PurchaseGoldWindow;
 using Code.Control;
 using ProjectMeltaLin.Code.Core;
 using UnityEngine;
