@@ -118,6 +118,7 @@ namespace Assets.Code.Views.PurchaseGemWindow
 
         public void OnWindowClosed(Action handler)
         {
+            handler();
         }
 
         public void OnWindowBeginAnimationEnd()
