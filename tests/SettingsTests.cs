@@ -185,10 +185,9 @@ namespace Tests
         }
 
         [Fact]
-        public void SkillSlotsRerollDailyAndForGoldFromTheCostTable()
+        public void SkillSlotsRerollDailyIntoOwnedLockedAndRandomSlots()
         {
             TestWorld.Reset();
-            new GameObject("windows").AddComponent<WindowManager>();
             var ps = PlayerSettings.Instance;
             ps.SkillRandomCount = 2;
             ps.AccessDateDict[RefreshDateType.RandomSkillDateType].RefreshDateTime = DateTime.Now.AddDays(-1);
@@ -200,35 +199,7 @@ namespace Tests
                 slots.Values.Where(s => s.SlotId < 3).OrderBy(s => s.SlotId).Select(s => s.SlotType));
             Assert.Contains(slots.Values, s => s.SlotId >= 3);
             Assert.All(slots.Values.Where(s => s.SlotId >= 3), s => Assert.Equal(SkillSlotType.RandomType, s.SlotType));
-
-            // The equip window's slot panel, with the objects its prefab would hold.
-            foreach (var item in TemplateDataManager.ItemTemplateManager.ItemDictionary.Values.Select(i => i.Icon).Append("icon_lock"))
-            {
-                Resources.RegisterPrefab("UI/Icon/" + item, typeof(Image));
-            }
-            var panel = Ui<EquipSlotPanelController>();
-            panel.ShowPanelController = Inactive<EquipShowPanelController>();
-            var chosen = Slot<EquipSlotSelfChosenController>();
-            var random = Slot<EquipSlotController>();
-            panel.ChosenControllerList.AddRange(new[] { chosen, chosen, chosen });
-            panel.RandomControllerList.AddRange(new[] { random, random, random });
-            EngineHost.Frame();
-
-            int cost = TemplateDataManager.SkillRandomCostTempateManager.GetCost(0).Cost.Num;
-            ps.Gold = cost + 5;
-            var before = slots.Values.ToList();
-            panel.OnRefresh();
-            Assert.Equal((5, 1), (ps.Gold, ps.SkillRandomCount));
-            Assert.All(slots.Values.Where(s => s.SlotType == SkillSlotType.RandomType), s => Assert.DoesNotContain(s, before));
-            Assert.Equal(before.Where(s => s.SlotType == SkillSlotType.OwnedType), slots.Values.Where(s => s.SlotType == SkillSlotType.OwnedType));
-
-            // The next reroll costs the next step, which 5 gold does not cover.
-            Assert.True(TemplateDataManager.SkillRandomCostTempateManager.GetCost(1).Cost.Num > 5);
-            before = slots.Values.ToList();
-            panel.OnRefresh();
-            Assert.Equal((5, 1), (ps.Gold, ps.SkillRandomCount));
-            Assert.Equal(before, slots.Values);
-            Assert.True(EngineHost.RunUntil(() => SceneManager.GetSceneByName("PurchaseGoldWindow").isLoaded, 3));
+            // The paid reroll is the equip window's (ShopTests).
         }
 
         [Fact]
@@ -504,7 +475,7 @@ namespace Tests
         /// The master level as the game loads it at start-up, from a save at the given level with
         /// no skill slots drawn yet.
         /// </summary>
-        private static MasterLevelInfo LoadMaster(int level)
+        internal static MasterLevelInfo LoadMaster(int level)
         {
             var master = MasterLevelInfo.Instance;
             (master.Level, master.Exp) = (level, 0);
@@ -538,13 +509,6 @@ namespace Tests
             var go = new GameObject(typeof(T).Name);
             go.SetActive(false);
             return go.AddComponent<T>();
-        }
-
-        private static T Slot<T>() where T : EquipSlotController
-        {
-            var slot = Inactive<T>();
-            (slot.Descript, slot.Icon, slot.RandomIcon) = (Ui<Text>(), Ui<Image>(), Ui<Image>());
-            return slot;
         }
     }
 }
