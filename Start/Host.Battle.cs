@@ -50,6 +50,7 @@ public static partial class Host
         Prefab("Prefabs/GraveStone", typeof(GraveStoneController));
         Prefab("Prefabs/BattleRankItem", typeof(BattleRankItem));
         Prefab("Prefabs/Buff", new[] { typeof(BuffController) }, null, buff => Child<Text>(buff, "Value"));
+        // The effects of hits, falls, deaths and the free gift.
         Prefab("Prefabs/CollideEffect", typeof(SkeletonAnimation));
         Prefab("Prefabs/Particles/ItemTrailParticle", typeof(ParticleSystem));
         Prefab("Prefabs/Particles/InkPaintOnCamera", typeof(InkPaintParticleController));

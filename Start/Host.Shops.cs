@@ -2,7 +2,6 @@
 using Assets.Code.Views.Common;
 using Assets.Code.Views.PurchaseGemWindow;
 using Assets.Code.Views.PurchaseGoldWindow;
-using Spine.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -49,8 +48,6 @@ public static partial class Host
         Resources.RegisterPrefab("Prefabs/UI/TaskElement", typeof(TaskElementController));
         Resources.RegisterPrefab("Prefabs/UI/BigInfoButton", typeof(BigInfoButtonController), typeof(Button), typeof(LayoutElement));
         Resources.RegisterPrefab("UI/PurchaseGem/GemProduct", typeof(ItemProductController));
-        // The free gift's opening effect.
-        Resources.RegisterPrefab("Prefabs/CollideEffect", typeof(SkeletonAnimation));
         foreach (var icon in SlotIcons)
         {
             Resources.RegisterPrefab("UI/Icon/" + icon, typeof(Image));
