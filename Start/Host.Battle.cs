@@ -24,7 +24,7 @@ public static partial class Host
             new[] { typeof(ComboController), typeof(BattleRankController), typeof(BattleEndTimeCounter) }, BattleScene);
         Scene(BattleLevel, new[] { typeof(RookieGuideController) });
         Scene("BattleNetEndWindow", new[] { typeof(WindowContextInitializer), typeof(GameFinishManager) },
-            new[] { typeof(StartGameButton), typeof(DailyTaskPanelController), typeof(FreeGiftPanel) });
+            new[] { typeof(StartGameButton), typeof(DailyTaskPanelController) }, end => GiftPanel(end, "bg/FreeGiftPanel"));
 
         // What GameSettings.RegisterPrefabs hands to the network layer.
         Prefab("Prefabs/HeroNet", new[] { typeof(LidgrenGameObject), typeof(HeroMessageHandler), typeof(HeroObject), typeof(HeroBuffManager),

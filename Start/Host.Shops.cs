@@ -54,6 +54,14 @@ public static partial class Host
         }
     }
 
+    /// <summary>The free gift panel (on the login and the battle-end windows): its button pays a ready gift.</summary>
+    private static void GiftPanel(GameObject root, string path)
+    {
+        var gift = Child<FreeGiftPanel>(root, path);
+        gift.ReceiveGiftButton = Child<Button>(gift.gameObject, "ReceiveGiftButton");
+        gift.ReceiveGiftButton.onClick.AddListener(gift.ReceiveReward);
+    }
+
     /// <summary>
     /// The equip window: the slot panel with its three chosen and three random slot views and its
     /// refresh button, and the item panel with its owned, locked and switch grids.
