@@ -31,8 +31,9 @@ public static partial class Host
     public static readonly string[] BlankPrefabs = { "Prefabs/Heart", "Prefabs/Bullet" };
 
     /// <summary>
-    /// Registers the scenes and prefabs and loads the first scene, as Unity does when the player
-    /// starts; the game then goes on frame by frame (EngineHost).
+    /// Registers the scenes and prefabs and loads the splash scene, as Unity does when the player
+    /// starts, until the splash has loaded the first scene; the game then goes on frame by frame
+    /// (EngineHost).
     /// </summary>
     public static GameController Boot()
     {
@@ -40,7 +41,9 @@ public static partial class Host
         RegisterBattle();
         RegisterScreens();
         RegisterShops();
-        SceneManager.RegisterScene(FirstScene, RootComponents, new[] { typeof(NetworkManager) }, null);
+        // The scene's sound manager holds the menu and the battle music (BGM 0 and 1).
+        SceneManager.RegisterScene(FirstScene, RootComponents, new[] { typeof(NetworkManager) },
+            root => root.GetComponent<SoundManager>().BGMList.AddRange(new[] { new AudioClip(), new AudioClip() }));
         foreach (var prefab in BlankPrefabs)
         {
             Resources.RegisterPrefab(prefab);
@@ -57,10 +60,9 @@ public static partial class Host
                 }
             }
         };
-        SceneManager.LoadScene(FirstScene);
-        EngineHost.Frame();
-        // The scene's sound manager holds the menu and the battle music (BGM 0 and 1).
-        GameController.Instance.GetComponent<SoundManager>().BGMList.AddRange(new[] { new AudioClip(), new AudioClip() });
+        // The game starts at the splash, which loads the first scene.
+        SceneManager.LoadScene(SplashScene);
+        EngineHost.RunUntil(() => GameController.Instance != null, 10);
         return GameController.Instance;
     }
 
@@ -70,7 +72,7 @@ public static partial class Host
         Scene("FirstLoadingWindow", new[] { typeof(FirstLoadingWindowController) });
         Scene("CharactorSelectWindow", new[] { typeof(CharacterSelectorController) },
             new[] { typeof(CSScrollViewController), typeof(RightPanelController), typeof(ChatPanelController), typeof(PropertyViewController) });
-        Scene("PurchaseWindow", new[] { typeof(WindowContextInitializer), typeof(PurchaseController) }, new[] { typeof(IconAvatarController) });
+        Scene("PurchaseWindow", new[] { typeof(WindowContextInitializer), typeof(PurchaseController) }, null, root => Avatar(root, "Avatar"));
         Scene("ShowAdsWindow", new[] { typeof(ShowAdsController) });
         Scene("SettingsWindow", new[] { typeof(SettingWindowController) });
         Scene("FloatingWindow", new[] { typeof(WindowContextInitializer), typeof(FloatingWindowController) });

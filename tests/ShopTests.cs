@@ -89,15 +89,15 @@ namespace Tests
                 {
                     var gift = Login().FreeGiftPanelController;
                     int gold = ps.Gold;
-                    // The gift button's handler, as the scene binds it: early, it pays nothing.
-                    gift.ReceiveReward();
+                    // Pressed early, the gift button pays nothing.
+                    gift.ReceiveGiftButton.onClick.Invoke();
                     EngineHost.Frame();
                     Assert.Equal((gold, TaskState.TaskRunning), (ps.Gold, first.State));
 
                     Assert.True(EngineHost.RunUntil(() => first.State == TaskState.TaskGetPrize, first.Condition.MaxValue + 3));
                     EngineHost.Frame();
                     Assert.Equal("领取", gift.PromptText.text);
-                    gift.ReceiveReward();
+                    gift.ReceiveGiftButton.onClick.Invoke();
                     Assert.Equal(gold + first.TemplateData.Prize.Single().Num, ps.Gold);
                     // The next gift shows once the opening animation is over.
                     EngineHost.Frame();
@@ -125,8 +125,7 @@ namespace Tests
             ps.Gold = cost + 5;
             using (TestWorld.StartServer())
             {
-                // The login's equip handler, as its button calls it.
-                Login().OnEquipSkill();
+                Login().transform.Find("Panel/EquipButton").GetComponent<Button>().onClick.Invoke();
                 Assert.True(EngineHost.RunUntil(() => IsOpen("EquipWindow"), 3));
                 EngineHost.Frame();
                 var panel = In<EquipSlotPanelController>("EquipWindow").Single();
