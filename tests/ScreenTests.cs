@@ -30,10 +30,7 @@ namespace Tests
             TestWorld.Reset();
             using (TestWorld.StartServer())
             {
-                Host.Boot();
-                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 20));
-                EngineHost.Frame();
-                job(Object.FindObjectOfType<LoginPageController>());
+                job(TestWorld.Login());
             }
         }
 
@@ -53,11 +50,6 @@ namespace Tests
             return Opened<T>();
         }
 
-        private static bool IsOpen(string id)
-        {
-            return SceneManager.GetSceneByName(id).isLoaded;
-        }
-
         private static HeroConfigWindowController HeroPage(LoginPageController login)
         {
             return Tab<HeroConfigWindowController>(login, n => n.HeroButton, login.MoveToNextWindow);
@@ -74,18 +66,18 @@ namespace Tests
             FromLogin(login =>
             {
                 var hero = HeroPage(login);
-                Assert.False(IsOpen("LoginWindow"));
+                Assert.False(TestWorld.IsOpen("LoginWindow"));
                 // The heroes between an empty element on each side.
                 Assert.Equal(6, hero.ViewPanel.childCount);
                 Assert.Equal(new[] { 1, 2, 3, 4 }, hero.ViewPanel.GetComponentsInChildren<HeroElementController>().Select(e => e.ShapeId));
                 Assert.Equal(TemplateDataManager.ItemTemplateManager.Get(ProductSetting.Instance.GetProduct(1, PlayerSettings.Instance.ShapeId).ShapeInfo.ItemId).Name, hero.DetailController.Name.text);
 
                 login = Tab<LoginPageController>(hero, n => n.HomeButton, hero.MoveToNextWindow);
-                Assert.False(IsOpen("HeroConfigWindow"));
+                Assert.False(TestWorld.IsOpen("HeroConfigWindow"));
                 var lottery = Tab<LotteryWindowController>(login, n => n.LotteryButton, login.MoveToNextWindow);
-                Assert.False(IsOpen("LoginWindow"));
+                Assert.False(TestWorld.IsOpen("LoginWindow"));
                 Assert.NotNull(Tab<LoginPageController>(lottery, n => n.HomeButton, lottery.MoveToNextWindow));
-                Assert.False(IsOpen("LotteryWindow"));
+                Assert.False(TestWorld.IsOpen("LotteryWindow"));
             });
         }
 
@@ -128,7 +120,7 @@ namespace Tests
                 hero.ScrollSnap.GoToScreen(1);
                 hero.OnSelect();
                 EngineHost.Frame();
-                Assert.True(IsOpen("HeroConfigWindow"));
+                Assert.True(TestWorld.IsOpen("HeroConfigWindow"));
                 Assert.Equal(1, settings.ShapeId);
 
                 hero.ScrollSnap.GoToScreen(2);
@@ -137,7 +129,7 @@ namespace Tests
                 Assert.Equal(3, Saved().ShapeId);
                 hero.MoveToNextWindow();
                 Assert.Equal(3, Opened<LoginPageController>().AvatarController.ShapeId);
-                Assert.False(IsOpen("HeroConfigWindow"));
+                Assert.False(TestWorld.IsOpen("HeroConfigWindow"));
             }));
         }
 
@@ -159,7 +151,7 @@ namespace Tests
                     Assert.NotEmpty(detail.Content.GetComponentsInChildren<HeroDetailElementController>());
                     detail.OnClose();
                     EngineHost.Frame();
-                    Assert.False(IsOpen("HeroDetailWindow"));
+                    Assert.False(TestWorld.IsOpen("HeroDetailWindow"));
                 }
             }));
         }
@@ -193,7 +185,7 @@ namespace Tests
                     Assert.False(sold.IsOwned);
                     Assert.Equal(sold.Price - 1, settings.Gold);
                     Assert.Equal(2, settings.FaceId);
-                    Assert.True(!IsOpen("PurchaseWindow") && IsOpen("PurchaseGoldWindow"));
+                    Assert.True(!TestWorld.IsOpen("PurchaseWindow") && TestWorld.IsOpen("PurchaseGoldWindow"));
                 });
             }
             finally
@@ -233,7 +225,7 @@ namespace Tests
                     Assert.Equal(before, heroes.Select(h => (h.Level, h.Count)));
                     Assert.Equal(cost - 1, settings.Gold);
                     Assert.False(lottery.GainedHero.activeSelf);
-                    Assert.True(IsOpen("PurchaseGoldWindow"));
+                    Assert.True(TestWorld.IsOpen("PurchaseGoldWindow"));
                 }));
             }
             finally
@@ -274,7 +266,7 @@ namespace Tests
                     page(guide.MaxPageCount - 1, true, true, false);
                     guide.CloseButton.onClick.Invoke();
                     EngineHost.Frame();
-                    Assert.False(IsOpen("GuideWindow"));
+                    Assert.False(TestWorld.IsOpen("GuideWindow"));
                 });
             }
             finally
@@ -297,7 +289,7 @@ namespace Tests
                     Host.Boot();
                     Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 20));
                     Assert.Equal(new[] { Host.SplashScene, Host.FirstScene }, loaded.Take(2));
-                    Assert.False(IsOpen(Host.SplashScene));
+                    Assert.False(TestWorld.IsOpen(Host.SplashScene));
                 }
             }
             finally

@@ -23,18 +23,10 @@ namespace Tests
     {
         private static bool _joined;
 
-        private static LoginPageController Login()
-        {
-            Host.Boot();
-            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 20));
-            EngineHost.Frame();
-            return Object.FindObjectOfType<LoginPageController>();
-        }
-
         /// <summary>Presses the login window's start button, as the player does.</summary>
         private static LoginPageController PressStart(LoginPageController login = null)
         {
-            login = login ?? Login();
+            login = login ?? TestWorld.Login();
             _joined = false;
             login.LoginButton.onClick.AddListener(() => _joined = true);
             login.LoginButton.StartButton.onClick.Invoke();
@@ -196,7 +188,7 @@ namespace Tests
             using (TestWorld.StartServer())
             {
                 var rival = Rival("rival");
-                var login = Login();
+                var login = TestWorld.Login();
                 login.transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
                 Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RankWindowController>()?.Content.childCount > 0, 10));
                 var row = Object.FindObjectOfType<RankWindowController>().Content.GetComponentInChildren<DailyRankItemController>();

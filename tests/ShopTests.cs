@@ -19,25 +19,11 @@ namespace Tests
     /// </summary>
     public class ShopTests
     {
-        /// <summary>The program up to the login window and the top bar.</summary>
-        private static LoginPageController Login()
-        {
-            Host.Boot();
-            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null && IsOpen("TopBarWindow"), 20));
-            EngineHost.Frame();
-            return Object.FindObjectOfType<LoginPageController>();
-        }
-
-        private static bool IsOpen(string id)
-        {
-            return SceneManager.GetSceneByName(id).isLoaded;
-        }
-
         /// <summary>Presses the button and waits for the window it opens to start.</summary>
         private static void Open(Button button, string id)
         {
             button.onClick.Invoke();
-            Assert.True(EngineHost.RunUntil(() => IsOpen(id), 3));
+            Assert.True(EngineHost.RunUntil(() => TestWorld.IsOpen(id), 3));
             EngineHost.Frame();
         }
 
@@ -46,7 +32,7 @@ namespace Tests
         {
             In<Button>(id).Single(b => b.name == "CloseButton").onClick.Invoke();
             EngineHost.Frame();
-            Assert.False(IsOpen(id));
+            Assert.False(TestWorld.IsOpen(id));
         }
 
         private static T[] In<T>(string id)
@@ -60,7 +46,7 @@ namespace Tests
             TestWorld.Reset();
             using (TestWorld.StartServer())
             {
-                var login = Login();
+                var login = TestWorld.Login();
                 Open(login.DailyTaskButton, "EveryDayTaskWindow");
                 var expected = PlayerSettings.Instance.TaskManager.TaskDictionary.Values.Select(t =>
                 {
@@ -87,7 +73,7 @@ namespace Tests
             {
                 using (TestWorld.StartServer())
                 {
-                    var gift = Login().FreeGiftPanelController;
+                    var gift = TestWorld.Login().FreeGiftPanelController;
                     int gold = ps.Gold;
                     // Pressed early, the gift button pays nothing.
                     gift.ReceiveGiftButton.onClick.Invoke();
@@ -125,8 +111,8 @@ namespace Tests
             ps.Gold = cost + 5;
             using (TestWorld.StartServer())
             {
-                Login().transform.Find("Panel/EquipButton").GetComponent<Button>().onClick.Invoke();
-                Assert.True(EngineHost.RunUntil(() => IsOpen("EquipWindow"), 3));
+                TestWorld.Login().transform.Find("Panel/EquipButton").GetComponent<Button>().onClick.Invoke();
+                Assert.True(EngineHost.RunUntil(() => TestWorld.IsOpen("EquipWindow"), 3));
                 EngineHost.Frame();
                 var panel = In<EquipSlotPanelController>("EquipWindow").Single();
                 Assert.Equal(cost.ToString(), panel.TextCoinCostNumber.text);
@@ -150,7 +136,7 @@ namespace Tests
                 refresh.onClick.Invoke();
                 Assert.Equal((5, count + 1), (ps.Gold, ps.SkillRandomCount));
                 Assert.Equal(before, slots.Values);
-                Assert.True(EngineHost.RunUntil(() => IsOpen("PurchaseGoldWindow"), 3));
+                Assert.True(EngineHost.RunUntil(() => TestWorld.IsOpen("PurchaseGoldWindow"), 3));
             }
         }
 
@@ -161,7 +147,7 @@ namespace Tests
             var master = SettingsTests.LoadMaster(1);
             using (TestWorld.StartServer())
             {
-                Login();
+                TestWorld.Login();
                 Open(Object.FindObjectOfType<TopBarWindowController>().MasterLevelContent.GetComponent<Button>(), "MasterLevelWindow");
                 var current = In<CurrentLevelInfoController>("MasterLevelWindow").Single().GetComponentsInChildren<BigInfoButtonController>();
                 Assert.Equal(SkillItemManager.Instance.SkillItemDictionary.Values.Select(s => s.Name), current.Select(c => c.Name.text));
@@ -171,7 +157,7 @@ namespace Tests
                 Assert.Equal(master.Level.ToString(), In<MasterLevel>("MasterLevelWindow").Single().LevelStr.text);
                 In<MasterLevelDetailWindow>("MasterLevelWindow").Single().CloseButton.onClick.Invoke();
                 EngineHost.Frame();
-                Assert.False(IsOpen("MasterLevelWindow"));
+                Assert.False(TestWorld.IsOpen("MasterLevelWindow"));
             }
         }
 
@@ -183,7 +169,7 @@ namespace Tests
             var stores = TemplateDataManager.StoreTemplateManager;
             using (TestWorld.StartServer())
             {
-                Login();
+                TestWorld.Login();
                 int gold = ps.Gold, gem = ps.Gem;
                 Open(Object.FindObjectOfType<GemController>().NeedGemButton, "PurchaseGemWindow");
                 var gems = In<ItemProductController>("PurchaseGemWindow");

@@ -4,7 +4,9 @@ using Assets.Code.Core;
 using Assets.Code.Settings;
 using GameServerStandIn;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
+using Object = UnityEngine.Object;
 
 // The engine stand-in and the client's singletons are process-wide: tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +38,20 @@ namespace Tests
                 NameSetting.Instance.Init();
                 PlayerSettings.LoadSettings();
             }
+        }
+
+        /// <summary>The program from its start to the login window and the top bar.</summary>
+        public static LoginPageController Login()
+        {
+            Host.Boot();
+            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null && IsOpen("TopBarWindow"), 20));
+            EngineHost.Frame();
+            return Object.FindObjectOfType<LoginPageController>();
+        }
+
+        public static bool IsOpen(string id)
+        {
+            return SceneManager.GetSceneByName(id).isLoaded;
         }
 
         /// <summary>The server stand-in's shipped settings, changed by the caller.</summary>

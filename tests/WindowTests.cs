@@ -39,11 +39,6 @@ namespace Tests
             return opened;
         }
 
-        private static bool IsOpen(string id)
-        {
-            return SceneManager.GetSceneByName(id).isLoaded;
-        }
-
         [Fact]
         public void AWindowReadsItsContextInStartAndItsCallbackGetsTheResultAfterTheExitAnimation()
         {
@@ -57,12 +52,12 @@ namespace Tests
             WindowManager.Instance.CloseWindow("FloatingWindow", WindowCloseResult.Cancel);
             EngineHost.Frame();
             Assert.Empty(closed);
-            Assert.True(IsOpen("FloatingWindow"));
+            Assert.True(TestWorld.IsOpen("FloatingWindow"));
             exit.HandleWindowClose();
             exit.HandleWindowClose();
             EngineHost.Frame();
             Assert.Equal(new object[] { WindowCloseResult.Cancel }, closed);
-            Assert.False(IsOpen("FloatingWindow"));
+            Assert.False(TestWorld.IsOpen("FloatingWindow"));
         }
 
         [Fact]
@@ -81,13 +76,13 @@ namespace Tests
             EngineHost.Frame();
             Assert.Equal(new object[] { 1 }, first);
             Assert.Equal(new object[] { 2 }, second);
-            Assert.False(IsOpen(Blank));
+            Assert.False(TestWorld.IsOpen(Blank));
 
             Open(Blank, null, third);
             Open(OtherBlank, null, null, LoadSceneMode.Single);
             Assert.Equal(new object[] { null }, third);
-            Assert.False(IsOpen(Blank));
-            Assert.True(IsOpen(OtherBlank));
+            Assert.False(TestWorld.IsOpen(Blank));
+            Assert.True(TestWorld.IsOpen(OtherBlank));
             Assert.True(WindowManager.Instance != null);
             WindowManager.Instance.CloseWindow(Blank, 4);
             Assert.Single(third);
@@ -108,7 +103,7 @@ namespace Tests
             Boot();
             GameController.QuitCounter = 0;
             Escape();
-            Assert.True(IsOpen("QuitFloatingWindow"));
+            Assert.True(TestWorld.IsOpen("QuitFloatingWindow"));
             Assert.Equal(LanguageManager.Instance.GetTextValue("SettingQuitText"), Object.FindObjectOfType<FloatingWindowController>().ContentText.text);
             Assert.False(Application.QuitRequested);
             // The prompt closes itself after 2 s, and its press no longer counts.
@@ -116,7 +111,7 @@ namespace Tests
             {
                 EngineHost.Frame(1f);
             }
-            Assert.False(IsOpen("QuitFloatingWindow"));
+            Assert.False(TestWorld.IsOpen("QuitFloatingWindow"));
             Escape();
             Assert.False(Application.QuitRequested);
             Escape();
@@ -149,7 +144,7 @@ namespace Tests
                 window.EnToggle.isOn = true;
                 window.OkButton.onClick.Invoke();
                 EngineHost.Frame();
-                Assert.False(IsOpen("SettingsWindow"));
+                Assert.False(TestWorld.IsOpen("SettingsWindow"));
                 Assert.True(SoundManager.Instance.BGMAudioSource.mute && SoundManager.Instance.EffectSource.mute);
                 Assert.Equal("OK", LanguageManager.Instance.GetTextValue("OKButtonText"));
                 // What OK wrote, read as the next start reads it.
@@ -178,14 +173,14 @@ namespace Tests
                 Open("PurchaseWindow", context, results);
                 Object.FindObjectOfType<PurchaseController>().PurchaseButton.onClick.Invoke();
                 EngineHost.Frame();
-                Assert.False(IsOpen("PurchaseWindow"));
+                Assert.False(TestWorld.IsOpen("PurchaseWindow"));
             };
 
             buy();
             Assert.Equal(new object[] { null }, results);
             Assert.Equal(hat.Price - 1, settings.Gold);
             Assert.False(hat.IsOwned);
-            Assert.True(IsOpen("FloatingWindow") && IsOpen("PurchaseGoldWindow"));
+            Assert.True(TestWorld.IsOpen("FloatingWindow") && TestWorld.IsOpen("PurchaseGoldWindow"));
 
             settings.AddItem(1, 1);
             buy();
