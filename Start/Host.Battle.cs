@@ -123,15 +123,4 @@ public static partial class Host
         hero.CircleAnimation = hero.Circle.gameObject.AddComponent<SkeletonAnimation>();
         hero.Arrow = Child<SpriteRenderer>(go, "Arrow").gameObject;
     }
-
-    /// <summary>A prefab: its root components; the held (own) types fill the references to them; build adds the rest.</summary>
-    private static void Prefab(string path, Type[] components, Type[] held, Action<GameObject> build)
-    {
-        Resources.RegisterPrefab(path, components, held, build);
-    }
-
-    private static void Prefab(string path, params Type[] components)
-    {
-        Resources.RegisterPrefab(path, components);
-    }
 }

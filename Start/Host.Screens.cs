@@ -31,12 +31,12 @@ public static partial class Host
         Scene("HeroConfigWindow", new[] { typeof(HeroConfigWindowController), typeof(NavigatePanelController) }, new[] { typeof(UIAvatarDetailController) },
             root => Page(root, PageType.HeroPage));
         // A hero element shows its own hero, not the player's.
-        Resources.RegisterPrefab("Prefabs/UI/HeroElement", new[] { typeof(HeroElementController) }, null,
+        Prefab("Prefabs/UI/HeroElement", new[] { typeof(HeroElementController) }, null,
             root => Child<UIAvatarController>(root, "Avatar").IsPlayer = false);
-        Resources.RegisterPrefab("Prefabs/UI/HeroElementEmpty", Type.EmptyTypes, null, root => Child<Image>(root, "Image"));
+        Prefab("Prefabs/UI/HeroElementEmpty", Type.EmptyTypes, null, root => Child<Image>(root, "Image"));
         Scene("HeroDetailWindow", new[] { typeof(HeroDetailWindowController) }, new[] { typeof(WindowContextInitializer) },
             root => Avatar(root, "Avatar"));
-        Resources.RegisterPrefab("Prefabs/UI/DetailElement", typeof(HeroDetailElementController));
+        Prefab("Prefabs/UI/DetailElement", typeof(HeroDetailElementController));
         Scene("DecorationWindow", new[] { typeof(DecorationWindowController) }, new[] { typeof(WindowContextInitializer) }, root =>
         {
             // The list sits beside its owned label and holds the items' toggle group; the window's
@@ -52,7 +52,7 @@ public static partial class Host
         DecorationItem<HeroChatItemController>("Prefabs/UI/HeroChatItem", null);
         for (var i = 1; i <= 3; i++)
         {
-            Resources.RegisterPrefab("Prefabs/UI/EquipWindow/DecorationSlot" + i, typeof(Image));
+            Prefab("Prefabs/UI/EquipWindow/DecorationSlot" + i, typeof(Image));
         }
         Scene("LotteryWindow", new[] { typeof(LotteryWindowController), typeof(NavigatePanelController) }, null, root =>
         {
@@ -99,7 +99,7 @@ public static partial class Host
     /// <summary>A decoration list item: a toggle of the list's group, sized by its layout element.</summary>
     private static void DecorationItem<T>(string path, Action<GameObject> build) where T : HeroDecorationItemBase
     {
-        Resources.RegisterPrefab(path, new[] { typeof(T), typeof(Toggle), typeof(LayoutElement) }, null, root =>
+        Prefab(path, new[] { typeof(T), typeof(Toggle), typeof(LayoutElement) }, null, root =>
         {
             root.GetComponent<T>().ToggleButton = root.GetComponent<Toggle>();
             build?.Invoke(root);

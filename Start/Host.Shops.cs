@@ -45,12 +45,12 @@ public static partial class Host
             Child<Button>(root, "CloseButton").onClick.AddListener(root.GetComponent<PurchaseGoldController>().Close);
         });
 
-        Resources.RegisterPrefab("Prefabs/UI/TaskElement", typeof(TaskElementController));
-        Resources.RegisterPrefab("Prefabs/UI/BigInfoButton", typeof(BigInfoButtonController), typeof(Button), typeof(LayoutElement));
-        Resources.RegisterPrefab("UI/PurchaseGem/GemProduct", typeof(ItemProductController));
+        Prefab("Prefabs/UI/TaskElement", typeof(TaskElementController));
+        Prefab("Prefabs/UI/BigInfoButton", typeof(BigInfoButtonController), typeof(Button), typeof(LayoutElement));
+        Prefab("UI/PurchaseGem/GemProduct", typeof(ItemProductController));
         foreach (var icon in SlotIcons)
         {
-            Resources.RegisterPrefab("UI/Icon/" + icon, typeof(Image));
+            Prefab("UI/Icon/" + icon, typeof(Image));
         }
     }
 

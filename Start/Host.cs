@@ -46,7 +46,7 @@ public static partial class Host
             root => root.GetComponent<SoundManager>().BGMList.AddRange(new[] { new AudioClip(), new AudioClip() }));
         foreach (var prefab in BlankPrefabs)
         {
-            Resources.RegisterPrefab(prefab);
+            Prefab(prefab);
         }
         // A window scene's context initializer names its own window, as the saved scene does. This
         // runs before WindowManager hands the context over (it subscribes later, in its Awake).
@@ -96,6 +96,17 @@ public static partial class Host
     private static void Scene(string name, Type[] roots, Type[] held = null, Action<GameObject> build = null)
     {
         SceneManager.RegisterScene(name, roots, held, build);
+    }
+
+    /// <summary>A prefab: its root components; the held (own) types fill the references to them; build adds the rest.</summary>
+    private static void Prefab(string path, Type[] components, Type[] held, Action<GameObject> build)
+    {
+        Resources.RegisterPrefab(path, components, held, build);
+    }
+
+    private static void Prefab(string path, params Type[] components)
+    {
+        Resources.RegisterPrefab(path, components);
     }
 
     /// <summary>The object at path under parent (made where missing) with its T, added where missing.</summary>
