@@ -19,7 +19,7 @@ public static partial class Host
 
     static partial void RegisterBattle()
     {
-        Scene("RankWindow", new[] { typeof(RankWindowController) }, new[] { typeof(DailyRankItemController) });
+        Scene("RankWindow", new[] { typeof(RankWindowController) }, new[] { typeof(DailyRankItemController) }, RankWindow);
         Scene("BattleNet", new[] { typeof(HeroManager), typeof(BattleStatsManager), typeof(ItemObjectManager), typeof(ObjectContainerManager) },
             new[] { typeof(ComboController), typeof(BattleRankController), typeof(BattleEndTimeCounter) }, BattleScene);
         Scene(BattleLevel, new[] { typeof(RookieGuideController) });
@@ -69,6 +69,14 @@ public static partial class Host
     /// The battle scene: the canvas with its panels, the main camera, and the UI binder through
     /// which the spawned battle controller finds its views.
     /// </summary>
+    /// <summary>The row colours its saved scene sets: the player's own row, the others.</summary>
+    private static void RankWindow(GameObject root)
+    {
+        var window = root.GetComponent<RankWindowController>();
+        window.Self = Color.yellow;
+        window.Other = Color.white;
+    }
+
     private static void BattleScene(GameObject root)
     {
         var canvas = Child<BattleCanvasController>(root, "BattleCanvas");

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Net;
 using Assets.Code.Control;
 using Assets.Code.Settings;
@@ -152,7 +153,7 @@ namespace Tests
             var request = message.CreateMessage<NetAddPlayerReq>();
             request.PlayerId = playerId;
             var info = new BinaryWriter(new MemoryStream());
-            new PlayerCreateInfo { Name = playerId }.OnSerialize(info);
+            new PlayerCreateInfo { Name = "Player " + playerId }.OnSerialize(info);
             request.ExtraData = ((MemoryStream)info.BaseStream).ToArray();
             var outgoing = rival.CreateMessage();
             message.ToMessage(outgoing);
@@ -185,20 +186,30 @@ namespace Tests
         public void TheRankWindowAndTheBattleListShowTheServersRanks()
         {
             TestWorld.Reset();
-            using (TestWorld.StartServer())
+            using (TestWorld.StartServer(TestWorld.ServerSettings(s => s.BattleSeconds = 3)))
             {
                 var rival = Rival("rival");
-                var login = TestWorld.Login();
-                login.transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
-                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RankWindowController>()?.Content.childCount > 0, 10));
-                var row = Object.FindObjectOfType<RankWindowController>().Content.GetComponentInChildren<DailyRankItemController>();
-                Assert.Equal("rival", row.Name.text);
-
-                WindowManager.Instance.CloseWindow("RankWindow");
-                var hero = EnterBattle(login);
+                var hero = EnterBattle();
                 var list = GameObject.Find("BattleCanvas/RankPanel").transform;
                 Assert.True(EngineHost.RunUntil(() => list.childCount == 2, 5));
                 Assert.Contains(hero.HeroObject.Name, GameObject.Find("BattleCanvas/RankSelfText").GetComponent<Text>().text);
+                // One point puts the player above the rival.
+                GameObject.Find("BattleCanvas/FasterPanel/Button").GetComponent<Button>().onClick.Invoke();
+                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<GameFinishManager>() != null, 10));
+                var finish = Object.FindObjectOfType<GameFinishManager>();
+                finish.BackButton.onClick.Invoke();
+                EngineHost.Frame();
+                finish.OnWindowAnimationEnd();
+                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 10));
+
+                Object.FindObjectOfType<LoginPageController>().transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
+                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RankWindowController>()?.Content.childCount == 2, 10));
+                var window = Object.FindObjectOfType<RankWindowController>();
+                var rows = window.Content.GetComponentsInChildren<DailyRankItemController>();
+                Assert.Equal(new[] { (PlayerSettings.Instance.Name, "1"), ("Player rival", "0") },
+                    rows.Select(r => (r.Name.text, r.StarNum.text)));
+                Assert.NotEqual(window.Self, window.Other);
+                Assert.Equal(new[] { window.Self, window.Other }, rows.Select(r => r.GetComponent<Image>().color));
                 rival.Shutdown("done");
             }
         }

@@ -39,6 +39,7 @@ namespace GameServerStandIn
             public uint HeroNetId;
             public uint ControllerNetId;
             public byte[] CreateInfo;
+            public string Name = "";
             public float X, Y, DirX, DirY;
             public uint Frame;
             public int Score;
@@ -48,7 +49,8 @@ namespace GameServerStandIn
 
         private readonly ServerSettings _settings;
         private readonly Dictionary<NetConnection, Player> _players = new Dictionary<NetConnection, Player>();
-        private readonly Dictionary<string, int> _bestScores = new Dictionary<string, int>();
+        // Each player's best score, under the name it played that score with.
+        private readonly Dictionary<string, PlayerScoreInfo> _bestScores = new Dictionary<string, PlayerScoreInfo>();
         private NetServer _server;
         private Thread _thread;
         private volatile bool _running;
@@ -169,6 +171,12 @@ namespace GameServerStandIn
             player.ControllerNetId = _nextNetId++;
             player.FinishAt = DateTime.UtcNow.AddSeconds(_settings.BattleSeconds);
             player.CreateInfo = req.ExtraData ?? new byte[0];
+            // The create info is a uint16 length, then the protobuf PlayerCreateInfo.
+            if (player.CreateInfo.Length > 2)
+            {
+                var info = new MemoryStream(player.CreateInfo, 2, BitConverter.ToUInt16(player.CreateInfo, 0));
+                player.Name = ((PlayerCreateInfo)GameSerializer.Deserialize(info, null, typeof(PlayerCreateInfo))).Name;
+            }
             Send(player, (int)NetCommand.AddPlayer, new NetAddPlayerRsp { PlayerObject = HeroSpawn(player, true) });
 
             // Each player sees the other players' heroes.
@@ -319,9 +327,11 @@ namespace GameServerStandIn
 
         private void RecordBestScore(Player player)
         {
-            int best;
-            _bestScores.TryGetValue(player.PlayerId, out best);
-            _bestScores[player.PlayerId] = Math.Max(best, player.Score);
+            PlayerScoreInfo best;
+            if (!_bestScores.TryGetValue(player.PlayerId, out best) || best.Score <= player.Score)
+            {
+                _bestScores[player.PlayerId] = new PlayerScoreInfo { PlayerId = player.PlayerId, PlayerName = player.Name, Score = player.Score };
+            }
         }
 
         private void OnUnconnected(NetIncomingMessage im)
@@ -337,8 +347,8 @@ namespace GameServerStandIn
             {
                 RecordBestScore(p);
             }
-            var ranked = _bestScores.OrderByDescending(kv => kv.Value).Select((kv, i) =>
-                new PlayerScoreInfo { PlayerId = kv.Key, PlayerName = kv.Key, Score = kv.Value, Rank = i + 1 }).ToList();
+            var ranked = _bestScores.Values.OrderByDescending(s => s.Score).Select((s, i) =>
+                new PlayerScoreInfo { PlayerId = s.PlayerId, PlayerName = s.PlayerName, Score = s.Score, Rank = i + 1 }).ToList();
             var rsp = new RankListRsp { PlayerCount = ranked.Count, MyScoreInfo = ranked.FirstOrDefault(s => s.PlayerId == req.PlayerId) };
             rsp.ScoreInfoList.AddRange(ranked.Skip(req.StartIndex).Take(req.Num));
             var msg = _server.CreateMessage();
