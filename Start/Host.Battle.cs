@@ -22,7 +22,7 @@ public static partial class Host
         Scene("RankWindow", new[] { typeof(RankWindowController) }, new[] { typeof(DailyRankItemController) }, RankWindow);
         Scene("BattleNet", new[] { typeof(HeroManager), typeof(BattleStatsManager), typeof(ItemObjectManager), typeof(ObjectContainerManager) },
             new[] { typeof(ComboController), typeof(BattleRankController), typeof(BattleEndTimeCounter) }, BattleScene);
-        Scene(BattleLevel, new[] { typeof(RookieGuideController) });
+        Scene(BattleLevel, new[] { typeof(RookieGuideController) }, null, RookieGuide);
         Scene("BattleNetEndWindow", new[] { typeof(WindowContextInitializer), typeof(GameFinishManager) },
             new[] { typeof(StartGameButton), typeof(DailyTaskPanelController) }, end => GiftPanel(end, "bg/FreeGiftPanel"));
 
@@ -75,6 +75,23 @@ public static partial class Host
         var window = root.GetComponent<RankWindowController>();
         window.Self = Color.yellow;
         window.Other = Color.white;
+    }
+
+    /// <summary>
+    /// The rookie guide as its saved scene holds it: the first target a few steps from where the
+    /// hero starts, the guide canvas open on its first page with the close button that closes it,
+    /// and the mask.
+    /// </summary>
+    private static void RookieGuide(GameObject root)
+    {
+        var guide = root.GetComponent<RookieGuideController>();
+        guide.TargetPoint = Child<Transform>(root, "TargetPoint").gameObject;
+        guide.TargetPoint.transform.position = new Vector3(0, 4, 0);
+        guide.GuideCanvas = Child<Canvas>(root, "GuideCanvas");
+        guide.Content = Child<RectTransform>(guide.GuideCanvas.gameObject, "Content");
+        guide.CloseButton = Child<Button>(guide.GuideCanvas.gameObject, "CloseButton");
+        guide.CloseButton.onClick.AddListener(guide.OnCloseGuideCanvas);
+        guide.MaskPanel = Child<Transform>(root, "MaskPanel").gameObject;
     }
 
     private static void BattleScene(GameObject root)

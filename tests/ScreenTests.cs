@@ -37,7 +37,8 @@ namespace Tests
         /// <summary>Runs the frames a window needs to close or open, then finds its T.</summary>
         private static T Opened<T>() where T : Object
         {
-            EngineHost.Frame();
+            EngineHost.RunUntil(() => Object.FindObjectOfType<T>() != null, 5);
+            // What its Start creates starts on the next frame.
             EngineHost.Frame();
             return Object.FindObjectOfType<T>();
         }
@@ -185,7 +186,7 @@ namespace Tests
                     Assert.False(sold.IsOwned);
                     Assert.Equal(sold.Price - 1, settings.Gold);
                     Assert.Equal(2, settings.FaceId);
-                    Assert.True(!TestWorld.IsOpen("PurchaseWindow") && TestWorld.IsOpen("PurchaseGoldWindow"));
+                    Assert.True(EngineHost.RunUntil(() => !TestWorld.IsOpen("PurchaseWindow") && TestWorld.IsOpen("PurchaseGoldWindow"), 5));
                 });
             }
             finally
@@ -225,7 +226,7 @@ namespace Tests
                     Assert.Equal(before, heroes.Select(h => (h.Level, h.Count)));
                     Assert.Equal(cost - 1, settings.Gold);
                     Assert.False(lottery.GainedHero.activeSelf);
-                    Assert.True(TestWorld.IsOpen("PurchaseGoldWindow"));
+                    Assert.True(EngineHost.RunUntil(() => TestWorld.IsOpen("PurchaseGoldWindow"), 5));
                 }));
             }
             finally

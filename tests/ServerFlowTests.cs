@@ -34,9 +34,14 @@ namespace Tests
             return login;
         }
 
-        /// <summary>From the start button into the battle; returns the player's own hero once the level is open.</summary>
-        private static HeroNetController EnterBattle(LoginPageController login = null)
+        /// <summary>
+        /// From the start button into the battle; returns the player's own hero once the level is
+        /// open. A new player joins in guide mode; one who has finished the guide, the shared game.
+        /// </summary>
+        private static HeroNetController EnterBattle(LoginPageController login = null, bool newPlayer = false)
         {
+            login = login ?? TestWorld.Login();
+            PlayerSettings.Instance.GuideFinish = !newPlayer;
             login = PressStart(login);
             Assert.True(EngineHost.RunUntil(() => !SceneManager.GetSceneByName("LoginWindow").isLoaded, 20));
             // As the login window's closing animation does at its end.
@@ -85,7 +90,7 @@ namespace Tests
             TestWorld.Reset();
             using (TestWorld.StartServer())
             {
-                var hero = EnterBattle();
+                var hero = EnterBattle(newPlayer: true);
                 Assert.True(_joined);
                 Assert.Equal(PlayerSettings.Instance.PlayerUID, NetworkManager.Instance.Client.PlayerId);
                 Assert.True(hero.IsPlayer);
@@ -196,13 +201,7 @@ namespace Tests
                 // One point puts the player above the rival.
                 GameObject.Find("BattleCanvas/FasterPanel/Button").GetComponent<Button>().onClick.Invoke();
                 Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<GameFinishManager>() != null, 10));
-                var finish = Object.FindObjectOfType<GameFinishManager>();
-                finish.BackButton.onClick.Invoke();
-                EngineHost.Frame();
-                finish.OnWindowAnimationEnd();
-                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 10));
-
-                Object.FindObjectOfType<LoginPageController>().transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
+                BackToLogin().transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
                 Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RankWindowController>()?.Content.childCount == 2, 10));
                 var window = Object.FindObjectOfType<RankWindowController>();
                 var rows = window.Content.GetComponentsInChildren<DailyRankItemController>();
@@ -235,11 +234,75 @@ namespace Tests
                 Assert.Equal(gold + 110, PlayerSettings.Instance.Gold);
                 var saved = JsonConvert.DeserializeObject<PlayerSettings>(FileHelper.ReadFile(GameSettings.DataSavePath + "PlayerData.dat", true));
                 Assert.Equal(gold + 110, saved.Gold);
-                finish.BackButton.onClick.Invoke();
-                EngineHost.Frame();
-                finish.OnWindowAnimationEnd();
-                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 10));
+                BackToLogin();
             }
+        }
+
+        /// <summary>The end window's back button, and its closing animation's end as the Animator calls it.</summary>
+        private static LoginPageController BackToLogin()
+        {
+            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<GameFinishManager>() != null, 10));
+            var finish = Object.FindObjectOfType<GameFinishManager>();
+            finish.BackButton.onClick.Invoke();
+            EngineHost.Frame();
+            finish.OnWindowAnimationEnd();
+            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<LoginPageController>() != null, 10));
+            return Object.FindObjectOfType<LoginPageController>();
+        }
+
+        [Fact]
+        public void ANewPlayersFirstBattleRunsTheRookieGuideToItsEnd()
+        {
+            TestWorld.Reset();
+            using (TestWorld.StartServer(TestWorld.ServerSettings(s => s.BattleSeconds = 2)))
+            {
+                var hero = EnterBattle(newPlayer: true);
+                var guide = RookieGuideController.Instance;
+                Assert.Same(hero, guide.PlayerController);
+                // The first page's close button shows the way to the first target.
+                guide.CloseButton.onClick.Invoke();
+                Assert.False(guide.GuideCanvas.gameObject.activeSelf);
+                Follow(guide, hero);
+                var throwButton = GameObject.Find("BattleCanvas/ThrowPanel/Button").GetComponent<Button>();
+                for (var star = 0; star < 3; star++)
+                {
+                    Follow(guide, hero);
+                    Assert.Equal(HeroState.CatchState, hero.MyStateMachine.CurrentState);
+                    throwButton.onClick.Invoke();
+                    Follow(guide, hero);
+                }
+                // The question box, then the enemy: the mask, the game paused, the guide's page.
+                Follow(guide, hero);
+                Assert.True(EngineHost.RunUntil(() => guide.MaskPanel.activeSelf, 10));
+                Assert.True(EngineHost.RunUntil(() => guide.GuideCanvas.gameObject.activeSelf, 10));
+                var joystick = GameObject.Find("BattleCanvas/MoveJoystick").GetComponent<ETCJoystick>();
+                var paused = hero.transform.position;
+                joystick.onMove.Invoke(Vector2.right);
+                EngineHost.RunFor(0.5f);
+                Assert.Equal(paused.x, hero.transform.position.x, 1);
+                joystick.onMoveEnd.Invoke();
+
+                guide.CloseButton.onClick.Invoke();
+                Assert.Null(RookieGuideController.Instance);
+                var saved = JsonConvert.DeserializeObject<PlayerSettings>(FileHelper.ReadFile(GameSettings.DataSavePath + "PlayerData.dat", true));
+                Assert.True(saved.GuideFinish);
+                // Resumed, the game runs its time and finishes; the next battle has no guide.
+                EnterBattle(BackToLogin());
+                Assert.Null(Object.FindObjectOfType<RookieGuideController>());
+            }
+        }
+
+        /// <summary>Steers the hero with the joystick to the guide's target until the guide takes the step and hides it.</summary>
+        private static void Follow(RookieGuideController guide, HeroNetController hero)
+        {
+            var joystick = GameObject.Find("BattleCanvas/MoveJoystick").GetComponent<ETCJoystick>();
+            Assert.True(EngineHost.RunUntil(() => guide.TargetPoint.activeSelf, 10));
+            Assert.True(EngineHost.RunUntil(() =>
+            {
+                joystick.onMove.Invoke(((Vector2)(guide.TargetPoint.transform.position - hero.transform.position)).normalized);
+                return !guide.TargetPoint.activeSelf;
+            }, 10));
+            joystick.onMoveEnd.Invoke();
         }
     }
 }

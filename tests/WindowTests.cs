@@ -35,6 +35,8 @@ namespace Tests
         {
             Window opened = null;
             WindowManager.Instance.OpenWindow(id, w => opened = w, closed == null ? null : (w, r) => closed.Add(r), context, mode);
+            // A scene loads in the background for a frame and finishes on the next.
+            EngineHost.Frame();
             EngineHost.Frame();
             return opened;
         }
@@ -92,6 +94,7 @@ namespace Tests
         {
             // A tap: down one frame, up the next (GameController acts on the up); the prompt loads after.
             Input.SetKeyDown(KeyCode.Escape);
+            EngineHost.Frame();
             EngineHost.Frame();
             EngineHost.Frame();
             EngineHost.Frame();
@@ -172,8 +175,7 @@ namespace Tests
             {
                 Open("PurchaseWindow", context, results);
                 Object.FindObjectOfType<PurchaseController>().PurchaseButton.onClick.Invoke();
-                EngineHost.Frame();
-                Assert.False(TestWorld.IsOpen("PurchaseWindow"));
+                Assert.True(EngineHost.RunUntil(() => !TestWorld.IsOpen("PurchaseWindow"), 5));
             };
 
             buy();

@@ -1,7 +1,7 @@
 // Stand-in for the game server: a Lidgren peer (app id "game") that answers what the client waits
 // for. It is not the game: one hero per connection (spawned on the other connections too) moves
 // along the last joystick direction, skills are always ready, and the battle ends when its time
-// is up.
+// is up. A player who joins in guide mode plays alone and gets what the rookie guide asks for.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,6 +28,17 @@ namespace GameServerStandIn
         public const uint TransformHandlerId = 1;
         public const uint ControllerHandlerId = 2;
         public const uint ItemPhysicHandlerId = 3;
+        public const uint ThrowingObjectPrefabId = 2001;
+        public const uint RunePrefabId = 3001;
+        public const uint ThrowingObjectHandlerId = 67;
+        public const uint RuneHandlerId = 68;
+        private const int ThrowSkillId = 3;
+        // The guide's things: where they appear beside the hero, how near the hero catches a box,
+        // and a throw's length and time.
+        private const float GuideSpawnOffset = 3f;
+        private const float CatchDistance = 1f;
+        private const float ThrowDistance = 4f;
+        private const float ThrowSeconds = 0.5f;
 
         private static readonly TypeModel NetSerializer = new ServerProtobufSerializer();
         private static readonly TypeModel GameSerializer = new MyProtobufSerializer();
@@ -45,6 +56,20 @@ namespace GameServerStandIn
             public int Score;
             public DateTime FinishAt;
             public bool Finished;
+            public float LastDirX = 1, LastDirY;
+            /// <summary>Joined in guide mode: a game of its own, whose clock runs from the guide's StartGame.</summary>
+            public bool Guide;
+            public bool Paused;
+            public readonly List<StarBox> Boxes = new List<StarBox>();
+        }
+
+        /// <summary>A guide's star box: caught when its hero reaches it, thrown once, a star where it lands.</summary>
+        private class StarBox
+        {
+            public uint NetId;
+            public float X, Y, VelocityX, VelocityY, FlightLeft;
+            public bool Carried, Thrown;
+            public uint Frame;
         }
 
         private readonly ServerSettings _settings;
@@ -138,6 +163,7 @@ namespace GameServerStandIn
                 case (int)Command.JoinGame:
                     var join = Read<JoinGameReq>(header.Command, body);
                     player.PlayerId = join.PlayerId;
+                    player.Guide = join.Mode == JoinGameReq.GameMode.Guide;
                     // A request without a player id cannot join.
                     var rsp = new JoinGameRsp { ErrorCode = string.IsNullOrEmpty(join.PlayerId) ? 1 : 0 };
                     if (rsp.ErrorCode == 0)
@@ -169,7 +195,7 @@ namespace GameServerStandIn
             }
             player.HeroNetId = _nextNetId++;
             player.ControllerNetId = _nextNetId++;
-            player.FinishAt = DateTime.UtcNow.AddSeconds(_settings.BattleSeconds);
+            player.FinishAt = player.Guide ? DateTime.MaxValue : DateTime.UtcNow.AddSeconds(_settings.BattleSeconds);
             player.CreateInfo = req.ExtraData ?? new byte[0];
             // The create info is a uint16 length, then the protobuf PlayerCreateInfo.
             if (player.CreateInfo.Length > 2)
@@ -179,24 +205,23 @@ namespace GameServerStandIn
             }
             Send(player, (int)NetCommand.AddPlayer, new NetAddPlayerRsp { PlayerObject = HeroSpawn(player, true) });
 
-            // Each player sees the other players' heroes.
-            foreach (var other in _players.Values.Where(p => p.HeroNetId != 0 && p != player))
+            // Each player sees the other players' heroes in its game.
+            foreach (var other in _players.Values.Where(p => p.HeroNetId != 0 && p != player && SameGame(p, player)))
             {
-                var theirs = new NetSpawnMessage();
-                theirs.SpawnList.Add(HeroSpawn(player, false));
-                Send(other, (int)NetCommand.Spawn, theirs);
-                var mine = new NetSpawnMessage();
-                mine.SpawnList.Add(HeroSpawn(other, false));
-                Send(player, (int)NetCommand.Spawn, mine);
+                Spawn(other, HeroSpawn(player, false));
+                Spawn(player, HeroSpawn(other, false));
             }
 
             // The battle controller: its data is the seconds left.
             var controller = new BinaryWriter(new MemoryStream());
             controller.Write(_settings.BattleSeconds);
-            var spawn = new NetSpawnMessage();
-            spawn.SpawnList.Add(SpawnObject(player.ControllerNetId, ControllerPrefabId, false,
+            Spawn(player, SpawnObject(player.ControllerNetId, ControllerPrefabId, false,
                 new NetHandlerMessage { NetId = player.ControllerNetId, HandlerId = ControllerHandlerId, Data = Bytes(controller) }));
-            Send(player, (int)NetCommand.Spawn, spawn);
+        }
+
+        private static bool SameGame(Player a, Player b)
+        {
+            return a == b || (!a.Guide && !b.Guide);
         }
 
         /// <summary>A hero's spawn: the player id, the create info its client sent, the state, the position.</summary>
@@ -206,13 +231,19 @@ namespace GameServerStandIn
             hero.Write(player.PlayerId);
             hero.Write(player.CreateInfo);
             WriteLengthPrefixed(hero, Serialize(GameSerializer, new PlayerStateSyncProto { HeartLeftCount = 3, HeartMaxCount = 3, Level = 1 }));
-            var transform = new BinaryWriter(new MemoryStream());
-            transform.Write(player.X);
-            transform.Write(player.Y);
-            transform.Write(0f);
             return SpawnObject(player.HeroNetId, HeroPrefabId, isPlayer,
                 new NetHandlerMessage { NetId = player.HeroNetId, HandlerId = HeroHandlerId, Data = Bytes(hero) },
-                new NetHandlerMessage { NetId = player.HeroNetId, HandlerId = TransformHandlerId, Data = Bytes(transform) });
+                TransformData(player.HeroNetId, player.X, player.Y));
+        }
+
+        /// <summary>The transform handler's spawn data: x, y, rotation.</summary>
+        private static NetHandlerMessage TransformData(uint netId, float x, float y)
+        {
+            var transform = new BinaryWriter(new MemoryStream());
+            transform.Write(x);
+            transform.Write(y);
+            transform.Write(0f);
+            return new NetHandlerMessage { NetId = netId, HandlerId = TransformHandlerId, Data = Bytes(transform) };
         }
 
         private static NetSpawnObject SpawnObject(uint netId, uint prefabId, bool isPlayer, params NetHandlerMessage[] handlers)
@@ -245,6 +276,11 @@ namespace GameServerStandIn
                     var dir = Read<DirJoystickChangeReq>(command, body).Direction;
                     player.DirX = dir == null ? 0 : dir.X;
                     player.DirY = dir == null ? 0 : dir.Y;
+                    if (player.DirX != 0 || player.DirY != 0)
+                    {
+                        player.LastDirX = player.DirX;
+                        player.LastDirY = player.DirY;
+                    }
                     break;
                 case (int)Command.SkillInfo:
                     var info = Read<SkillInfoMsg>(command, body);
@@ -256,15 +292,155 @@ namespace GameServerStandIn
                     use.SpellSucceedResult = true;
                     player.Score++;
                     SendToHandler(player, player.HeroNetId, HeroHandlerId, command, use);
+                    if (use.SkillId == ThrowSkillId)
+                    {
+                        Throw(player, use.Direction);
+                    }
+                    break;
+                case (int)Command.GuideLevelEvent:
+                    if (player.Guide)
+                    {
+                        OnGuideEvent(player, Read<GuideLevelEventReq>(command, body));
+                    }
                     break;
                 case (int)Command.PlayerChat:
                     var chat = Read<PlayerChatMessage>(command, body);
-                    foreach (var other in _players.Values.Where(p => p.HeroNetId != 0))
+                    foreach (var other in _players.Values.Where(p => p.HeroNetId != 0 && SameGame(p, player)))
                     {
                         SendToHandler(other, player.HeroNetId, HeroHandlerId, command, chat);
                     }
                     break;
             }
+        }
+
+        /// <summary>What the rookie guide asks of its own game.</summary>
+        private void OnGuideEvent(Player player, GuideLevelEventReq req)
+        {
+            switch (req.Event)
+            {
+                case GuideLevelEventReq.EventType.GenerateStarBox:
+                    var box = new StarBox { NetId = _nextNetId++, X = player.X + GuideSpawnOffset, Y = player.Y };
+                    player.Boxes.Add(box);
+                    var info = new BinaryWriter(new MemoryStream());
+                    WriteLengthPrefixed(info, Serialize(GameSerializer, new ThrowingObjectCreateInfoProto { SkinName = "gift", ObjectScale = 1, LeftCount = 1 }));
+                    // The sync info: no status yet, no holder.
+                    info.Write(0);
+                    info.Write(0);
+                    Spawn(player, SpawnObject(box.NetId, ThrowingObjectPrefabId, false,
+                        new NetHandlerMessage { NetId = box.NetId, HandlerId = ThrowingObjectHandlerId, Data = Bytes(info) },
+                        TransformData(box.NetId, box.X, box.Y)));
+                    break;
+                case GuideLevelEventReq.EventType.GenerateRandomBox:
+                    SpawnRune(player, "skillbox", player.X + GuideSpawnOffset, player.Y);
+                    break;
+                case GuideLevelEventReq.EventType.GenerateAi:
+                    var enemy = new Player
+                    {
+                        PlayerId = "guide-enemy-" + player.PlayerId,
+                        HeroNetId = _nextNetId++,
+                        CreateInfo = player.CreateInfo,
+                        X = req.Position == null ? 0 : req.Position.X,
+                        Y = req.Position == null ? 0 : req.Position.Y
+                    };
+                    Spawn(player, HeroSpawn(enemy, false));
+                    break;
+                case GuideLevelEventReq.EventType.Pause:
+                    player.Paused = true;
+                    break;
+                case GuideLevelEventReq.EventType.Resume:
+                    player.Paused = false;
+                    break;
+                case GuideLevelEventReq.EventType.StartGame:
+                    player.FinishAt = DateTime.UtcNow.AddSeconds(_settings.BattleSeconds);
+                    break;
+            }
+        }
+
+        private void SpawnRune(Player player, string skinName, float x, float y)
+        {
+            var netId = _nextNetId++;
+            var info = new BinaryWriter(new MemoryStream());
+            info.Write(x);
+            info.Write(y);
+            info.Write(skinName);
+            Spawn(player, SpawnObject(netId, RunePrefabId, false,
+                new NetHandlerMessage { NetId = netId, HandlerId = RuneHandlerId, Data = Bytes(info) }, TransformData(netId, x, y)));
+        }
+
+        private void Spawn(Player player, NetSpawnObject spawnObject)
+        {
+            var spawn = new NetSpawnMessage();
+            spawn.SpawnList.Add(spawnObject);
+            Send(player, (int)NetCommand.Spawn, spawn);
+        }
+
+        /// <summary>The throw skill throws the box its hero holds, along the skill's direction or the last move.</summary>
+        private void Throw(Player player, MeltaLin.Protocol.ProtoVector2 direction)
+        {
+            var box = player.Boxes.FirstOrDefault(b => b.Carried);
+            if (box == null)
+            {
+                return;
+            }
+            float dx = player.LastDirX, dy = player.LastDirY;
+            if (direction != null && (direction.X != 0 || direction.Y != 0))
+            {
+                dx = direction.X;
+                dy = direction.Y;
+            }
+            var length = (float)Math.Sqrt(dx * dx + dy * dy);
+            box.Carried = false;
+            box.Thrown = true;
+            box.VelocityX = dx / length * ThrowDistance / ThrowSeconds;
+            box.VelocityY = dy / length * ThrowDistance / ThrowSeconds;
+            box.FlightLeft = ThrowSeconds;
+            SendBoxStatus(player, box, ThrowingObjectChangeRsp.Status.OnAir);
+        }
+
+        /// <summary>A box follows its holder, flies and lands; an untouched one is caught when its hero reaches it.</summary>
+        private void TickBoxes(Player player, float dt)
+        {
+            foreach (var box in player.Boxes)
+            {
+                if (box.Carried)
+                {
+                    box.X = player.X;
+                    box.Y = player.Y;
+                }
+                else if (box.FlightLeft > 0)
+                {
+                    var step = Math.Min(dt, box.FlightLeft);
+                    box.X += box.VelocityX * step;
+                    box.Y += box.VelocityY * step;
+                    box.FlightLeft -= step;
+                    var state = new NetRigidBodyStateApproximation
+                    {
+                        FrameSequence = ++box.Frame,
+                        Position = new ProtoVector2Approximation { X = (int)(box.X * 100), Y = (int)(box.Y * 100) },
+                        Velocity = new ProtoVector2Approximation()
+                    };
+                    SendToHandler(player, box.NetId, TransformHandlerId, SnapshotCommand, state, NetDeliveryMethod.UnreliableSequenced);
+                    if (box.FlightLeft <= 0)
+                    {
+                        SendBoxStatus(player, box, ThrowingObjectChangeRsp.Status.OnLand);
+                        SpawnRune(player, "star", box.X, box.Y);
+                    }
+                }
+                else if (!box.Thrown && Math.Sqrt((box.X - player.X) * (box.X - player.X) + (box.Y - player.Y) * (box.Y - player.Y)) < CatchDistance)
+                {
+                    box.Carried = true;
+                    SendBoxStatus(player, box, ThrowingObjectChangeRsp.Status.OnHand);
+                }
+            }
+        }
+
+        private void SendBoxStatus(Player player, StarBox box, ThrowingObjectChangeRsp.Status status)
+        {
+            SendToHandler(player, box.NetId, ThrowingObjectHandlerId, (int)Command.ThrowingObjectChange, new ThrowingObjectChangeRsp
+            {
+                ObjectStatus = status,
+                ObjectInfo = new ThrowingObjectInfo { PlayerNetId = player.HeroNetId, SkinName = "gift", LeftUsedCount = box.Thrown ? 0 : 1 }
+            });
         }
 
         private void Tick(float dt)
@@ -277,18 +453,28 @@ namespace GameServerStandIn
             }
             foreach (var player in _players.Values.Where(p => p.HeroNetId != 0 && !p.Finished))
             {
-                player.X += player.DirX * _settings.HeroSpeed * dt;
-                player.Y += player.DirY * _settings.HeroSpeed * dt;
+                // A paused game stands still, and its clock stops with it.
+                float speed = player.Paused ? 0 : _settings.HeroSpeed;
+                if (player.Paused && player.FinishAt != DateTime.MaxValue)
+                {
+                    player.FinishAt = player.FinishAt.AddSeconds(dt);
+                }
+                player.X += player.DirX * speed * dt;
+                player.Y += player.DirY * speed * dt;
+                if (!player.Paused)
+                {
+                    TickBoxes(player, dt);
+                }
                 var state = new NetRigidBodyStateApproximation
                 {
                     FrameSequence = ++player.Frame,
                     Position = new ProtoVector2Approximation { X = (int)(player.X * 100), Y = (int)(player.Y * 100) },
-                    Velocity = new ProtoVector2Approximation { X = (int)(player.DirX * _settings.HeroSpeed * 100), Y = (int)(player.DirY * _settings.HeroSpeed * 100) }
+                    Velocity = new ProtoVector2Approximation { X = (int)(player.DirX * speed * 100), Y = (int)(player.DirY * speed * 100) }
                 };
                 SendToHandler(player, player.HeroNetId, TransformHandlerId, SnapshotCommand, state, NetDeliveryMethod.UnreliableSequenced);
                 if (rankUpdate)
                 {
-                    SendToHandler(player, player.ControllerNetId, ItemPhysicHandlerId, (int)Command.RankListUpdate, RankList());
+                    SendToHandler(player, player.ControllerNetId, ItemPhysicHandlerId, (int)Command.RankListUpdate, RankList(player));
                 }
                 if (now >= player.FinishAt)
                 {
@@ -297,10 +483,10 @@ namespace GameServerStandIn
             }
         }
 
-        private RankListUpdateRsp RankList()
+        private RankListUpdateRsp RankList(Player player)
         {
             var list = new MeltaLin.Protocol.RankList { Type = MeltaLin.Protocol.RankList.RankType.ScoreList };
-            foreach (var p in _players.Values.Where(p => p.HeroNetId != 0).OrderByDescending(p => p.Score))
+            foreach (var p in _players.Values.Where(p => p.HeroNetId != 0 && SameGame(p, player)).OrderByDescending(p => p.Score))
             {
                 list.RankItems.Add(new RankInfo { PlayerId = p.PlayerId, Score = p.Score, PlayerIdHash = HashCodeUtility.GetPersistentHashCode(p.PlayerId) });
             }
@@ -311,7 +497,7 @@ namespace GameServerStandIn
         {
             player.Finished = true;
             RecordBestScore(player);
-            var rank = 1 + _players.Values.Count(p => p.HeroNetId != 0 && p.Score > player.Score);
+            var rank = 1 + _players.Values.Count(p => p.HeroNetId != 0 && SameGame(p, player) && p.Score > player.Score);
             var rsp = new GameFinishRsp();
             rsp.InfoList.Add(new PlayerFinishInfo
             {

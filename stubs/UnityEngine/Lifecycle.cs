@@ -31,15 +31,14 @@ namespace UnityEngine
             Engine.RunFrame(deltaTime);
         }
 
-        /// <summary>Frames (a few ms apart) until the condition holds or the wall-clock timeout passes.</summary>
+        /// <summary>Frames, paced as Unity paces them, until the condition holds or the wall-clock timeout passes.</summary>
         public static bool RunUntil(Func<bool> condition, float timeoutSeconds)
         {
             var sw = Stopwatch.StartNew();
             while (!condition())
             {
                 if (sw.Elapsed.TotalSeconds >= timeoutSeconds) return false;
-                Frame();
-                Thread.Sleep(5);
+                PacedFrame();
             }
             return true;
         }
@@ -49,15 +48,25 @@ namespace UnityEngine
             var sw = Stopwatch.StartNew();
             while (sw.Elapsed.TotalSeconds < seconds)
             {
-                Frame();
-                Thread.Sleep(5);
+                PacedFrame();
             }
+        }
+
+        /// <summary>One frame, then the rest of its time: 1/Application.targetFrameRate where the game sets one, else a few ms.</summary>
+        private static void PacedFrame()
+        {
+            double start = clock.Elapsed.TotalSeconds;
+            Frame();
+            double interval = Application.targetFrameRate > 0 ? 1.0 / Application.targetFrameRate : 0.005;
+            double left = start + interval - clock.Elapsed.TotalSeconds;
+            if (left > 0) Thread.Sleep(TimeSpan.FromSeconds(left));
         }
 
         /// <summary>Destroys every object and scene, drops pending work, resets Time; scene registrations stay.</summary>
         public static void Reset()
         {
             Engine.Reset();
+            Application.targetFrameRate = -1;
             _lastFrame = -1;
         }
     }
@@ -193,13 +202,13 @@ namespace UnityEngine
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly MainThreadContext context = new MainThreadContext();
         private static readonly Dictionary<(Type, string, int), MethodInfo> _methods = new Dictionary<(Type, string, int), MethodInfo>();
-        private static int _frameSerial;
+        internal static int frameSerial;
 
         internal static void RunFrame(float dt)
         {
             if (SynchronizationContext.Current != context) SynchronizationContext.SetSynchronizationContext(context);
             context.threadId = Environment.CurrentManagedThreadId;
-            _frameSerial++;
+            frameSerial++;
             Time.delta = dt * Time.timeScale;
             Time.now += Time.delta;
             Input.BeginFrame();
@@ -466,7 +475,7 @@ namespace UnityEngine
 
         private static void Step(Coroutine co)
         {
-            co.lastFrame = _frameSerial;
+            co.lastFrame = frameSerial;
             while (!co.done)
             {
                 IEnumerator top = co.stack.Peek();
@@ -508,7 +517,7 @@ namespace UnityEngine
                 if (co.done) continue;
                 object w = co.wait;
                 bool ready = w is WaitForEndOfFrame ? endOfFrame
-                    : !endOfFrame && co.lastFrame != _frameSerial && (w is WaitForSeconds ? Time.now + 1e-6 >= co.resumeAt
+                    : !endOfFrame && co.lastFrame != frameSerial && (w is WaitForSeconds ? Time.now + 1e-6 >= co.resumeAt
                         : w is Coroutine c ? c.done : !(w is AsyncOperation op) || op.isDone);
                 if (ready) Step(co);
             }

@@ -57,7 +57,8 @@ namespace UnityEngine.SceneManagement
 
     /// <summary>
     /// Scenes are not written: the host registers, per scene name, the component types of the
-    /// scene's root object. Loads and unloads happen at the start of the next frame.
+    /// scene's root object. Loads happen at the start of a later frame (the next one for LoadScene, the one after for
+    /// LoadSceneAsync), unloads at the start of the next.
     /// </summary>
     public static class SceneManager
     {
@@ -74,6 +75,8 @@ namespace UnityEngine.SceneManagement
             internal int handle;
             internal LoadSceneMode mode;
             internal AsyncOperation async = new AsyncOperation();
+            /// <summary>The first frame the load may finish on.</summary>
+            internal int readyFrame;
         }
 
         internal const int DontDestroyHandle = 1;
@@ -130,14 +133,16 @@ namespace UnityEngine.SceneManagement
             return default(Scene);
         }
 
+        /// <summary>Loads on the next frame.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            LoadSceneAsync(sceneName, mode);
+            _queue.Add(new Op { load = true, name = sceneName, mode = mode, readyFrame = Engine.frameSerial + 1 });
         }
 
+        /// <summary>Loads in the background for a frame, then finishes on the frame after.</summary>
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
         {
-            var op = new Op { load = true, name = sceneName, mode = mode };
+            var op = new Op { load = true, name = sceneName, mode = mode, readyFrame = Engine.frameSerial + 2 };
             _queue.Add(op);
             return op.async;
         }
@@ -170,6 +175,10 @@ namespace UnityEngine.SceneManagement
             for (int n = _queue.Count; n > 0 && _queue.Count > 0; n--)
             {
                 Op op = _queue[0];
+                if (op.load && Engine.frameSerial < op.readyFrame)
+                {
+                    return;
+                }
                 if (op.load && !op.async.allowSceneActivation)
                 {
                     op.async.progress = 0.9f;
