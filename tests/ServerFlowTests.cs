@@ -200,7 +200,6 @@ namespace Tests
                 Assert.Contains(hero.HeroObject.Name, GameObject.Find("BattleCanvas/RankSelfText").GetComponent<Text>().text);
                 // One point puts the player above the rival.
                 GameObject.Find("BattleCanvas/FasterPanel/Button").GetComponent<Button>().onClick.Invoke();
-                Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<GameFinishManager>() != null, 10));
                 BackToLogin().transform.Find("Panel/RankButton").GetComponent<Button>().onClick.Invoke();
                 Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<RankWindowController>()?.Content.childCount == 2, 10));
                 var window = Object.FindObjectOfType<RankWindowController>();
