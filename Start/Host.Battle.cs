@@ -65,10 +65,6 @@ public static partial class Host
         Prefab("Prefabs/UI/RankWindow/DailyRankItem", typeof(Image), typeof(DailyRankItemController));
     }
 
-    /// <summary>
-    /// The battle scene: the canvas with its panels, the main camera, and the UI binder through
-    /// which the spawned battle controller finds its views.
-    /// </summary>
     /// <summary>The row colours its saved scene sets: the player's own row, the others.</summary>
     private static void RankWindow(GameObject root)
     {
@@ -94,6 +90,10 @@ public static partial class Host
         guide.MaskPanel = Child<Transform>(root, "MaskPanel").gameObject;
     }
 
+    /// <summary>
+    /// The battle scene: the canvas with its panels, the main camera, and the UI binder through
+    /// which the spawned battle controller finds its views.
+    /// </summary>
     private static void BattleScene(GameObject root)
     {
         var canvas = Child<BattleCanvasController>(root, "BattleCanvas");

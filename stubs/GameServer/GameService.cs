@@ -413,13 +413,7 @@ namespace GameServerStandIn
                     box.X += box.VelocityX * step;
                     box.Y += box.VelocityY * step;
                     box.FlightLeft -= step;
-                    var state = new NetRigidBodyStateApproximation
-                    {
-                        FrameSequence = ++box.Frame,
-                        Position = new ProtoVector2Approximation { X = (int)(box.X * 100), Y = (int)(box.Y * 100) },
-                        Velocity = new ProtoVector2Approximation()
-                    };
-                    SendToHandler(player, box.NetId, TransformHandlerId, SnapshotCommand, state, NetDeliveryMethod.UnreliableSequenced);
+                    SendSnapshot(player, box.NetId, ++box.Frame, box.X, box.Y, 0, 0);
                     if (box.FlightLeft <= 0)
                     {
                         SendBoxStatus(player, box, ThrowingObjectChangeRsp.Status.OnLand);
@@ -465,13 +459,7 @@ namespace GameServerStandIn
                 {
                     TickBoxes(player, dt);
                 }
-                var state = new NetRigidBodyStateApproximation
-                {
-                    FrameSequence = ++player.Frame,
-                    Position = new ProtoVector2Approximation { X = (int)(player.X * 100), Y = (int)(player.Y * 100) },
-                    Velocity = new ProtoVector2Approximation { X = (int)(player.DirX * speed * 100), Y = (int)(player.DirY * speed * 100) }
-                };
-                SendToHandler(player, player.HeroNetId, TransformHandlerId, SnapshotCommand, state, NetDeliveryMethod.UnreliableSequenced);
+                SendSnapshot(player, player.HeroNetId, ++player.Frame, player.X, player.Y, player.DirX * speed, player.DirY * speed);
                 if (rankUpdate)
                 {
                     SendToHandler(player, player.ControllerNetId, ItemPhysicHandlerId, (int)Command.RankListUpdate, RankList(player));
@@ -481,6 +469,18 @@ namespace GameServerStandIn
                     Finish(player);
                 }
             }
+        }
+
+        /// <summary>An object's transform snapshot: position and velocity in hundredths.</summary>
+        private void SendSnapshot(Player player, uint netId, uint frame, float x, float y, float velocityX, float velocityY)
+        {
+            var state = new NetRigidBodyStateApproximation
+            {
+                FrameSequence = frame,
+                Position = new ProtoVector2Approximation { X = (int)(x * 100), Y = (int)(y * 100) },
+                Velocity = new ProtoVector2Approximation { X = (int)(velocityX * 100), Y = (int)(velocityY * 100) }
+            };
+            SendToHandler(player, netId, TransformHandlerId, SnapshotCommand, state, NetDeliveryMethod.UnreliableSequenced);
         }
 
         private RankListUpdateRsp RankList(Player player)
