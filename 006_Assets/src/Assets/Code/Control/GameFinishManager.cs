@@ -473,6 +473,10 @@ namespace Assets.Code.Control
         /// </summary>
         private void HandleReward(GameFinishManager obj)
         {
+            if (obj.IsAlreadyAdCoin)
+            {
+                return;
+            }
             Logger.Log("The ad was successfully shown.");
             obj.IsAlreadyAdCoin = true;
             PlayerSettings.Instance.AddItem(1,obj.AdsCoin);
