@@ -124,10 +124,9 @@ namespace Assets.Code.Models
 					info.LevelProperties.Add((ShapeAttributeType) System.Enum.Parse(typeof (ShapeAttributeType), attribute.Key), attribute.Value);
 				}
 
-				if (levelInfo.SpecialSkill != null)
+				if (levelInfo.SpecialSkill != null && levelInfo.SpecialSkill.Count > 0)
 				{
-				    // An empty SpecialSkill list throws here, so a level without skills must leave
-				    // the field out.
+				    // A level without skills may leave the field out or give an empty list.
 				    Logger.Log("Parse:" + levelInfo.SpecialSkill[0]);
 					foreach (var specialSkill in levelInfo.SpecialSkill)
 					{
