@@ -345,11 +345,12 @@ namespace Tests
                 date.RefreshAction = action;
             }
 
-            // A daily roll needs more daily tasks than it picks.
-            var all = new TaskManager { DailyTaskNum = 4 };
+            // A daily roll needs at least as many daily tasks as it picks.
+            var count = TemplateDataManager.TaskInfoTemplateManager.GetByTaskType(TaskType.DailyTask).Count;
+            var all = new TaskManager { DailyTaskNum = count };
             all.CheckRefresh();
-            Assert.Equal(4, all.TaskDictionary.Values.Select(t => t.TemplateData.TaskId).Distinct().Count());
-            var none = new TaskManager { DailyTaskNum = TemplateDataManager.TaskInfoTemplateManager.GetByTaskType(TaskType.DailyTask).Count };
+            Assert.Equal(count, all.TaskDictionary.Values.Select(t => t.TemplateData.TaskId).Distinct().Count());
+            var none = new TaskManager { DailyTaskNum = count + 1 };
             none.CheckRefresh();
             Assert.Empty(none.TaskDictionary);
         }

@@ -51,8 +51,8 @@ namespace Assets.Code.Models.Task
     public event Action<Assets.Code.Models.Task.Task> OnTaskStateChangeEvent;
 
     /// <summary>
-    /// Replaces every current task with DailyTaskNum randomly chosen daily tasks. If there are no
-    /// more templates than DailyTaskNum, it returns with the dictionary left empty.
+    /// Replaces every current task with DailyTaskNum randomly chosen daily tasks. If there are
+    /// fewer templates than DailyTaskNum, it returns with the dictionary left empty.
     /// </summary>
     public virtual void CheckRefresh()
     {
@@ -61,7 +61,7 @@ namespace Assets.Code.Models.Task
       Logger.LogFormat("refresh daily task now");
 
       var taskInfos = TemplateDataManager.TaskInfoTemplateManager.GetByTaskType(TaskType.DailyTask);
-      if (taskInfos.Count <= DailyTaskNum)
+      if (taskInfos.Count < DailyTaskNum)
       {
         return;
       }
@@ -215,6 +215,10 @@ namespace Assets.Code.Models.Task
         Logger.LogFormat("read task from data, id={0}", pair.Key);
 
         var info = TemplateDataManager.TaskInfoTemplateManager.GetByTaskId(pair.Key);
+        if (info == null)
+        {
+          continue;
+        }
         var task = AddTask(info, true);
         task.Copy(pair.Value);
       }
