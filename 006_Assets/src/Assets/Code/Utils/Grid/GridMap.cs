@@ -55,7 +55,7 @@ namespace Assets.Code.Utils.Grid
         void OnDrawGizmos()
         {
             // _leftBottom and _rightTop, which the coordinate conversions depend on, are set here
-            // only while ShowGrid is on. GetLeftTop also sets them.
+            // only while ShowGrid is on. GetLeftTop and GenerateGrid also set them.
             _renderer = GetComponent<Renderer>();
             _renderBoxSize = _renderer.bounds.size;
 
@@ -120,9 +120,8 @@ namespace Assets.Code.Utils.Grid
         /// </summary>
         public Point GetGridByPosition(Vector2 position)
         {
-            // Takes the top edge as the mirror of the bottom edge. This matches the bounds only
-            // when they are centred on y = 0.
-            Vector2 leftTop = new Vector2(_leftBottom.x, -_leftBottom.y);
+            // Takes the top edge from the cached right-top corner.
+            Vector2 leftTop = new Vector2(_leftBottom.x, _rightTop.y);
             Vector2 pos = position - leftTop;
 
             // Example: with _leftBottom (-8,-5) and 1x1 cells, position (2.5,1.2) gives offset
@@ -147,7 +146,7 @@ namespace Assets.Code.Utils.Grid
             // gives local centre (2.5,1.5) and world centre (-5.5,3.5).
             var gridCenter = new Vector2(coord.X * GridWidth + GridWidth / 2f, coord.Y * GridHeight + GridHeight / 2f);
             //relative to the global center
-            var center = new Vector2(gridCenter.x + _leftBottom.x, -_leftBottom.y - gridCenter.y);
+            var center = new Vector2(gridCenter.x + _leftBottom.x, _rightTop.y - gridCenter.y);
             var bound = new Bounds(center, new Vector2(GridWidth, GridHeight));
             return bound;
         }
@@ -206,6 +205,8 @@ namespace Assets.Code.Utils.Grid
         {
             _renderer = GetComponent<Renderer>();
             _renderBoxSize = _renderer.bounds.size;
+            _leftBottom = (Vector2)_renderer.bounds.center - _renderBoxSize / 2;
+            _rightTop = (Vector2)_renderer.bounds.center + _renderBoxSize / 2;
             //lined first
             LineNum = (int)(_renderBoxSize.y / GridHeight);
             ColumnNum = (int)(_renderBoxSize.x / GridWidth);
@@ -240,8 +241,8 @@ namespace Assets.Code.Utils.Grid
                 var lt = new Vector2(b.center.x - b.extents.x, b.center.y + b.extents.y);
                 var rb = new Vector2(b.center.x + b.extents.x, b.center.y - b.extents.y);
 
-                // GetGridByPosition relies on _leftBottom from an earlier OnDrawGizmos or
-                // GetLeftTop; this method does not set it.
+                // GetGridByPosition relies on _leftBottom and _rightTop, set at the start of
+                // this method.
                 var lt2 = GetGridByPosition(lt);
                 var rb2 = GetGridByPosition(rb);
 
