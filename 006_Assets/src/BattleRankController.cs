@@ -46,8 +46,9 @@ public class BattleRankController : MonoBehaviour
 	void OnRankUpdate (List<RankInfo> items)
     {
 		// Removes surplus rows from the front; for example 12 rows with 10 ranks removes 2.
-		for (int i=0; i<Content.transform.childCount-items.Count; i++) {
-			var obj = Content.transform.GetChild (i);
+		var surplus = Content.transform.childCount - items.Count;
+		for (int i=0; i<surplus; i++) {
+			var obj = Content.transform.GetChild (0);
 			var script = obj.gameObject.GetComponent<BattleRankItem> ();
 			script.Crown.sprite = null;
 			DestroyImmediate (obj.gameObject);
