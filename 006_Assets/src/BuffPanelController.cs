@@ -37,8 +37,7 @@ public class BuffPanelController : MonoBehaviour
             GameObject curBuffGo = null;
 
             // An existing live icon for the type means the call changes nothing. A destroyed icon
-            // (Unity null) is replaced, but the Add further down still requires that the key was
-            // removed first.
+            // (Unity null) is replaced, and its entry is overwritten further down.
             if (!BuffTypeList.TryGetValue(type, out curBuffGo)
                 || curBuffGo == null)
             {
@@ -70,7 +69,7 @@ public class BuffPanelController : MonoBehaviour
                 curBuffGo.transform.SetParent(BuffPanel.transform);
                 curBuffGo.transform.localScale = Vector3.one;
 
-                BuffTypeList.Add(type, curBuffGo);
+                BuffTypeList[type] = curBuffGo;
             }
         }
     }
