@@ -20,7 +20,7 @@ public class CheckNearEdgeAction : Conditional
         // The limit is _maxRange minus 3, so with 11 the hero turns back at a distance of 8.
         if (distance > _maxRange - 3)
         {
-            TargetPosition = Vector3.zero;
+            TargetPosition.Value = Vector3.zero;
             return TaskStatus.Success;
         }
 
