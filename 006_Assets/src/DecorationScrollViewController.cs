@@ -197,6 +197,16 @@ public class DecorationScrollViewController : MonoBehaviour
 
         _buttons.Clear();
 
+        if (SelectorPrefab == null)
+        {
+            SelectorPrefab = Resources.Load("Prefabs/UI/HeroDecorationItem") as GameObject;
+        }
+
+        if (ChatSelectorPrefab == null)
+        {
+            ChatSelectorPrefab = Resources.Load("Prefabs/UI/HeroChatItem") as GameObject;
+        }
+
         // Load From Cache
         PlayerSettings.Instance.LoadAvatarSettings();
 
