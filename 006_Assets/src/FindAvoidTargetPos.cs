@@ -30,15 +30,15 @@ public class FindAvoidTargetPos : Conditional
     {
         List<HeroBaseController> others = HeroManager.Instance.GetOthers(_controller.UID);
 
-        // With no rival closer than 11 units, TargetPosition keeps its old value and the flee
-        // point below is built from it.
+        // With no rival closer than 11 units, the flee point below is this hero's own position.
         float minDis = 11;
+        Vector3 rivalPos = _controller.transform.position;
 
         Vector3 pos = transform.position;
         float distance = Vector3.Distance(Vector3.zero, pos);
         if (distance > _maxRange - 3)
         {
-            TargetPosition = Vector3.zero;
+            TargetPosition.Value = Vector3.zero;
             return TaskStatus.Success;
         }
 
@@ -48,13 +48,13 @@ public class FindAvoidTargetPos : Conditional
             if (dis < minDis)
             {
                 minDis = dis;
-                TargetPosition = other.transform.position;
+                rivalPos = other.transform.position;
             }
         }
 
-        // The result is the vector from the rival to this hero, not a world position: hero at
-        // (3,0) and rival at (1,0) give (2,0).
-        TargetPosition = _controller.transform.position - TargetPosition.Value;
+        // The result is a world position on the far side of this hero from the rival: hero at
+        // (3,0) and rival at (1,0) give (5,0).
+        TargetPosition.Value = _controller.transform.position + (_controller.transform.position - rivalPos);
         return TaskStatus.Success;
 
     }
