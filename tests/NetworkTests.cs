@@ -203,7 +203,8 @@ namespace Tests
             Assert.True(header.FromMessage(im));
             var req = (GetRankListReq)new MyProtobufSerializer().Deserialize(new MemoryStream(im.ReadBytes(header.Size)), null, typeof(GetRankListReq));
             Assert.Equal(((int)Command.CmdGetRankListRsp, 3, 10), (header.Command, req.StartIndex, req.Num));
-            foreach (var (seq, count) in new[] { (header.Seq + 1, 1), (header.Seq, 2) })
+            // A repeated reply to the same request is not delivered again.
+            foreach (var (seq, count) in new[] { (header.Seq + 1, 1), (header.Seq, 2), (header.Seq, 3) })
             {
                 var reply = new NetMessage(header.Command) { Message = new RankListRsp { PlayerCount = count } };
                 reply.Header.Seq = seq;

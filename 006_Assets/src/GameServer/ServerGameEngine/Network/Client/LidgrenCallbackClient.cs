@@ -24,10 +24,11 @@ namespace GameServer.ServerGameEngine.Network.Client
             }
 
             CallBackInfo cb = null;
-            // Replies are matched by header sequence. The entry is never removed, so a repeated
-            // reply with the same sequence fires the callback again.
+            // Replies are matched by header sequence. The entry is removed once matched, so a repeated
+            // reply with the same sequence does not fire the callback again.
             if (_reserveDictionary.TryGetValue(nm.Header.Seq, out cb))
             {
+                _reserveDictionary.Remove(nm.Header.Seq);
                 if (cb.CallBack != null)
                 {
                     cb.CallBack(nm, CallBackResult.Reply, cb.ReservedObject);
