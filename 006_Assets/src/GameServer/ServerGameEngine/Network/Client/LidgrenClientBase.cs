@@ -15,6 +15,7 @@ namespace GameServer.ServerGameEngine.Network.Client
         private NetClient _client;
         private readonly NetQueue<NetIncomingMessage> _receiveQueue = new NetQueue<NetIncomingMessage>(1024);
         private readonly List<NetIncomingMessage> _batchRecvQueue = new List<NetIncomingMessage>();
+        private readonly object _callbackLock = new object();
 
         private NetPeerConfiguration _configuration;
         protected bool _connected;
@@ -69,14 +70,17 @@ namespace GameServer.ServerGameEngine.Network.Client
         private void OnGetMessageCallBack(object peer)
         {
             var netPeer = peer as NetPeer;
-            NetIncomingMessage im;
-            while ((im = netPeer.ReadMessage()) != null)
+            lock (_callbackLock)
             {
-                _receiveQueue.Enqueue(im);
-            }
-            if (AutoPollMessageInCallbackThread)
-            {
-                PollMessage(netPeer, 0, 0);
+                NetIncomingMessage im;
+                while ((im = netPeer.ReadMessage()) != null)
+                {
+                    _receiveQueue.Enqueue(im);
+                }
+                if (AutoPollMessageInCallbackThread)
+                {
+                    PollMessage(netPeer, 0, 0);
+                }
             }
         }
 
