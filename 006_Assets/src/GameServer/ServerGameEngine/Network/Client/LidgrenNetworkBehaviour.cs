@@ -108,9 +108,8 @@ namespace GameServer.ServerGameEngine.Network.Client
 
         internal bool Serialize(NetHandlerMessage handlerMessage, bool init)
         {
-            // Setting Position without truncating means ToArray can include leftover bytes from an
-            // earlier, longer write to the shared stream.
-            _memoryStream.Position = 0;
+            // SetLength(0) truncates the shared stream so ToArray holds only the bytes written here.
+            _memoryStream.SetLength(0);
             BinaryWriter bw = new BinaryWriter(_memoryStream);
             // The default OnSerialize returns false, so components that do not override it send no
             // state.
