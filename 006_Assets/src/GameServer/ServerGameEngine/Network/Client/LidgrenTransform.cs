@@ -35,6 +35,7 @@ namespace GameServer.ServerGameEngine.Network.Client
         private Vector3 _moveSpeed;
         protected float _targetRotationDegree;
         private float _currentRotationVelocity;
+        private float _dampedDegree;
 
         protected bool _useSyncData = false;
         protected Vector3 _lastTargetPostion;
@@ -55,6 +56,7 @@ namespace GameServer.ServerGameEngine.Network.Client
             _localtargetPosition = transform.position;
             _lastTargetPostion = _localtargetPosition;
             _localTargetDegree = transform.rotation.eulerAngles.z;
+            _dampedDegree = _localTargetDegree;
             
         }
 
@@ -83,9 +85,10 @@ namespace GameServer.ServerGameEngine.Network.Client
                 transform.position = Vector3.SmoothDamp(transform.position, _localtargetPosition, ref _moveSpeed,
                 InterpolateFactor*Time.deltaTime);
                 _lastTargetPostion = _localtargetPosition;
-                float damped = Mathf.SmoothDampAngle(transform.rotation.eulerAngles.z, _localTargetDegree,
+                float damped = Mathf.SmoothDampAngle(_dampedDegree, _localTargetDegree,
                     ref _currentRotationVelocity,
                 RotateInterpolateFactor*Time.deltaTime);
+                _dampedDegree = damped;
                 Logger.LogFormat("current={0}, target={1}, damped={2}", transform.rotation.eulerAngles.z, _localTargetDegree, damped);
                 gameObject.transform.rotation = Quaternion.AngleAxis(damped, Vector3.forward);
             }
@@ -221,6 +224,7 @@ namespace GameServer.ServerGameEngine.Network.Client
 
             transform.position = new Vector3(protoTransform.Position.X, protoTransform.Position.Y, 0f);
             transform.rotation = Quaternion.AngleAxis(protoTransform.RotationAngleRadius * Mathf.Rad2Deg, Vector3.forward);
+            _dampedDegree = transform.rotation.eulerAngles.z;
             _currentVelocity = new Vector3(protoTransform.Velocity.X, protoTransform.Velocity.Y, 0);
             if (MyNetworkIdentity.PrefabId == 20002)
             {
