@@ -31,8 +31,9 @@ public class HeroBuffManager : MonoBehaviour
     /// </summary>
     void Update()
     {
-        foreach (var buff in _newBuffList)
+        for (int i = 0; i < _newBuffList.Count; i++)
         {
+            var buff = _newBuffList[i];
             var key = new BuffKeyTuple(buff.BuffType, buff.SourceId);
             // cannot stack with same type
             if (_buffList.ContainsKey(key))
