@@ -83,6 +83,7 @@ public class HeroController : HeroBaseController
     /// never compound.
     /// </summary>
     private float _originMass;
+    private float _fasterMassFactor = 1f;
     private PlayerConfig _currentConfig;
     private float _normalCameraSize;
 
@@ -197,10 +198,12 @@ public class HeroController : HeroBaseController
             {
                 _moveDirection = Vector3.zero;
             }
-
-            _moveDirection = WheelDir.normalized;
-            // Facing snaps to the move direction; Farseer rotation is in radians, hence Deg2Rad.
-            Body.PhysicsBody.Rotation = Quaternion.FromToRotation(Vector3.up, _moveDirection).eulerAngles.z * Mathf.Deg2Rad;
+            else
+            {
+                _moveDirection = WheelDir.normalized;
+                // Facing snaps to the move direction; Farseer rotation is in radians, hence Deg2Rad.
+                Body.PhysicsBody.Rotation = Quaternion.FromToRotation(Vector3.up, _moveDirection).eulerAngles.z * Mathf.Deg2Rad;
+            }
         }
         else
         {
@@ -284,7 +287,7 @@ public class HeroController : HeroBaseController
     void OnWeightUpdated(float wFactor)
     {
         // Mass is not clamped, while the visual scale below is clamped to MinScaler..MaxScaler.
-        var newMass = _originMass * wFactor;
+        var newMass = _originMass * wFactor * _fasterMassFactor;
         Body.PhysicsBody.Mass = newMass;
 
         var clampW = Mathf.Clamp(wFactor, HeroObject.MinScaler, HeroObject.MaxScaler);
@@ -294,13 +297,15 @@ public class HeroController : HeroBaseController
         if (wFactor > 1f)
         {
             // Zoom is relative: +1.2 when growing and −1.2 when shrinking.
-            Camera2D.Zoom(BiggerCameraZoomOut, 0.3f, EaseType.EaseOut);
+            if (IsPlayer && _currentConfig != BiggerConfig)
+                Camera2D.Zoom(BiggerCameraZoomOut, 0.3f, EaseType.EaseOut);
             ChangeConfig(BiggerConfig);
             Logger.LogFormat("change to bigger config");
         }
         else
         {
-            Camera2D.Zoom(-BiggerCameraZoomOut, 0.3f, EaseType.EaseIn);
+            if (IsPlayer && _currentConfig == BiggerConfig)
+                Camera2D.Zoom(-BiggerCameraZoomOut, 0.3f, EaseType.EaseIn);
             ChangeConfig(NormalConfig);
             Logger.LogFormat("change to normal config");
         }
@@ -340,7 +345,8 @@ public class HeroController : HeroBaseController
 
         // Velocity is zeroed so the dash speed equals FasterVelocity regardless of prior motion.
         Body.PhysicsBody.LinearVelocity = FVector2.Zero;
-        Body.PhysicsBody.Mass *= _currentConfig.FasterMassFactor;
+        _fasterMassFactor = _currentConfig.FasterMassFactor;
+        Body.PhysicsBody.Mass *= _fasterMassFactor;
         // Impulse = direction × FasterVelocity × mass, giving a velocity change of exactly
         // FasterVelocity.
         Body.PhysicsBody.ApplyLinearImpulse(FSHelper.Vector2ToFVector2(transform.up * _currentConfig.FasterVelocity * Body.PhysicsBody.Mass));
@@ -353,9 +359,9 @@ public class HeroController : HeroBaseController
     private void DoFasterEnd()
     {
         _isFaster = false;
-        // Divides by the current config's factor; a config swap mid-dash changes which factor is
-        // used.
-        Body.PhysicsBody.Mass /= _currentConfig.FasterMassFactor;
+        // Divides by the factor applied when the dash started.
+        Body.PhysicsBody.Mass /= _fasterMassFactor;
+        _fasterMassFactor = 1f;
         Body.PhysicsBody.LinearDamping = _currentConfig.LinearDamping;
         Body.PhysicsBody.LinearVelocity *= _currentConfig.FasterBrakeDamping;
     }
@@ -397,6 +403,7 @@ public class HeroController : HeroBaseController
             {
                 otherHero = heroA;
             }
+            _lastHitObject = otherHero.HeroObject;
 
             Logger.LogFormat("collision, a is player={0}, b is player={1}", this.IsPlayer, heroB.IsPlayer);
 
