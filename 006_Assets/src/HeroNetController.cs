@@ -1335,6 +1335,11 @@ public class HeroNetController : HeroBaseController
     public void CatchWith(Transform target)
     {
         float zoomIn = 1.1f; // 目标物体的缩放程度
+        // The slot is taken from _carryCount before it is incremented. The first object gets
+        // OrderOnHead 0 and render order 1, the second gets 1 and 2, and so on.
+        var controller = target.GetComponent<ThrowingObjectController>();
+        controller.ViewController.OrderOnHead = this._carryCount;
+        controller.ViewController.SetRenderOrder(1 + this._carryCount++);
         // Full tweens run only when DistanceCheck passes for this hero's position. Otherwise the
         // end state (scale 1.1, then CatchComplete) is applied at once.
         if (RangeEventController.Instance.DistanceCheck(transform.position, null))
@@ -1357,11 +1362,6 @@ public class HeroNetController : HeroBaseController
         
         MyStateMachine.ChangeStateOn(HeroEventTrigger.Catch, this, HeroEventTrigger.MoveWithThing, 0.3f);
         
-        // The slot is taken from _carryCount before it is incremented. The first object gets
-        // OrderOnHead 0 and render order 1, the second gets 1 and 2, and so on.
-        var controller = target.GetComponent<ThrowingObjectController>();
-        controller.ViewController.OrderOnHead = this._carryCount;
-        controller.ViewController.SetRenderOrder(1 + this._carryCount++);
     }
 
     /// <summary>
