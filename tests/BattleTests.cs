@@ -200,6 +200,9 @@ namespace Tests
                 Assert.False(hero.MyStateMachine.IsDead);
                 Assert.Equal(new Vector3(4, 5, 0), hero.transform.position);
                 Assert.Equal(3, hero.HeroObject.CurrentHp);
+                // Health above the most is kept at the most.
+                battle.Send(battle.Hero, Cmd.CS_SERVCIE_HERO_CMD_UPDATE_VALUE, new GameUpdateValueMsg { KVList = { new ProtoKeyValue { Key = (int)MeltaLinServer.GameLogic.Settings.CustomKeyType.KeyHpChange, Value = 5 } } });
+                Assert.Equal(3, hero.HeroObject.CurrentHp);
                 Assert.False(DeadUIManager.Instance.gameObject.activeSelf);
                 Assert.True(EngineHost.RunUntil(() => hero.MyStateMachine.CurrentState == HeroState.MoveState, 2));
             }

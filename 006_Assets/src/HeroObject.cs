@@ -193,9 +193,8 @@ public class HeroObject : MonoBehaviour
 				if (OnHpChanged != null)
 					OnHpChanged(_currentHp, healUp);
 			}
-			// This stores the raw value after the event, so the event reports the clamped value
-			// while CurrentHp returns the unclamped one.
-			_currentHp = value;
+			// The stored value is always clamped to 0..MaxHp, matching what the event reports.
+			_currentHp = Mathf.Clamp(value, 0, MaxHp);
 		}
 	}
 
