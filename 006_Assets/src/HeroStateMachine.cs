@@ -38,8 +38,8 @@ public class HeroStateMachine
     public bool IsDead
     {
         // Relies on enum order: DieState and every value declared after it (DeadState and any
-        // later ones) count as dead.
-        get { return _stateMachine.State >= HeroState.DieState; }
+        // later ones) count as dead, except FallState, from which the hero can recover.
+        get { return _stateMachine.State >= HeroState.DieState && _stateMachine.State != HeroState.FallState; }
     }
     /// <summary>
     /// Stores the carried-item count that the Drop, Move, AnimationEnd and Born guards read; a
