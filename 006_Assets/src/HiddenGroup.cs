@@ -36,6 +36,7 @@ public class HiddenGroup : MonoBehaviour
     }
 
     public HashSet<HeroNetController> HiddenHeroList = new HashSet<HeroNetController>();
+    private Dictionary<HeroNetController, int> _heroPieceCount = new Dictionary<HeroNetController, int>();
     public List<HiddenObject> HiddenList = new List<HiddenObject>();
 
     void Awake()
@@ -60,6 +61,7 @@ public class HiddenGroup : MonoBehaviour
         }
         HiddenList.Clear();
         HiddenHeroList.Clear();
+        _heroPieceCount.Clear();
     }
 
     void Update()
@@ -77,6 +79,9 @@ public class HiddenGroup : MonoBehaviour
         else
         {
             HiddenHeroList.Add(controller);
+            int pieces;
+            _heroPieceCount.TryGetValue(controller, out pieces);
+            _heroPieceCount[controller] = pieces + 1;
         }
 
         // While the local player shares the bush, newly entering heroes stay visible.
@@ -99,6 +104,14 @@ public class HiddenGroup : MonoBehaviour
         }
         else
         {
+            int pieces;
+            _heroPieceCount.TryGetValue(controller, out pieces);
+            if (pieces > 1)
+            {
+                _heroPieceCount[controller] = pieces - 1;
+                return;
+            }
+            _heroPieceCount.Remove(controller);
             HiddenHeroList.Remove(controller);
         }
 
