@@ -35,8 +35,8 @@ public class MoveTo : BehaviorDesigner.Runtime.Tasks.Action
         // target.
         if (distance > _maxRange - 3)
         {
-            TargetPosition = Vector3.zero;
-            _controller.TargetMoveDir = (TargetPosition.Value - transform.position).normalized;
+            Vector3 edgeTarget = Vector3.zero;
+            _controller.TargetMoveDir = (edgeTarget - transform.position).normalized;
             return TaskStatus.Success;
         }
 
