@@ -32,10 +32,10 @@ public class PanelController : MonoBehaviour
 
     private void OnFSSeperate(Fixture a, Fixture b)
     {
-        // Whichever fixture has UserData set is taken as the hero side. Another wall or null
+        // Whichever fixture's UserData is a HeroController is taken as the hero side. Another wall or null
         // simply returns.
         HeroController heroController;
-        if (a.Body.UserData == null)
+        if (!(a.Body.UserData is HeroController))
         {
             heroController = b.Body.UserData as HeroController;
         }
