@@ -58,12 +58,12 @@ namespace ProjectHuoGuoHero.Code.Views
         }
 
         /// <summary>
-        /// Saves the value of GetRenderOrder before applying the new order. PopRenderOrder later
+        /// Saves the value of GetRenderOrder, less BaseOrder, before applying the new order. PopRenderOrder later
         /// passes that saved value back to SetRenderOrder.
         /// </summary>
         public void PushRenderOrder(int order)
         {
-            _renderOrderStack.Push(GetRenderOrder());
+            _renderOrderStack.Push(GetRenderOrder() - BaseOrder);
             this.SetRenderOrder(order);
         }
 
