@@ -126,8 +126,7 @@ public class ScoreCanvasController : MonoBehaviour
                 }
         }
 
-        // A score whose hero cannot be found is never queued; the object stays inactive and is not
-        // destroyed.
+        // A score whose hero cannot be found is never queued; the object is destroyed at once.
         var playerId = msg.PlayerNetId;
         var hero = HeroManager.Instance.GetHero(playerId);
         if (hero != null)
@@ -149,6 +148,10 @@ public class ScoreCanvasController : MonoBehaviour
 
             go.SetActive(false);
             ScoreList.Enqueue(go);
+        }
+        else
+        {
+            Destroy(go);
         }
 
     }
