@@ -38,10 +38,10 @@ public class SlideViewController : MonoBehaviour , IPointerDownHandler, IDragHan
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        // Since OnDrag resets the start on every move, time and dir cover only the final movement
-        // segment, not the whole drag.
+        // Since OnDrag resets the start on every move, time covers only the final movement
+        // segment, not the whole drag; dir covers the whole drag from pointer down.
         float time = Time.time - _dragBeginTime;
-        dir = eventData.position - dragBeginPos;
+        dir = eventData.position - beginPos;
         // Zero or negative movement counts as a right swipe.
         if (dir.x <= 0)
         {
@@ -66,7 +66,7 @@ public class SlideViewController : MonoBehaviour , IPointerDownHandler, IDragHan
         _dragBeginTime = Time.time;
         if (OnMoveEvent != null)
         {
-            OnMoveEvent(eventData.scrollDelta.x / guiScaleFactor);
+            OnMoveEvent(eventData.delta.x / guiScaleFactor);
         }
     }
 }

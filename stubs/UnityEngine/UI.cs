@@ -59,7 +59,7 @@ namespace UnityEngine.EventSystems
     {
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 scrollDelta { get; set; }
+        public Vector2 delta { get; set; }
     }
 
     public interface IPointerDownHandler
