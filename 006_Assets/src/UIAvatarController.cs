@@ -200,6 +200,9 @@ public class UIAvatarController : MonoBehaviour
 
     public void ChangeColor(Color c)
     {
-        Avatar.Skeleton.SetColor(c);
+        if (Avatar != null)
+            Avatar.Skeleton.SetColor(c);
+        else
+            AvatarGraphic.Skeleton.SetColor(c);
     }
 }
