@@ -130,6 +130,11 @@ namespace UnityEngine.UI
 
         }
 
+        private int GetRowIndex(int i, int index, int cellsPerMainAxis)
+        {
+            return startAxis == Axis.Horizontal ? i - i % cellsPerMainAxis + index : index * cellsPerMainAxis + i % cellsPerMainAxis;
+        }
+
         public override void CalculateLayoutInputHorizontal()
         {
             base.CalculateLayoutInputHorizontal();
@@ -278,9 +283,8 @@ namespace UnityEngine.UI
                 GetStartOffset(1, requiredSpace.y)
                 );
 
-            // Uses m_ConstraintCount for the gaps, while width3 divides by cellsPerMainAxis; the
-            // two agree only with a fixed column count on a horizontal start axis.
-            float everywidth = (width - padding.right - padding.left - (spacing.x * (m_ConstraintCount - 1)));
+            // Uses the column count for the gaps between the cells of a row.
+            float everywidth = (width - padding.right - padding.left - (spacing.x * (cellCountX - 1)));
 
             // The cast binds before the division, so the even share is truncated to whole pixels.
             int width3 = (int)everywidth / cellsPerMainAxis;
@@ -324,11 +328,11 @@ namespace UnityEngine.UI
                         hasInvoke = true;
                         int v = ((int)(everywidth - width1)) / (cellsPerMainAxis - 1);
 
-                        for (int index = 0; index < cellsPerMainAxis; index++)
+                        for (int index = 0; index < actualCellCountX; index++)
                         {
-                            int tempIndex = y* cellsPerMainAxis + index;
+                            int tempIndex = GetRowIndex(i, index, cellsPerMainAxis);
                             // The bound check skips slots past the end of a short last row.
-                            if (index != x && rectChildren.Count > tempIndex)
+                            if (tempIndex != i && rectChildren.Count > tempIndex)
                             {
                                 rectChildren[tempIndex].GetComponent<LayoutElement>().minWidth = v;
                                 if (prepared)
@@ -374,11 +378,15 @@ namespace UnityEngine.UI
                     y = actualCellCountY - 1 - y;
 
                 float realWidth = rectChildren[i].GetComponent<LayoutElement>().minWidth;
-                // X offset is the running sum of the preceding widths in the row; it relies on the
-                // previous index being the left neighbour, true for the horizontal start axis.
-                if (x == 0)
-                { offsetWidth = 0; }
-                else { offsetWidth += rectChildren[i-1].GetComponent<LayoutElement>().minWidth; }
+                // X offset is the sum of the widths of the cells left of this one in its row.
+                offsetWidth = 0;
+                for (int index = 0; index < actualCellCountX; index++)
+                {
+                    int tempIndex = GetRowIndex(i, index, cellsPerMainAxis);
+                    int tempX = cornerX == 1 ? actualCellCountX - 1 - index : index;
+                    if (tempX < x)
+                        offsetWidth += rectChildren.Count > tempIndex ? rectChildren[tempIndex].GetComponent<LayoutElement>().minWidth : width3;
+                }
 
                 SetChildAlongAxis(rectChildren[i], 0, startOffset.x + offsetWidth + spacing[0] * x, realWidth);
                 SetChildAlongAxis(rectChildren[i], 1, startOffset.y + (cellSize[1] + spacing[1]) * y, cellSize[1]);
