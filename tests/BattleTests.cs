@@ -141,15 +141,19 @@ namespace Tests
             using (var battle = new Battle())
             {
                 var hero = battle.SpawnHero(1, "me", true);
+                var view = ProCamera2D.Instance.GameCamera.orthographicSize;
                 battle.Buff(BuffType.WeightBuff, 0.5f, 1.5f, 9);
                 EngineHost.Frame();
                 Assert.NotNull(hero.BuffManager.GetBuff(9));
                 Assert.Equal(1.5f, hero.transform.localScale.x);
                 Assert.True(hero.HasState(PlayerState.PlayerBigger));
+                battle.Buff(BuffType.WeightBuff, 0.2f, 1.5f, 8);
 
                 Assert.True(EngineHost.RunUntil(() => hero.BuffManager.GetBuff(9) == null, 2));
                 Assert.Equal(1f, hero.transform.localScale.x);
                 Assert.False(hero.HasState(PlayerState.PlayerBigger));
+                // Two weight buffs at once zoom the camera out once and back in once.
+                Assert.Equal(view, ProCamera2D.Instance.GameCamera.orthographicSize);
             }
         }
 

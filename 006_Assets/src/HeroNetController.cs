@@ -1243,6 +1243,7 @@ public class HeroNetController : HeroBaseController
         // Carried objects get the inverse scale so they keep their size on screen. With bScaler 2,
         // ThrowingObjectPosition is scaled to 0.5.
         this.ThrowingObjectPosition.localScale = new Vector3(1.0f / bScaler, 1.0f / bScaler, 1.0f / bScaler);
+        var wasBigger = HasState(PlayerState.PlayerBigger);
         if (bScaler > 1)
         {
             this.Bigger.SetActive(true);
@@ -1256,17 +1257,18 @@ public class HeroNetController : HeroBaseController
 
         if (this.IsPlayer)
         {
-            // The zoom direction follows the raw wFactor rather than the clamped value. Each
-            // update zooms by plus or minus ZoomSizeWhenBigger, so repeated updates on the same
-            // side accumulate.
+            // The zoom direction follows the raw wFactor rather than the clamped value. The camera
+            // zooms by plus or minus ZoomSizeWhenBigger only when the hero becomes or stops being
+            // bigger, so repeated updates on the same side leave it.
             if (wFactor > 1f)
             {
-                Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.Zoom(
-                    this.ZoomSizeWhenBigger,
-                    0.1f,
-                    Com.LuisPedroFonseca.ProCamera2D.EaseType.Linear);
+                if (!wasBigger)
+                    Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.Zoom(
+                        this.ZoomSizeWhenBigger,
+                        0.1f,
+                        Com.LuisPedroFonseca.ProCamera2D.EaseType.Linear);
             }
-            else
+            else if (wasBigger)
             {
                 Com.LuisPedroFonseca.ProCamera2D.ProCamera2D.Instance.Zoom(
                     -this.ZoomSizeWhenBigger,
