@@ -39,7 +39,7 @@ public class FindAttackPos : Conditional
         float distance = Vector3.Distance(Vector3.zero, pos);
         if (distance > _maxRange - 3)
         {
-            TargetPosition = Vector3.zero;
+            TargetPosition.Value = Vector3.zero;
             return TaskStatus.Success;
         }
 
@@ -51,7 +51,7 @@ public class FindAttackPos : Conditional
             if (dis < minDis)
             {
                 minDis = dis;
-                TargetPosition = other.transform.position;
+                TargetPosition.Value = other.transform.position;
             }
         }
 
