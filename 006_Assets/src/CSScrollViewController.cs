@@ -160,6 +160,12 @@ public class CSScrollViewController : MonoBehaviour {
 			GameObject.DestroyImmediate (button.gameObject);
 		}
 		_buttons.Clear ();
+		if (SelectorPrefab == null) {
+			SelectorPrefab = Resources.Load ("Prefabs/CSButton") as GameObject;
+		}
+		if (ChatSelectorPrefab == null) {
+			ChatSelectorPrefab = Resources.Load ("Prefabs/CSChatButton") as GameObject;
+		}
 		this.LoadPart (PartType.ShapeType, Assets.Code.Settings.PlayerSettings.Instance.ShapeId);
 		this.LoadPart (PartType.FaceType, Assets.Code.Settings.PlayerSettings.Instance.FaceId);
 		this.LoadPart (PartType.HatType, Assets.Code.Settings.PlayerSettings.Instance.HatId);
