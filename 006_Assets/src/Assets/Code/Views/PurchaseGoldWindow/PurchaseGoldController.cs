@@ -148,8 +148,11 @@ namespace Assets.Code.Views.PurchaseGoldWindow
 
         public void RequestAds()
         {
+            // The reward and the close callback both end a watched ad; the coins are given once.
+            var rewarded = false;
             AdsManager.Instance.RequestReward((obj, reward) =>
             {
+                rewarded = true;
                 HandleReward();
             }, true, true, (arg1, arg2) =>
             {
@@ -157,7 +160,10 @@ namespace Assets.Code.Views.PurchaseGoldWindow
                 {
                     AdsManager.Instance.RequestInterstitialAndShow();
                 }
-                HandleReward();
+                if (!rewarded)
+                {
+                    HandleReward();
+                }
             });
         }
 
