@@ -18,7 +18,7 @@ using Object = UnityEngine.Object;
 namespace Tests
 {
     /// <summary>
-    /// The main screens as the start holds them (issue 14): the tab bar, the hero page with its
+    /// The main screens as the start holds them: the tab bar, the hero page with its
     /// detail and decoration windows, the lottery, the guide and the splash. The player's state is
     /// one per process: each test sets what it needs and puts it back.
     /// </summary>

@@ -20,7 +20,7 @@ namespace Tests
     using MeltaLinServer.GameLogic.Settings.DropBag;
 
     /// <summary>
-    /// Settings, template data and the player's models (issue 5). The player's state is one per
+    /// Settings, template data and the player's models. The player's state is one per
     /// process: each test sets up what it needs and compares before with after.
     /// </summary>
     public class SettingsTests

@@ -15,7 +15,7 @@ namespace Tests
 
     /// <summary>
     /// The reward and shop screens as a player opens them: the start's scenes and prefabs, the
-    /// windows' own buttons (issue 15). The player's state is one per process.
+    /// windows' own buttons. The player's state is one per process.
     /// </summary>
     public class ShopTests
     {
