@@ -325,73 +325,73 @@ namespace TestGame.Protocol
             return null;
         }
         /// <summary>
-        /// Reads a Command. A null x stands for "no existing value", and the read then starts from
+        /// Reads a Command. A null obj stands for "no existing value", and the read then starts from
         /// default(Command), which is the enum member with value 0 whether or not the enum names
-        /// it. A non-null x must be a boxed Command, or the unboxing throws InvalidCastException.
+        /// it. A non-null obj must be a boxed Command, or the unboxing throws InvalidCastException.
         /// The helpers below follow the same pattern for their own enum types.
         /// </summary>
-        internal static object _3(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.Command)x, y); }
-            return Read(default(MeltaLin.Protocol.Command), y);
+        internal static object _3(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.Command)obj, reader); }
+            return Read(default(MeltaLin.Protocol.Command), reader);
         }
         /// <summary>
-        /// Like _3, but for GuideLevelEventReq.EventType. A null x reads from that enum's zero
+        /// Like _3, but for GuideLevelEventReq.EventType. A null obj reads from that enum's zero
         /// value.
         /// </summary>
-        internal static object _9(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.GuideLevelEventReq.EventType)x, y); }
-            return Read(default(MeltaLin.Protocol.GuideLevelEventReq.EventType), y);
+        internal static object _9(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.GuideLevelEventReq.EventType)obj, reader); }
+            return Read(default(MeltaLin.Protocol.GuideLevelEventReq.EventType), reader);
         }
         /// <summary>
-        /// Like _3, but for JoinGameReq.GameMode. A null x reads from that enum's zero value.
+        /// Like _3, but for JoinGameReq.GameMode. A null obj reads from that enum's zero value.
         /// </summary>
-        internal static object _11(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.JoinGameReq.GameMode)x, y); }
-            return Read(default(MeltaLin.Protocol.JoinGameReq.GameMode), y);
+        internal static object _11(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.JoinGameReq.GameMode)obj, reader); }
+            return Read(default(MeltaLin.Protocol.JoinGameReq.GameMode), reader);
         }
         /// <summary>
-        /// Like _3, but for RankList.RankType. A null x reads from that enum's zero value.
+        /// Like _3, but for RankList.RankType. A null obj reads from that enum's zero value.
         /// </summary>
-        internal static object _30(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.RankList.RankType)x, y); }
-            return Read(default(MeltaLin.Protocol.RankList.RankType), y);
+        internal static object _30(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.RankList.RankType)obj, reader); }
+            return Read(default(MeltaLin.Protocol.RankList.RankType), reader);
         }
         /// <summary>
-        /// Like _3, but for RankServer.RankListType. A null x reads from that enum's zero value.
+        /// Like _3, but for RankServer.RankListType. A null obj reads from that enum's zero value.
         /// </summary>
-        internal static object _35(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.RankServer.RankListType)x, y); }
-            return Read(default(MeltaLin.Protocol.RankServer.RankListType), y);
+        internal static object _35(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.RankServer.RankListType)obj, reader); }
+            return Read(default(MeltaLin.Protocol.RankServer.RankListType), reader);
         }
         /// <summary>
-        /// Like _3, but for SkillInfoMsg.Status. A null x reads from that enum's zero value. This
+        /// Like _3, but for SkillInfoMsg.Status. A null obj reads from that enum's zero value. This
         /// is a different type from ThrowingObjectChangeRsp.Status, even though the names match.
         /// </summary>
-        internal static object _39(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.SkillInfoMsg.Status)x, y); }
-            return Read(default(MeltaLin.Protocol.SkillInfoMsg.Status), y);
+        internal static object _39(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.SkillInfoMsg.Status)obj, reader); }
+            return Read(default(MeltaLin.Protocol.SkillInfoMsg.Status), reader);
         }
         /// <summary>
-        /// Like _3, but for ThrowingObjectChangeRsp.Status. A null x reads from that enum's zero
+        /// Like _3, but for ThrowingObjectChangeRsp.Status. A null obj reads from that enum's zero
         /// value.
         /// </summary>
-        internal static object _43(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.ThrowingObjectChangeRsp.Status)x, y); }
-            return Read(default(MeltaLin.Protocol.ThrowingObjectChangeRsp.Status), y);
+        internal static object _43(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.ThrowingObjectChangeRsp.Status)obj, reader); }
+            return Read(default(MeltaLin.Protocol.ThrowingObjectChangeRsp.Status), reader);
         }
         /// <summary>
-        /// Like _3, but for TransportMessage.Action. A null x reads from that enum's zero value.
+        /// Like _3, but for TransportMessage.Action. A null obj reads from that enum's zero value.
         /// </summary>
-        internal static object _47(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.TransportMessage.Action)x, y); }
-            return Read(default(MeltaLin.Protocol.TransportMessage.Action), y);
+        internal static object _47(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.TransportMessage.Action)obj, reader); }
+            return Read(default(MeltaLin.Protocol.TransportMessage.Action), reader);
         }
         /// <summary>
-        /// Like _3, but for UpdateScoreRsp.ScoreReason. A null x reads from that enum's zero value.
+        /// Like _3, but for UpdateScoreRsp.ScoreReason. A null obj reads from that enum's zero value.
         /// </summary>
-        internal static object _49(object x, ProtoBuf.ProtoReader y) {
-            if(x != null) { return Read((MeltaLin.Protocol.UpdateScoreRsp.ScoreReason)x, y); }
-            return Read(default(MeltaLin.Protocol.UpdateScoreRsp.ScoreReason), y);
+        internal static object _49(object obj, ProtoBuf.ProtoReader reader) {
+            if(obj != null) { return Read((MeltaLin.Protocol.UpdateScoreRsp.ScoreReason)obj, reader); }
+            return Read(default(MeltaLin.Protocol.UpdateScoreRsp.ScoreReason), reader);
         }
     }
     #endregion
