@@ -15,16 +15,14 @@ namespace TestGame.Protocol
         {
             // Only the exact type is accepted. Members a subclass adds would not be written, so
             // the write fails with ThrowUnexpectedSubtype.
-            bool flag = obj.GetType() != typeof(ThrowingObjectCreateInfoProto);
-            if (flag)
+            if (obj.GetType() != typeof(ThrowingObjectCreateInfoProto))
             {
                 TypeModel.ThrowUnexpectedSubtype(typeof(ThrowingObjectCreateInfoProto), obj.GetType());
             }
             string skinName = obj.SkinName;
             // Null and empty strings are both omitted, so a receiver sees an absent field and
             // cannot tell which was sent.
-            bool flag2 = skinName != null && skinName != "";
-            if (flag2)
+            if (skinName != null && skinName != "")
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                 ProtoWriter.WriteString(skinName, writer);
@@ -32,8 +30,7 @@ namespace TestGame.Protocol
             int onHandPosition = obj.OnHandPosition;
             // Zero is the protobuf default and is skipped. The reader leaves OnHandPosition
             // unchanged when the field is absent. The other numeric fields follow the same rule.
-            bool flag3 = onHandPosition != 0;
-            if (flag3)
+            if (onHandPosition != 0)
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(onHandPosition, writer);
@@ -48,23 +45,20 @@ namespace TestGame.Protocol
             float objectScale = obj.ObjectScale;
             // -0f compares equal to 0f and is skipped, so a negative zero loses its sign. NaN
             // compares unequal and is written.
-            bool flag4 = objectScale != 0f;
-            if (flag4)
+            if (objectScale != 0f)
             {
                 // Fixed32 always takes four bytes, whatever the value, unlike the varint fields.
                 ProtoWriter.WriteFieldHeader(4, WireType.Fixed32, writer);
                 ProtoWriter.WriteSingle(objectScale, writer);
             }
             int leftCount = obj.LeftCount;
-            bool flag5 = leftCount != 0;
-            if (flag5)
+            if (leftCount != 0)
             {
                 ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(leftCount, writer);
             }
             int itemId = obj.ItemId;
-            bool flag6 = itemId != 0;
-            if (flag6)
+            if (itemId != 0)
             {
                 ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(itemId, writer);
@@ -90,8 +84,7 @@ namespace TestGame.Protocol
                 {
                     case 1:
                         {
-                            bool flag = obj == null;
-                            if (flag)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto = new ThrowingObjectCreateInfoProto();
                                 // NoteObject registers the new instance with the reader before its
@@ -102,8 +95,7 @@ namespace TestGame.Protocol
                             }
                             string text = reader.ReadString();
                             // A null string is not assigned, so the previous SkinName stays.
-                            bool flag2 = text != null;
-                            if (flag2)
+                            if (text != null)
                             {
                                 obj.SkinName = text;
                             }
@@ -112,8 +104,7 @@ namespace TestGame.Protocol
 
                     case 2:
                         {
-                            bool flag3 = obj == null;
-                            if (flag3)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto2 = new ThrowingObjectCreateInfoProto();
                                 ProtoReader.NoteObject(throwingObjectCreateInfoProto2, reader);
@@ -126,8 +117,7 @@ namespace TestGame.Protocol
 
                     case 3:
                         {
-                            bool flag4 = obj == null;
-                            if (flag4)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto3 = new ThrowingObjectCreateInfoProto();
                                 ProtoReader.NoteObject(throwingObjectCreateInfoProto3, reader);
@@ -140,8 +130,7 @@ namespace TestGame.Protocol
 
                     case 4:
                         {
-                            bool flag5 = obj == null;
-                            if (flag5)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto4 = new ThrowingObjectCreateInfoProto();
                                 ProtoReader.NoteObject(throwingObjectCreateInfoProto4, reader);
@@ -154,8 +143,7 @@ namespace TestGame.Protocol
 
                     case 5:
                         {
-                            bool flag6 = obj == null;
-                            if (flag6)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto5 = new ThrowingObjectCreateInfoProto();
                                 ProtoReader.NoteObject(throwingObjectCreateInfoProto5, reader);
@@ -168,8 +156,7 @@ namespace TestGame.Protocol
 
                     case 6:
                         {
-                            bool flag7 = obj == null;
-                            if (flag7)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto6 = new ThrowingObjectCreateInfoProto();
                                 ProtoReader.NoteObject(throwingObjectCreateInfoProto6, reader);
@@ -184,8 +171,7 @@ namespace TestGame.Protocol
                     // discarded.
                     default:
                         {
-                            bool flag8 = obj == null;
-                            if (flag8)
+                            if (obj == null)
                             {
                                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto7 = new ThrowingObjectCreateInfoProto();
                                 ProtoReader.NoteObject(throwingObjectCreateInfoProto7, reader);
@@ -198,8 +184,7 @@ namespace TestGame.Protocol
             }
             // An empty message creates no object inside the loop, so one is made here and the
             // caller always gets a non-null result.
-            bool flag9 = obj == null;
-            if (flag9)
+            if (obj == null)
             {
                 ThrowingObjectCreateInfoProto throwingObjectCreateInfoProto8 = new ThrowingObjectCreateInfoProto();
                 ProtoReader.NoteObject(throwingObjectCreateInfoProto8, reader);
@@ -213,29 +198,25 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(ThrowingObjectInfo obj, ProtoWriter writer)
         {
-            bool flag = obj.GetType() != typeof(ThrowingObjectInfo);
-            if (flag)
+            if (obj.GetType() != typeof(ThrowingObjectInfo))
             {
                 TypeModel.ThrowUnexpectedSubtype(typeof(ThrowingObjectInfo), obj.GetType());
             }
             uint playerNetId = obj.PlayerNetId;
             // A net id of 0 is not sent.
-            bool flag2 = playerNetId != 0U;
-            if (flag2)
+            if (playerNetId != 0U)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(playerNetId, writer);
             }
             string skinName = obj.SkinName;
-            bool flag3 = skinName != null && skinName != "";
-            if (flag3)
+            if (skinName != null && skinName != "")
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
                 ProtoWriter.WriteString(skinName, writer);
             }
             int leftUsedCount = obj.LeftUsedCount;
-            bool flag4 = leftUsedCount != 0;
-            if (flag4)
+            if (leftUsedCount != 0)
             {
                 ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(leftUsedCount, writer);
@@ -256,8 +237,7 @@ namespace TestGame.Protocol
                 {
                     case 1:
                         {
-                            bool flag = obj == null;
-                            if (flag)
+                            if (obj == null)
                             {
                                 ThrowingObjectInfo throwingObjectInfo = new ThrowingObjectInfo();
                                 ProtoReader.NoteObject(throwingObjectInfo, reader);
@@ -270,16 +250,14 @@ namespace TestGame.Protocol
 
                     case 2:
                         {
-                            bool flag2 = obj == null;
-                            if (flag2)
+                            if (obj == null)
                             {
                                 ThrowingObjectInfo throwingObjectInfo2 = new ThrowingObjectInfo();
                                 ProtoReader.NoteObject(throwingObjectInfo2, reader);
                                 obj = throwingObjectInfo2;
                             }
                             string text = reader.ReadString();
-                            bool flag3 = text != null;
-                            if (flag3)
+                            if (text != null)
                             {
                                 obj.SkinName = text;
                             }
@@ -288,8 +266,7 @@ namespace TestGame.Protocol
 
                     case 3:
                         {
-                            bool flag4 = obj == null;
-                            if (flag4)
+                            if (obj == null)
                             {
                                 ThrowingObjectInfo throwingObjectInfo3 = new ThrowingObjectInfo();
                                 ProtoReader.NoteObject(throwingObjectInfo3, reader);
@@ -302,8 +279,7 @@ namespace TestGame.Protocol
 
                     default:
                         {
-                            bool flag5 = obj == null;
-                            if (flag5)
+                            if (obj == null)
                             {
                                 ThrowingObjectInfo throwingObjectInfo4 = new ThrowingObjectInfo();
                                 ProtoReader.NoteObject(throwingObjectInfo4, reader);
@@ -314,8 +290,7 @@ namespace TestGame.Protocol
                         }
                 }
             }
-            bool flag6 = obj == null;
-            if (flag6)
+            if (obj == null)
             {
                 ThrowingObjectInfo throwingObjectInfo5 = new ThrowingObjectInfo();
                 ProtoReader.NoteObject(throwingObjectInfo5, reader);
@@ -330,14 +305,12 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(TransportMessage obj, ProtoWriter writer)
         {
-            bool flag = obj.GetType() != typeof(TransportMessage);
-            if (flag)
+            if (obj.GetType() != typeof(TransportMessage))
             {
                 TypeModel.ThrowUnexpectedSubtype(typeof(TransportMessage), obj.GetType());
             }
             ProtoVector2 position = obj.Position;
-            bool flag2 = position != null;
-            if (flag2)
+            if (position != null)
             {
                 // Length-delimited. StartSubItem opens the nested record and EndSubItem closes it
                 // with its length, so the two calls must stay paired around the nested Write.
@@ -350,8 +323,7 @@ namespace TestGame.Protocol
             // Move is the default and is not written here. A reader that sees no field 2 leaves
             // TransAction as the target object already had it, so Move comes back only if that is
             // the value the target holds.
-            bool flag4 = transAction != TransportMessage.Action.Move;
-            if (flag4)
+            if (transAction != TransportMessage.Action.Move)
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 // Wire numbers 1 to 3 are tied to the named members here, not to the enum's
@@ -377,8 +349,7 @@ namespace TestGame.Protocol
                 }
             }
             ProtoVector2 moveDir = obj.MoveDir;
-            bool flag5 = moveDir != null;
-            if (flag5)
+            if (moveDir != null)
             {
                 ProtoWriter.WriteFieldHeader(3, WireType.String, writer);
                 ProtoBuf.SubItemToken token2 = ProtoWriter.StartSubItem(moveDir, writer);
@@ -386,8 +357,7 @@ namespace TestGame.Protocol
                 ProtoWriter.EndSubItem(token2, writer);
             }
             ProtoVector2 moveBeginPos = obj.MoveBeginPos;
-            bool flag6 = moveBeginPos != null;
-            if (flag6)
+            if (moveBeginPos != null)
             {
                 ProtoWriter.WriteFieldHeader(4, WireType.String, writer);
                 ProtoBuf.SubItemToken token3 = ProtoWriter.StartSubItem(moveBeginPos, writer);
@@ -409,8 +379,7 @@ namespace TestGame.Protocol
                 {
                     case 1:
                         {
-                            bool flag = obj == null;
-                            if (flag)
+                            if (obj == null)
                             {
                                 TransportMessage transportMessage = new TransportMessage();
                                 ProtoReader.NoteObject(transportMessage, reader);
@@ -424,8 +393,7 @@ namespace TestGame.Protocol
                             ProtoVector2 position2 = MyProtobufSerializer.Read(position, reader);
                             ProtoReader.EndSubItem(token, reader);
                             // A null result leaves the property as it was.
-                            bool flag2 = position2 != null;
-                            if (flag2)
+                            if (position2 != null)
                             {
                                 obj.Position = position2;
                             }
@@ -434,8 +402,7 @@ namespace TestGame.Protocol
 
                     case 2:
                         {
-                            bool flag3 = obj == null;
-                            if (flag3)
+                            if (obj == null)
                             {
                                 TransportMessage transportMessage2 = new TransportMessage();
                                 ProtoReader.NoteObject(transportMessage2, reader);
@@ -465,8 +432,7 @@ namespace TestGame.Protocol
 
                     case 3:
                         {
-                            bool flag4 = obj == null;
-                            if (flag4)
+                            if (obj == null)
                             {
                                 TransportMessage transportMessage3 = new TransportMessage();
                                 ProtoReader.NoteObject(transportMessage3, reader);
@@ -476,8 +442,7 @@ namespace TestGame.Protocol
                             SubItemToken token2 = ProtoReader.StartSubItem(reader);
                             ProtoVector2 moveDir2 = MyProtobufSerializer.Read(moveDir, reader);
                             ProtoReader.EndSubItem(token2, reader);
-                            bool flag5 = moveDir2 != null;
-                            if (flag5)
+                            if (moveDir2 != null)
                             {
                                 obj.MoveDir = moveDir2;
                             }
@@ -486,8 +451,7 @@ namespace TestGame.Protocol
 
                     case 4:
                         {
-                            bool flag6 = obj == null;
-                            if (flag6)
+                            if (obj == null)
                             {
                                 TransportMessage transportMessage4 = new TransportMessage();
                                 ProtoReader.NoteObject(transportMessage4, reader);
@@ -497,8 +461,7 @@ namespace TestGame.Protocol
                             SubItemToken token3 = ProtoReader.StartSubItem(reader);
                             ProtoVector2 moveBeginPos2 = MyProtobufSerializer.Read(moveBeginPos, reader);
                             ProtoReader.EndSubItem(token3, reader);
-                            bool flag7 = moveBeginPos2 != null;
-                            if (flag7)
+                            if (moveBeginPos2 != null)
                             {
                                 obj.MoveBeginPos = moveBeginPos2;
                             }
@@ -507,8 +470,7 @@ namespace TestGame.Protocol
 
                     default:
                         {
-                            bool flag8 = obj == null;
-                            if (flag8)
+                            if (obj == null)
                             {
                                 TransportMessage transportMessage5 = new TransportMessage();
                                 ProtoReader.NoteObject(transportMessage5, reader);
@@ -519,8 +481,7 @@ namespace TestGame.Protocol
                         }
                 }
             }
-            bool flag9 = obj == null;
-            if (flag9)
+            if (obj == null)
             {
                 TransportMessage transportMessage6 = new TransportMessage();
                 ProtoReader.NoteObject(transportMessage6, reader);
@@ -594,14 +555,12 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(UpdateScoreRsp obj, ProtoWriter writer)
         {
-            bool flag = obj.GetType() != typeof(UpdateScoreRsp);
-            if (flag)
+            if (obj.GetType() != typeof(UpdateScoreRsp))
             {
                 TypeModel.ThrowUnexpectedSubtype(typeof(UpdateScoreRsp), obj.GetType());
             }
             int score = obj.Score;
-            bool flag2 = score != 0;
-            if (flag2)
+            if (score != 0)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(score, writer);
@@ -609,8 +568,7 @@ namespace TestGame.Protocol
             UpdateScoreRsp.ScoreReason reason = obj.Reason;
             // Score is the default reason and is omitted. A receiver keeps whatever reason the
             // target already holds.
-            bool flag3 = reason != UpdateScoreRsp.ScoreReason.Score;
-            if (flag3)
+            if (reason != UpdateScoreRsp.ScoreReason.Score)
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 // Wire numbers 1 to 5 are tied to the named members. A new member needs a case
@@ -638,8 +596,7 @@ namespace TestGame.Protocol
                 }
             }
             uint playerNetId = obj.PlayerNetId;
-            bool flag4 = playerNetId != 0U;
-            if (flag4)
+            if (playerNetId != 0U)
             {
                 ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
                 ProtoWriter.WriteUInt32(playerNetId, writer);
@@ -657,8 +614,7 @@ namespace TestGame.Protocol
                 {
                     case 1:
                         {
-                            bool flag = obj == null;
-                            if (flag)
+                            if (obj == null)
                             {
                                 UpdateScoreRsp updateScoreRsp = new UpdateScoreRsp();
                                 ProtoReader.NoteObject(updateScoreRsp, reader);
@@ -671,8 +627,7 @@ namespace TestGame.Protocol
 
                     case 2:
                         {
-                            bool flag2 = obj == null;
-                            if (flag2)
+                            if (obj == null)
                             {
                                 UpdateScoreRsp updateScoreRsp2 = new UpdateScoreRsp();
                                 ProtoReader.NoteObject(updateScoreRsp2, reader);
@@ -708,8 +663,7 @@ namespace TestGame.Protocol
 
                     case 3:
                         {
-                            bool flag3 = obj == null;
-                            if (flag3)
+                            if (obj == null)
                             {
                                 UpdateScoreRsp updateScoreRsp3 = new UpdateScoreRsp();
                                 ProtoReader.NoteObject(updateScoreRsp3, reader);
@@ -722,8 +676,7 @@ namespace TestGame.Protocol
 
                     default:
                         {
-                            bool flag4 = obj == null;
-                            if (flag4)
+                            if (obj == null)
                             {
                                 UpdateScoreRsp updateScoreRsp4 = new UpdateScoreRsp();
                                 ProtoReader.NoteObject(updateScoreRsp4, reader);
@@ -734,8 +687,7 @@ namespace TestGame.Protocol
                         }
                 }
             }
-            bool flag5 = obj == null;
-            if (flag5)
+            if (obj == null)
             {
                 UpdateScoreRsp updateScoreRsp5 = new UpdateScoreRsp();
                 ProtoReader.NoteObject(updateScoreRsp5, reader);
@@ -823,23 +775,20 @@ namespace TestGame.Protocol
         /// </summary>
         private static void Write(UpgradeInfo obj, ProtoWriter writer)
         {
-            bool flag = obj.GetType() != typeof(UpgradeInfo);
-            if (flag)
+            if (obj.GetType() != typeof(UpgradeInfo))
             {
                 TypeModel.ThrowUnexpectedSubtype(typeof(UpgradeInfo), obj.GetType());
             }
             int errorCode = obj.ErrorCode;
             // A zero error code is omitted. For example, ErrorCode 0 with UpgradePointNum 2 writes
             // only 10 02.
-            bool flag2 = errorCode != 0;
-            if (flag2)
+            if (errorCode != 0)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(errorCode, writer);
             }
             int upgradePointNum = obj.UpgradePointNum;
-            bool flag3 = upgradePointNum != 0;
-            if (flag3)
+            if (upgradePointNum != 0)
             {
                 ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(upgradePointNum, writer);
@@ -848,8 +797,7 @@ namespace TestGame.Protocol
             // For example, [7, 300] becomes 18 07 18 AC 02. A null list and an empty list both
             // write nothing, so a reader cannot tell them apart.
             List<int> upgradeId = obj.UpgradeId;
-            bool flag4 = upgradeId != null;
-            if (flag4)
+            if (upgradeId != null)
             {
                 List<int> list = upgradeId;
                 int num = 0;
@@ -874,8 +822,7 @@ namespace TestGame.Protocol
                 {
                     case 1:
                         {
-                            bool flag = obj == null;
-                            if (flag)
+                            if (obj == null)
                             {
                                 UpgradeInfo upgradeInfo = new UpgradeInfo();
                                 ProtoReader.NoteObject(upgradeInfo, reader);
@@ -888,8 +835,7 @@ namespace TestGame.Protocol
 
                     case 2:
                         {
-                            bool flag2 = obj == null;
-                            if (flag2)
+                            if (obj == null)
                             {
                                 UpgradeInfo upgradeInfo2 = new UpgradeInfo();
                                 ProtoReader.NoteObject(upgradeInfo2, reader);
@@ -902,8 +848,7 @@ namespace TestGame.Protocol
 
                     case 3:
                         {
-                            bool flag3 = obj == null;
-                            if (flag3)
+                            if (obj == null)
                             {
                                 UpgradeInfo upgradeInfo3 = new UpgradeInfo();
                                 ProtoReader.NoteObject(upgradeInfo3, reader);
@@ -913,8 +858,7 @@ namespace TestGame.Protocol
                             // reading into an existing object extends the list instead of
                             // replacing it.
                             List<int> upgradeId = obj.UpgradeId;
-                            bool flag4 = upgradeId == null;
-                            if (flag4)
+                            if (upgradeId == null)
                             {
                                 upgradeId = new List<int>();
                             }
@@ -922,14 +866,12 @@ namespace TestGame.Protocol
                             // length-delimited record holds all the values. In unpacked form, each
                             // value has its own header. Write only emits the unpacked form, but a
                             // peer may send either.
-                            bool flag5 = reader.WireType == WireType.String;
-                            if (flag5)
+                            if (reader.WireType == WireType.String)
                             {
                                 ProtoBuf.SubItemToken token = ProtoReader.StartSubItem(reader);
                                 for (;;)
                                 {
-                                    bool flag6 = !ProtoReader.HasSubValue(WireType.Variant, reader);
-                                    if (flag6)
+                                    if (!ProtoReader.HasSubValue(WireType.Variant, reader))
                                     {
                                         break;
                                     }
@@ -953,8 +895,7 @@ namespace TestGame.Protocol
 
                     default:
                         {
-                            bool flag7 = obj == null;
-                            if (flag7)
+                            if (obj == null)
                             {
                                 UpgradeInfo upgradeInfo4 = new UpgradeInfo();
                                 ProtoReader.NoteObject(upgradeInfo4, reader);
@@ -965,8 +906,7 @@ namespace TestGame.Protocol
                         }
                 }
             }
-            bool flag8 = obj == null;
-            if (flag8)
+            if (obj == null)
             {
                 UpgradeInfo upgradeInfo5 = new UpgradeInfo();
                 ProtoReader.NoteObject(upgradeInfo5, reader);
@@ -977,14 +917,12 @@ namespace TestGame.Protocol
 
         private static void Write(UseRuneSkillReq obj, ProtoWriter writer)
         {
-            bool flag = obj.GetType() != typeof(UseRuneSkillReq);
-            if (flag)
+            if (obj.GetType() != typeof(UseRuneSkillReq))
             {
                 TypeModel.ThrowUnexpectedSubtype(typeof(UseRuneSkillReq), obj.GetType());
             }
             int runeItemId = obj.RuneItemId;
-            bool flag2 = runeItemId != 0;
-            if (flag2)
+            if (runeItemId != 0)
             {
                 ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
                 ProtoWriter.WriteInt32(runeItemId, writer);
@@ -1004,8 +942,7 @@ namespace TestGame.Protocol
                 // same lazy creation as the others.
                 if (num != 1)
                 {
-                    bool flag = obj == null;
-                    if (flag)
+                    if (obj == null)
                     {
                         UseRuneSkillReq useRuneSkillReq = new UseRuneSkillReq();
                         ProtoReader.NoteObject(useRuneSkillReq, reader);
@@ -1015,8 +952,7 @@ namespace TestGame.Protocol
                 }
                 else
                 {
-                    bool flag2 = obj == null;
-                    if (flag2)
+                    if (obj == null)
                     {
                         UseRuneSkillReq useRuneSkillReq2 = new UseRuneSkillReq();
                         ProtoReader.NoteObject(useRuneSkillReq2, reader);
@@ -1026,8 +962,7 @@ namespace TestGame.Protocol
                     obj.RuneItemId = runeItemId;
                 }
             }
-            bool flag3 = obj == null;
-            if (flag3)
+            if (obj == null)
             {
                 UseRuneSkillReq useRuneSkillReq3 = new UseRuneSkillReq();
                 ProtoReader.NoteObject(useRuneSkillReq3, reader);
