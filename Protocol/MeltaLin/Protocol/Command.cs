@@ -158,7 +158,7 @@ namespace MeltaLin.Protocol
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"InnerGetRankList", Value = 16386)]
         InnerGetRankList = 16386,
-        // Other names of the same wire numbers: the serializer's (005) and the client's.
+        // Other names of the same wire numbers: MyProtobufSerializer's and the client's.
         PlayerBaseinfoReq = JoinGame, CmdJoinGameRsp = JoinGame, PlayerUpgradesReq = DirJoystickChange,
         PlayerConfigBuffsReq = PlayerDrop, PlayerTimerBuffsReq = PlayerRespawn,
         PlayerTimerDebuffsReq = RespawnImmediate, PlayerDebugInfoReq = RankListUpdate,

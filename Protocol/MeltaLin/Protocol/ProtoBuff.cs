@@ -170,7 +170,7 @@ namespace MeltaLin.Protocol {
       Normal = 1,
             [global::ProtoBuf.ProtoEnum(Name=@"GuideLevel", Value=2)]
       GuideLevel = 2,
-      // Other names of the same wire numbers: the serializer's (005) and the client's.
+      // Other names of the same wire numbers: MyProtobufSerializer's and the client's.
       Default = Normal, Guide = GuideLevel
     }
   
@@ -499,7 +499,7 @@ namespace MeltaLin.Protocol {
       ScoreList = 1,
             [global::ProtoBuf.ProtoEnum(Name=@"KillList", Value=2)]
       KillList = 2,
-      // Other names of the same wire numbers, used by the serializer (005).
+      // Other names of the same wire numbers, used by MyProtobufSerializer.
       World = ScoreList, Friend = KillList
     }
   

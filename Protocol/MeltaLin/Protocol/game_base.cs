@@ -113,7 +113,7 @@ namespace MeltaLin.Protocol
             OnReseted = 6, ///< 已经重置完成了
             [ProtoEnum]
             OnEaten = 7, ///< 正在飞船机器人手里呢
-            // Other names of the same wire numbers: the serializer's (005) and the client's.
+            // Other names of the same wire numbers: MyProtobufSerializer's and the client's.
             kLock = OnHand, kRelease = OnAir, kCd = OnLand, kPickup = OnDropping, kAppear = OnReseting,
             kOnsale = OnReseted, kOffsale = OnEaten, HAND = OnHand, AIR = OnAir, LAND = OnLand,
             DROPPING = OnDropping, RESETTING = OnReseting, RESETED = OnReseted, EATEN = OnEaten,
@@ -151,7 +151,7 @@ namespace MeltaLin.Protocol
             BeKilled = 4,
             [ProtoEnum]
             Eat = 5,
-            // Other names of the same wire numbers: the serializer's (005) and the client's.
+            // Other names of the same wire numbers: MyProtobufSerializer's and the client's.
             Score = Hitting, Level = Killing, Cloth = BeHitted, PlayerDied = BeKilled, EnemyDied = Eat,
             KillDirect = Hitting, Kill = Killing, ScoreKilling = Killing, AssistKill = BeHitted,
             SelfDead = BeKilled,
@@ -278,7 +278,7 @@ namespace MeltaLin.Protocol
             Transport = 2,
             [ProtoEnum]
             MoveOut = 3,
-            // Other names of the same wire numbers: the serializer's (005) and the client's (pipe
+            // Other names of the same wire numbers: MyProtobufSerializer's and the client's (pipe
             // entry and exit).
             Move = MoveIn, Stop = Transport, Start = MoveOut, Result = MoveIn, TransportedResult = MoveOut,
         }
@@ -393,7 +393,7 @@ namespace MeltaLin.Protocol
                 Ready = 2, ///< 可用技能
             [ProtoEnum]
                 Using = 3, ///< 技能持续中	
-            // Other names of the same wire numbers: the serializer's (005) and the client's.
+            // Other names of the same wire numbers: MyProtobufSerializer's and the client's.
             kReady = CoolingDown, kDuration = Ready, kCd = Using, Forbidding = CoolingDown,
             Activing = Using, JustCast = Using,
 
@@ -495,7 +495,7 @@ namespace MeltaLin.Protocol
             Resume = 5,
             [ProtoEnum]
             GenerateAi = 6,
-            // Other names of the same wire numbers: the serializer's (005) and the client's.
+            // Other names of the same wire numbers: MyProtobufSerializer's and the client's.
             Move = GenerateStarBox, CastSkill = GenerateRandomBox, EnterBeam = StartGame, EnterWall = Pause,
             JellyAppear = Resume, JellyIfOnBelt = GenerateAi, PlayerOpenStartBox = GenerateStarBox,
             PlayerFinishedStarBox = GenerateRandomBox, PlayerStartGoalCountDown = StartGame,

@@ -130,7 +130,7 @@ namespace GameServer.Network.Protocol
         /// </summary>
         [global::ProtoBuf.ProtoEnum(Name = @"UserCommandStart", Value = 4096)]
         UserCommandStart = 4096,
-        // Other names of the same wire numbers: the serializer's (004) and the client's.
+        // Other names of the same wire numbers: ServerProtobufSerializer's and the client's.
         sys_ping = Spawn, can_create_player = Update, add_player = Destroy, remove_player = AddPlayer,
         update_player = ObjectState, full_update = ObjectMove, object_message = ObjectLeave,
         object_enter_message = ObjectEnter, object_leave_message = UserCommandStart,

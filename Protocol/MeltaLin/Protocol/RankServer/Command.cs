@@ -130,7 +130,7 @@ namespace MeltaLin.Protocol.RankServer
         StarRank = 1,
         [global::ProtoBuf.ProtoEnum(Name = @"KillRank", Value = 2)]
         KillRank = 2,
-        // Other names of the same wire numbers, used by the serializer (005).
+        // Other names of the same wire numbers, used by MyProtobufSerializer.
         World = StarRank, Friend = KillRank, kHistory = StarRank, kAll = KillRank,
     }
 
