@@ -1,5 +1,6 @@
 using Assets.Code.Core;
 using Assets.Code.Settings;
+using Assets.Code.Settings.TemplateData;
 using Assets.Code.Views.FloatingWindow;
 using Assets.Core;
 using UnityEngine;
@@ -67,7 +68,7 @@ public class PaymentCallbackManager : MonoBehaviour {
             {
                 PlayerSettings.Instance.IsAdsRemoved = true;
             }
-            PlayerSettings.Instance.AddItem(1, paymentItem.PurchaseGainNumber);
+            PlayerSettings.Instance.AddItem((int)ItemType.Coin, paymentItem.PurchaseGainNumber);
 
             
 			AnimationEventManager.Instance.CheckAndExecuteAnimateEvent();

@@ -3,6 +3,7 @@ using Assets.Code.Control;
 using UnityEngine.UI;
 using Assets.Core;
 using Assets.Code.Settings;
+using Assets.Code.Settings.TemplateData;
 using System;
 using GoogleMobileAds.Api;
 
@@ -64,7 +65,7 @@ public class ShowAdsController : MonoBehaviour
 
     public void HandleReward()
     {
-        PlayerSettings.Instance.AddItem(1, RewardGold);
+        PlayerSettings.Instance.AddItem((int)ItemType.Coin, RewardGold);
         AnimationEventManager.Instance.CheckAndExecuteAnimateEvent();
         // Clamped so the count never falls below zero nor rises above MaxLeftCounter.
         PlayerSettings.Instance.ShowAdsLeftCount = Mathf.Clamp(PlayerSettings.Instance.ShowAdsLeftCount - 1, 0, MaxLeftCounter);

@@ -5,6 +5,7 @@ using Assets.Code.Core;
 using Assets.Code.Core.Window;
 using Assets.Code.Models;
 using Assets.Code.Settings;
+using Assets.Code.Settings.TemplateData;
 using Assets.Code.Utils;
 using Assets.Code.Views.FloatingWindow;
 using Assets.Core;
@@ -366,7 +367,7 @@ namespace Assets.Code.Control
 
             // Rank coins are granted when the rank appears and score coins in OnShowScoreEnd, so
             // each grant is tied to one animation step.
-            PlayerSettings.Instance.AddItem(1,_rankCoin);
+            PlayerSettings.Instance.AddItem((int)ItemType.Coin, _rankCoin);
             AnimationEventManager.Instance.CheckAndExecuteAnimateEvent(arg =>
             {
                 GameFinishAnimator.SetTrigger("MoveRank");
@@ -479,7 +480,7 @@ namespace Assets.Code.Control
             }
             Logger.Log("The ad was successfully shown.");
             obj.IsAlreadyAdCoin = true;
-            PlayerSettings.Instance.AddItem(1,obj.AdsCoin);
+            PlayerSettings.Instance.AddItem((int)ItemType.Coin, obj.AdsCoin);
            
             obj.AdButtonObject.SetActive(false);
             Logger.Log("Handle reward end");
@@ -524,7 +525,7 @@ namespace Assets.Code.Control
         public void OnShowScoreEnd()
         {
             // Item id 1 is the same id used for rank and ad coin grants.
-            PlayerSettings.Instance.AddItem(1,_coin);
+            PlayerSettings.Instance.AddItem((int)ItemType.Coin, _coin);
             AnimationEventManager.Instance.CheckAndExecuteAnimateEvent(arg =>
             {
                 GameFinishAnimator.SetTrigger("ShowBest");
