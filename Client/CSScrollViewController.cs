@@ -27,14 +27,21 @@ public class CSScrollViewController : MonoBehaviour {
 	private void Awake () {
 		// Prefabs are static and shared by every instance; OnDestroy clears them so the next
 		// instance loads them again.
+		LoadPrefabs ();
+		OwnedText = transform.parent.Find ("OwnedText").gameObject.GetComponent<Text> ();
+		Group = GetComponent<ToggleGroup> ();
+	}
+
+	/// <summary>
+	/// Loads the shared prefabs that another instance's OnDestroy may have cleared.
+	/// </summary>
+	private void LoadPrefabs () {
 		if (SelectorPrefab == null) {
 			SelectorPrefab = Resources.Load ("Prefabs/CSButton") as GameObject;
 		}
 		if (ChatSelectorPrefab == null) {
 			ChatSelectorPrefab = Resources.Load ("Prefabs/CSChatButton") as GameObject;
 		}
-		OwnedText = transform.parent.Find ("OwnedText").gameObject.GetComponent<Text> ();
-		Group = GetComponent<ToggleGroup> ();
 	}
 
 	// Use this for initialization
@@ -160,12 +167,7 @@ public class CSScrollViewController : MonoBehaviour {
 			GameObject.DestroyImmediate (button.gameObject);
 		}
 		_buttons.Clear ();
-		if (SelectorPrefab == null) {
-			SelectorPrefab = Resources.Load ("Prefabs/CSButton") as GameObject;
-		}
-		if (ChatSelectorPrefab == null) {
-			ChatSelectorPrefab = Resources.Load ("Prefabs/CSChatButton") as GameObject;
-		}
+		LoadPrefabs ();
 		this.LoadPart (PartType.ShapeType, Assets.Code.Settings.PlayerSettings.Instance.ShapeId);
 		this.LoadPart (PartType.FaceType, Assets.Code.Settings.PlayerSettings.Instance.FaceId);
 		this.LoadPart (PartType.HatType, Assets.Code.Settings.PlayerSettings.Instance.HatId);

@@ -38,6 +38,19 @@ public class DecorationScrollViewController : MonoBehaviour
 
     private void Awake()
     {
+        LoadPrefabs();
+
+        // The parent must have a child named "OwnedText" with a Text component, and this object
+        // must carry a ToggleGroup.
+        OwnedText = transform.parent.Find("OwnedText").gameObject.GetComponent<Text>();
+        Group = GetComponent<ToggleGroup>();
+    }
+
+    /// <summary>
+    /// Loads the shared prefabs that another instance's OnDestroy may have cleared.
+    /// </summary>
+    private void LoadPrefabs()
+    {
         if (SelectorPrefab == null)
         {
             SelectorPrefab = Resources.Load("Prefabs/UI/HeroDecorationItem") as GameObject;
@@ -47,11 +60,6 @@ public class DecorationScrollViewController : MonoBehaviour
         {
             ChatSelectorPrefab = Resources.Load("Prefabs/UI/HeroChatItem") as GameObject;
         }
-
-        // The parent must have a child named "OwnedText" with a Text component, and this object
-        // must carry a ToggleGroup.
-        OwnedText = transform.parent.Find("OwnedText").gameObject.GetComponent<Text>();
-        Group = GetComponent<ToggleGroup>();
     }
 
     private void Start()
@@ -197,15 +205,7 @@ public class DecorationScrollViewController : MonoBehaviour
 
         _buttons.Clear();
 
-        if (SelectorPrefab == null)
-        {
-            SelectorPrefab = Resources.Load("Prefabs/UI/HeroDecorationItem") as GameObject;
-        }
-
-        if (ChatSelectorPrefab == null)
-        {
-            ChatSelectorPrefab = Resources.Load("Prefabs/UI/HeroChatItem") as GameObject;
-        }
+        LoadPrefabs();
 
         // Load From Cache
         PlayerSettings.Instance.LoadAvatarSettings();
