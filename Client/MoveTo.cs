@@ -35,8 +35,7 @@ public class MoveTo : BehaviorDesigner.Runtime.Tasks.Action
         // target.
         if (distance > _maxRange - 3)
         {
-            Vector3 edgeTarget = Vector3.zero;
-            _controller.TargetMoveDir = (edgeTarget - transform.position).normalized;
+            _controller.TargetMoveDir = (Vector3.zero - transform.position).normalized;
             return TaskStatus.Success;
         }
 
