@@ -205,8 +205,7 @@ namespace Assets.Code.Utils.Grid
         {
             _renderer = GetComponent<Renderer>();
             _renderBoxSize = _renderer.bounds.size;
-            _leftBottom = (Vector2)_renderer.bounds.center - _renderBoxSize / 2;
-            _rightTop = (Vector2)_renderer.bounds.center + _renderBoxSize / 2;
+            GetLeftTop();
             //lined first
             LineNum = (int)(_renderBoxSize.y / GridHeight);
             ColumnNum = (int)(_renderBoxSize.x / GridWidth);
