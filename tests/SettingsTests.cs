@@ -59,6 +59,10 @@ namespace Tests
             var task = tasks.TaskDictionary.Values.First(t => t.TemplateData.ConditionType < 5);
             Progress(task, tasks.PlayerController);
             var progress = tasks.TaskDictionary.ToDictionary(kv => kv.Key, kv => kv.Value.Condition.Counter);
+            // An owned face in preview, as after buying the face being tried on, is saved as equipped.
+            var face = ProductSetting.Instance.GetProduct(2, 2);
+            var before = (face.IsOwned, saved.FaceId);
+            (face.IsOwned, saved.PreviewFaceId) = (true, 2);
             saved.SaveSettings();
             int exp = MasterLevelInfo.Instance.Exp;
             MasterLevelInfo.Instance.Exp = exp + 1;
@@ -76,6 +80,9 @@ namespace Tests
             Assert.Equal(progress, loaded.TaskManager.TaskDictionary.ToDictionary(kv => kv.Key, kv => kv.Value.Condition.Counter));
             Assert.Equal(1, progress[task.TemplateData.TaskId]);
             Assert.Equal(exp, MasterLevelInfo.Instance.Exp);
+            Assert.Equal(2, loaded.FaceId);
+            (face.IsOwned, loaded.FaceId, loaded.PreviewFaceId) = (before.IsOwned, before.FaceId, before.FaceId);
+            loaded.SaveSettings();
         }
 
         [Fact]

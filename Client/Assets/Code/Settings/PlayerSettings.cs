@@ -424,9 +424,9 @@ namespace Assets.Code.Settings
         /// </summary>
         public void SaveSettings()
         {
+            SavePreviewAvatarSettings();
             string json = JsonConvert.SerializeObject(this);
             FileHelper.WriteFile(SaveFileName, json, true);
-            SavePreviewAvatarSettings();
             ProductSetting.Instance.Save();
             PlayerChatSetting.Instance.Save();
             MasterLevelInfo.Instance.Save();
