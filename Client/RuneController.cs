@@ -130,7 +130,7 @@ public class RuneController: MonoBehaviour
             iTween.PunchScale(this.gameObject, _starPunchSize, 1.0f);
         }
         _netId = GetComponent<LidgrenGameObject>().NetId;
-        // Throws if this id is still listed, for example when PrepareDestroy skipped the removal.
+        // Throws if this id is still listed.
         RuneList.Add(_netId, this);
     }
 
@@ -212,7 +212,7 @@ public class RuneController: MonoBehaviour
         var obj = gameObject;
 
         // Collect effects run only when there is an owner (id 0 means none) and the pickup passes
-        // the distance check. Otherwise it is not removed from RuneList here.
+        // the distance check.
         if (OwnerPlayerId > 0 && RangeEventController.Instance.DistanceCheck(obj.transform.position))
         {
             PlayerObject = Assets.Code.Control.NetworkManager.Instance.Client.GetNetworkObject(OwnerPlayerId);
@@ -243,10 +243,9 @@ public class RuneController: MonoBehaviour
                 }
             }
 
-            // Removing the id here lets Reset register the same id again when the object is
-            // reused.
             MoveToTarget = true;
-            RuneList.Remove(_netId);
         }
+        // Removing the id here lets Reset register the same id again when the object is reused.
+        RuneList.Remove(_netId);
     }
 }

@@ -13,6 +13,7 @@ using GameServer.ServerGameEngine.Network.Client;
 using GameServer.ServerGameEngine.Network.Networking;
 using Lidgren.Network;
 using MeltaLin.Protocol;
+using MeltaLinServer.GameLogic.Settings;
 using UnityEngine;
 using Xunit;
 using Cmd = Assets.Code.Control.CS_SERVCIE_HERO_CMD;
@@ -132,6 +133,23 @@ namespace Tests
                 Assert.Equal(ThrowingObjectState.OnAirState, thing.CurrentState);
                 Assert.Equal(HeroState.MoveState, hero.MyStateMachine.CurrentState);
                 Assert.Null(thing.transform.parent);
+            }
+        }
+
+        [Fact]
+        public void APickupRemovedWithoutAnOwnerIsPooledAndComesBackUnderItsId()
+        {
+            using (var battle = new Battle())
+            {
+                var rune = battle.SpawnRune(40);
+                Assert.Same(rune, RuneController.RuneList[40]);
+                battle.Destroy(40);
+                Assert.False(RuneController.RuneList.ContainsKey(40));
+                // Back in the pool after its 1 s delay, the object is reused for the same id.
+                EngineHost.RunFor(1.2f);
+                Assert.Same(rune, battle.SpawnRune(40));
+                Assert.Same(rune, RuneController.RuneList[40]);
+                battle.Destroy(40);
             }
         }
 
@@ -332,7 +350,21 @@ namespace Tests
                 return Spawn(netId, 2001, false, MessageId.THROWING_OBJECT, data).GetComponent<ThrowingObjectController>();
             }
 
-            private LidgrenGameObject Spawn(uint netId, uint prefabId, bool isPlayer, Enum handlerId, BinaryWriter data)
+            public RuneController SpawnRune(uint netId)
+            {
+                // 68: RuneMessageHandler's handler id.
+                var data = Writer();
+                new RuneCreateInfo { SkinName = "star" }.OnSerialize(data);
+                return Spawn(netId, GameObjectType.RuneEnergyController, false, 68u, data).GetComponent<RuneController>();
+            }
+
+            public void Destroy(uint netId)
+            {
+                _client.DestroyNetworkObject(netId);
+                EngineHost.Frame();
+            }
+
+            private LidgrenGameObject Spawn(uint netId, uint prefabId, bool isPlayer, object handlerId, BinaryWriter data)
             {
                 var spawn = new NetSpawnObject { NetId = netId, PrefabId = prefabId, IsPlayer = isPlayer, Position = new GameServer.Network.Protocol.ProtoVector2(), SerializedHandlerInfo = new NetSerializedHandlerInfo() };
                 spawn.SerializedHandlerInfo.Messages.Add(new NetHandlerMessage { NetId = netId, HandlerId = Convert.ToUInt32(handlerId), Data = Bytes(data) });
