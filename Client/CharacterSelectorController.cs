@@ -50,9 +50,6 @@ public class CharacterSelectorController : MonoBehaviour {
 			SystemStateChecker.Instance.SetSystemGuided(SystemType.ShapeSystem);
 			this.OnChangeShape ();
 		});
-		// Turning on the shape tab fires its listener, so the shape list is built here and again
-		// by the OnChangeShape call below.
-		this.ChangeShapeButton.isOn = true;
 
 		if (ChangeFaceButton == null) {
 			ChangeFaceButton = transform.Find (_panelName + "Face").gameObject.GetComponent<Toggle> ();
@@ -111,6 +108,9 @@ public class CharacterSelectorController : MonoBehaviour {
 		// button row.
 		_originBeginOffset = _scrollViewRect.anchoredPosition.y;
 		UpdateEndOffset ();
+		// Turning on the shape tab fires its listener, so the shape list is built here and again
+		// by the OnChangeShape call below.
+		this.ChangeShapeButton.isOn = true;
 		OnChangeShape ();
 
 		ScrollViewController.OnSelectedEvent += OnSelectedEvent;
