@@ -424,9 +424,7 @@ namespace Assets.Code.Settings
         /// </summary>
         public void SaveSettings()
         {
-            SavePreviewAvatarSettings();
-            string json = JsonConvert.SerializeObject(this);
-            FileHelper.WriteFile(SaveFileName, json, true);
+            SavePlayerSettings();
             ProductSetting.Instance.Save();
             PlayerChatSetting.Instance.Save();
             MasterLevelInfo.Instance.Save();
